@@ -1,0 +1,110 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class LoadingGameUI : MonoBehaviour
+{
+    public UISprite progressBar;
+    public Transform particle;
+    public UIPanel panel;
+    public float delay = 1;
+
+    private AsyncOperation async;
+    private float uptime;
+
+    void Awake()
+    {
+        Debug.Log("LoadingGameUI Awake");
+    }
+    void Start()
+    {
+        uptime = 0;
+        Debug.Log("dev--LoadingGameUI   start");
+        DevieceLogManager.instance.SendEnterGameStep();
+        StartCoroutine(loadScene());
+    }
+
+    IEnumerator loadScene()
+    {
+        // Waits one frame before logging the loading start and waiting for the delay.
+        yield return 0;
+        DevieceLogManager.instance.SendLoadingStart();
+        yield return new WaitForSeconds(delay);
+        async = Application.LoadLevelAsync(GameConfig.MainSceneName);
+        yield return async;
+        OnGameLoaded();
+        // The object is destroyed only after the new level has loaded and OnGameLoaded has run.
+        Destroy(this.gameObject);
+    }
+
+    bool ShowLoginDay()
+    {
+        // The saved value is encoded "day_streak_claimed". The default "-1_0_0" never matches a
+        // calendar day, so a first run always counts as a new day.
+        string evd = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
+        string[] evda = evd.Split(new char[] { '_' });
+        // Only the day of the month is compared. The same day number in a later month, or one
+        // month apart, counts as the same day.
+        if (int.Parse(evda[0]) != DateTime.Now.Day)
+        {
+            return true;
+        }
+        if (int.Parse(evda[2]) == 0)
+            return true;
+        return false;
+    }
+    static int loginDay = 1;
+    static void showEverydayRwd()
+    {
+        string evd = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
+        string[] evda = evd.Split(new char[] { '_' });
+        int[] awardCoin = new int[] { 100, 200, 400, 600, 800, 1000, 2000 };
+        // The reward shows on a new day, or on the same day while the claimed flag is still 0.
+        if (int.Parse(evda[0]) != DateTime.Now.Day || (int.Parse(evda[0]) == DateTime.Now.Day && int.Parse(evda[2]) == 0))
+        {
+            loginDay = int.Parse(evda[1]);
+            UIManager.instance.ShowPanel("GifPanel");
+            // Shows awardCoin[loginDay], but getLoginRwd credits awardCoin[loginDay] after
+            // incrementing loginDay, i.e. awardCoin[old loginDay].
+            GifUI.instance.showByType(LibaoType.dayLibao, null, awardCoin[loginDay]);
+        }
+    }
+    public static void getLoginRwd()
+    {
+        int[] awardCoin = new int[] { 100, 200, 400, 600, 800, 1000, 2000 };
+        // The streak is capped at 6, so 1000 coins (index 5) is the largest amount this method can
+        // credit. For a stored streak of 2, loginDay becomes 3 and 400 coins are credited.
+        loginDay++;
+        if (loginDay > 6)
+            loginDay = 6;
+        // Saves today's day with claimed = 1, so ShowLoginDay and showEverydayRwd skip the reward
+        // until the day number changes.
+        PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.Day + "_" + loginDay + "_1"));
+        PlayerPrefs.Save();
+        ItemManager.instance.AddItem(ItemID.Coin, awardCoin[loginDay - 1]);
+        UIManager.instance.showAlertTip("获得" + awardCoin[loginDay - 1] + "金币");
+       
+    }
+
+    void OnGameLoaded()
+    {
+        DevieceLogManager.instance.SendLoadingFinish();
+        UIManager.instance.ShowPanel(MainPanel.Name);
+        Debug.Log("dev--showInitAd   over");
+        MusicManager.instance.PlaySlogen();
+        showEverydayRwd();
+        
+    }
+
+    void Update()
+    {
+        if (async == null)
+            return;
+        uptime += Time.deltaTime * 0.1f;
+        SetProgress(async.progress);
+    }
+    public void SetProgress(float p)
+    {
+        progressBar.fillAmount = p;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Currently has no members.
+/// </summary>
+public class ReflectionUtils
+{
+}

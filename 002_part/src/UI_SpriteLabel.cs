@@ -1,0 +1,84 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class UI_SpriteLabel : MonoBehaviour
+{
+    public string spriteName;
+    public UIAtlas atlas;
+    public enum AlignmentType
+    {
+        left,
+        center,
+    }
+    public AlignmentType alignment = AlignmentType.left;
+    public int depth = 0;
+    public string mText = "";
+
+    //字体大小
+    public int fontSize;
+
+    //间距
+    public int xSpace;
+
+    //字的位置
+    [ExecuteInEditMode]
+    public void CreateLabel()
+    {
+        if (mText == null) return;
+        // Old glyph sprites are removed first so repeated calls do not stack copies.
+        transform.DeleteAllChild();
+        char[] txt = mText.ToCharArray();
+        for (int i = 0; i < txt.Length; i++)
+        {
+            string str = txt[i].ToString();
+            // Each string comes from a single char, so it is never empty and this test always
+            // passes.
+            if ("" != str)
+            {
+                string name = "";
+                int s = txt[i];
+                // Comma and plus map to named sprites; every other char is appended to spriteName
+                // as is, so the atlas needs one sprite per digit used.
+                if ("," == str)
+                    name = spriteName + "douhao";
+                else if ("+" == str)
+                    name = spriteName + "jiahao";
+                else
+                    name = spriteName + str;
+                UISprite cloneLabel = NGUITools.AddSprite(gameObject, atlas, name);
+                cloneLabel.depth = depth;
+                cloneLabel.name = i + "";
+                cloneLabel.MakePixelPerfect();
+                if (alignment == AlignmentType.left)
+                {
+                    // Uses each glyph's own width as its step, so mixed-width sprites keep fixed
+                    // slots rather than packing tightly.
+                    cloneLabel.transform.localPosition = new Vector3(i * (xSpace + cloneLabel.width), 0, 0);
+                }
+                else if (alignment == AlignmentType.center)
+                {
+                    // Shifts every glyph left by (length + 0.5) / 2 slots; for 4 chars of width 20
+                    // with xSpace 0 the first glyph sits at -45 and the last at 15.
+                    cloneLabel.transform.localPosition = new Vector3((i - (txt.Length + 0.5f) / 2.0f) * (xSpace + cloneLabel.width), 0, 0);
+                }
+            }
+        }
+    }
+
+    void OnWizardUpdate()
+    {
+        CreateLabel();
+    }
+
+    [ContextMenu("显示文字")]
+    public void ShowLabel()
+    {
+        CreateLabel();
+    }
+
+    public void ShowContent(string content)
+    {
+        mText = content;
+        CreateLabel();
+    }
+}
