@@ -1,12 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ItemID = GameConstants.ItemID;
-using ItemManager = Manager.ItemManager;
-using NETWORK_ERROR_CODE = GameConstants.NETWORK_ERROR_CODE;
-using SENDER_TYPE = GameConstants.SENDER_TYPE;
-using UIModeType = GameConstants.UIModeType;
-using VIP_PRIVILEGE = GameConstants.VIP_PRIVILEGE;
 public class ChallengeFailedResultMessage{
 	public    int starNumber=0;
 	public    int remainNeedToComplete;

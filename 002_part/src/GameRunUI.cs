@@ -1045,11 +1045,11 @@ public class GameRunUI : MonoBehaviour
         {
 			UpdatePropNum();
         }
-		else if (i.itemId == ItemID.ItemIDDoubleCoin)
+		else if (i.itemId == (int)ItemID.ItemIDDoubleCoin)
 		{
 			UseDoubleCoin();
 		}
-        else if (i.itemId == ItemID.ItemIDDiamond)
+        else if (i.itemId == (int)ItemID.ItemIDDiamond)
         {
 			UpdateDiamond();
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameUtil; 
 
 public class PickUpPetEvent : GameEvent
 {

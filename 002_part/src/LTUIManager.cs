@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Singleton that pools UI panels by name under UIRoot and keeps a stack of shown panels so the
 /// back key can close the topmost one.
 /// </summary>
-public class LTUIManager : MonoBehaviour {
+public class UIManager : MonoBehaviour {
 	//存放UI资源的目录
 	public const string UIPrefabPath = "UI/";
 	//UI根节点
@@ -21,7 +21,7 @@ public class LTUIManager : MonoBehaviour {
     /// </summary>
     private List<GameObject> showUIList;
 
-	public static LTUIManager instance;
+	public static UIManager instance;
 	// Use this for initialization
 	void Awake () {
 		// The last instance to wake wins; it survives scene loads together with the alert layer.

@@ -884,7 +884,7 @@ public class LevelModelResultTipUI : MonoBehaviour
     /// </summary>
     void BuyPetResult()
     {
-        UIManager.instance.HidePanel(LoadingPetAssetUI.Name);
+        UIManager.instance.HidePanel(LoadingAllPetAssetUI.Name);
         RefreshAfterBuyPet();
         Refresh();
     }

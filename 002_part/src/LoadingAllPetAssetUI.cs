@@ -6,7 +6,7 @@ public class LoadingAllPetAssetUI : MonoBehaviour
     int loadingIndex;
     int loadingCount;
     PetModelManager pmr;
-    public static string Name = "LoadingPetAssetPanel";
+    public static string Name = "LoadingAllPetAssetPanel";
     public bool isBigger;
     public bool isSmaller;
 

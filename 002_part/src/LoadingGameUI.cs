@@ -89,7 +89,7 @@ public class LoadingGameUI : MonoBehaviour
     void OnGameLoaded()
     {
         DevieceLogManager.instance.SendLoadingFinish();
-        UIManager.instance.ShowPanel(MainPanel.Name);
+        UIManager.instance.ShowPanel(PanelNames.MainPanel);
         Debug.Log("dev--showInitAd   over");
         MusicManager.instance.PlaySlogen();
         showEverydayRwd();

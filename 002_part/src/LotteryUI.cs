@@ -328,7 +328,7 @@ public class LotteryUI : MonoBehaviour
         }
     }
     void OnShowShop() {
-        UIManager.instance.ShowPanel(ShopPanel.Name);
+        UIManager.instance.ShowPanel(PanelNames.ShopPanel);
     
     }
 }

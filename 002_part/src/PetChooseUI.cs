@@ -301,7 +301,7 @@ public class PetChooseUI : MonoBehaviour
             if (!PetRewardManager.SharedPetRewardManager().OpenEgg(this.petId, new PetRewardManager.OpenEggCallback(BuyPetResult)))
             {
                 MusicManager.instance.PlayDownloadPet();
-                UIManager.instance.ShowPanel(LoadingPetAssetUI.Name, 500);
+                UIManager.instance.ShowPanel(LoadingAllPetAssetUI.Name, 500);
             }
         }
         else
@@ -329,7 +329,7 @@ public class PetChooseUI : MonoBehaviour
                     if (!PetRewardManager.SharedPetRewardManager().OpenEgg(petId, new PetRewardManager.OpenEggCallback(BuyPetResult)))
                     {
                         MusicManager.instance.PlayDownloadPet();
-                        UIManager.instance.ShowPanel(LoadingPetAssetUI.Name, 500);
+                        UIManager.instance.ShowPanel(LoadingAllPetAssetUI.Name, 500);
                     }
                     return;
                 }
@@ -375,7 +375,7 @@ public class PetChooseUI : MonoBehaviour
 
     private void BuyPetResult()
     {
-        UIManager.instance.HidePanel(LoadingPetAssetUI.Name, false);
+        UIManager.instance.HidePanel(LoadingAllPetAssetUI.Name, false);
         sceneCtrl.CreatePet(petId);
         Refresh();
 
@@ -526,7 +526,7 @@ public class PetChooseUI : MonoBehaviour
                     if (!PetRewardManager.SharedPetRewardManager().OpenEgg(this.petId, new PetRewardManager.OpenEggCallback(this.BuyPetResult)))
                     {
                         MusicManager.instance.PlayDownloadPet();
-                        UIManager.instance.ShowPanel(LoadingPetAssetUI.Name, 500);
+                        UIManager.instance.ShowPanel(LoadingAllPetAssetUI.Name, 500);
                     }
                 }
             }
@@ -566,7 +566,7 @@ public class PetChooseUI : MonoBehaviour
                     if (!PetRewardManager.SharedPetRewardManager().OpenEgg(this.petId, new PetRewardManager.OpenEggCallback(this.BuyPetResult)))
                     {
                         MusicManager.instance.PlayDownloadPet();
-                        UIManager.instance.ShowPanel(LoadingPetAssetUI.Name, 500);
+                        UIManager.instance.ShowPanel(LoadingAllPetAssetUI.Name, 500);
                     }
                 }
             }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameData;
-using UIManager;
 using UnityEngine;
 using PetSystem;
 using ItemManger;
@@ -105,22 +104,6 @@ public enum MsgSaveTag
     nEnd,   // 最大标签
 }
 
-public enum PayPosUI
-{
-    /// <summary>
-    /// Beg and End are bounds around the pay positions 31 to 38. No position uses 37.
-    /// </summary>
-    Beg = 30,
-    GameOverUI = 31,
-    AdventureResurrectUI = 32,
-    CommonResurrectUI = 33,
-    PetBuyFoodUI = 34,
-    PetFeedUI = 35,
-    OpenEggUI = 36,
-    PetBuyNetUI = 38,
-    End = 39,
-}
-
 public enum GameModel
 {
     /// <summary>
@@ -162,6 +145,7 @@ public enum ECommonTaskType
 
 public enum ETaskType
 {
+    TaskNone = 0,
     TaskCommon = 1,
     TaskDaily = 2,
     TaskMerit = 3,
@@ -179,7 +163,8 @@ public enum EnterUpgradeUIReason
 {
     Normal,
     Level_Model,
-    Resurrect
+    Resurrect,
+    EUR_USER_DEMAND = Normal,   // opened by the player, as RolesUI does
 }
 
 public enum RandomMissionType

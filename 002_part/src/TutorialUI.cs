@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameUtil;
 
 /// <summary>
 /// Tutorial overlay that shows one gesture hint at a time plus a timed text tip.
@@ -162,13 +161,4 @@ public class TutorialUI : MonoBehaviour
         showTipTime = time;
         textPanel.SetActive(true);
     }
-}
-
-public enum Gesture
-{
-    Left,
-    Right,
-    Up,
-    Down,
-    Click
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using GameEvent;
 using LTAnima;
-using GameUtil;
 
 /// <summary>
 /// Panel selling a one-step upgrade of one character to the highest level.
@@ -126,7 +124,7 @@ public class UpgradeMaxUI : MonoBehaviour
     /// Any item upgrade event is handled here: when this role hits the top level the panel closes,
     /// otherwise the model is rebuilt.
     /// </summary>
-    public void OnRoleUpgradeEvent(object sender, GameEvent.GameEvent evt)
+    public void OnRoleUpgradeEvent(object sender, GameEvent evt)
     {
         if (mRole.Level == LTUIInterface.instance.GetRoleMaxLevel())
         {

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The host's part of the engine: which root objects each scene holds and which component the
+/// prefab of each panel carries. The scene files and prefabs themselves are not in the repo.
+/// </summary>
+public static class GameScenes
+{
+    /// <summary>Panel name -> the components its prefab carries (one line a panel).</summary>
+    public static readonly Dictionary<string, Type[]> Panels = new Dictionary<string, Type[]>
+    {
+        { "MainPanel", new[] { typeof(MainUI) } },
+        { "RolesPanel", new[] { typeof(RolesUI) } },
+        { "UpgradePanel", new[] { typeof(UpgradeUI) } },
+        { "OneKeyFullLevelPanel", new[] { typeof(UpgradeMaxUI) } },
+        { "GameRunPanel", new[] { typeof(GameRunUI) } },
+        { "GamePausePanel", new[] { typeof(PauseUI) } },
+        { "ResurrectPanel", new[] { typeof(ResurrectUI) } },
+        { "GameOverPanel", new[] { typeof(GameOverUI) } },
+        { "LoadGameScenePanel", new[] { typeof(LoadGameSceneUI) } },
+        { "ExitGamePanel", new[] { typeof(ExitUI) } },
+        { "SevenDayReward", new[] { typeof(SevenDayRewardUI) } },
+        { "BackMainPanel", new[] { typeof(BackMenuUI) } },
+        { "UseGamePropsPanel", new[] { typeof(UsePropUI) } },
+        { "StorePanel", new[] { typeof(StoreUI) } },
+        { "RankPanel", new[] { typeof(RankUI) } },
+        { "NoNetworkAlertView", new[] { typeof(NoNetworkAlertViewUI) } },
+        { "ExchangePanel", new[] { typeof(ExchangePanelUI) } },
+        { "LotteryPanel", new[] { typeof(LotteryUI) } },
+        { "InputCodeView", new[] { typeof(InputCodeUI) } },
+        { "GifPanel", new[] { typeof(GifUI) } },
+        { "HelpPanel", new[] { typeof(HelpUI) } },
+        { "SkipCGPanel", new[] { typeof(SkipCGUI) } },
+        { "UpdateNicknamePanel", new[] { typeof(UpdateNicknameUI) } },
+        { "BuyDiamondTipOnResurrection6Panel", new[] { typeof(BuyDiamondTipOnResurrectionUI) } },
+        { "BuyDiamondTipOnResurrection12Panel", new[] { typeof(BuyDiamondTipOnResurrectionUI) } },
+        { "ToyExchangePanel", new[] { typeof(ToyExchangeUI) } },
+        { "RideChoosePanel", new[] { typeof(RideChooseUI) } },
+        { "LoadingAllPetAssetPanel", new[] { typeof(LoadingAllPetAssetUI) } },
+        { "TipTextFlyPannel", new[] { typeof(TipTextUI) } },
+        { "BuyCoinAlertView", new[] { typeof(BuyCoinUI) } },
+        { "BuyDiamondAlertView", new[] { typeof(BuyDiamondUI) } },
+        { "RewardPanel", new[] { typeof(RewardUI) } },
+        { "PayConfirmDialog", new[] { typeof(PayConfirmDialog) } },
+        { "RiderLevelUpPanel", new[] { typeof(DriverUpdradeUI) } },
+        { "NoticeSkillUI", new[] { typeof(NoticeSkillUI) } },
+        { "NoticeLogoUI", new[] { typeof(NoticeLogoUI) } },
+        { "NoticeUI", new[] { typeof(NoticeUI) } },
+        { "PKBossPanel", new[] { typeof(PKBossUI) } },
+        { "PKBossFailedPanel", new[] { typeof(PKBossFailUI) } },
+        { "CardVipPurchasePanel", new[] { typeof(CardVipPurchasePanel) } },
+        { "PetChoosePanel", new[] { typeof(PetChooseUI) } },
+        { "DialogBoxPanel", new[] { typeof(DialogBox) } },
+        { "TurnCardPanel", new[] { typeof(TurnCard) } },
+        { "BuyItemTipPanel", new[] { typeof(BuyItemTipUI) } },
+        { "LockRoleAlertView", new[] { typeof(LockRoleViewUI) } },
+        { "LoadDriverAssetPanel", new[] { typeof(LoadDriverAssetUI) } },
+        { "CancelLoadDriverPanel", new[] { typeof(CancelLoadDriverUI) } },
+        { "VIPPurchasePanel", new[] { typeof(UI_VIPPurchasePanel) } },
+        { "VIPShowPanel", new[] { typeof(UI_VIPShowPanel) } },
+        { "ModelLevelResultPanel", new[] { typeof(UI_ModelLevelResultPanel) } },
+        { "ModelLevelChanllegeFailedPanel", new[] { typeof(UI_ModelLevelChanllegeFailedPanel) } },
+        { "ModelLevelListPanel", new[] { typeof(UI_ModelLevelListPanel) } },
+        { "ModelLevelShowPanel", new[] { typeof(UI_ModelLevelShowPanel) } },
+        { "ModelLeveBuyPhysicalPanel", new[] { typeof(UI_ModelLeveBuyPhysicalPanel) } },
+        { "ModelLevelGamePanel", new[] { typeof(UI_ModelLevelGamePanel) } },
+        { "PetAtlasPanel", new[] { typeof(PetAtlasUI) } },
+        { "LoadingPetModelPanel", new[] { typeof(PetloadModelUI) } },
+        { "PetExchangeOKPanel", new[] { typeof(PetExchangeOKUI) } },
+        { "LevelModelResultTipPanel", new[] { typeof(LevelModelResultTipUI) } },
+        { "TestPetPanel", new[] { typeof(TestPet) } },
+        { "TutorialPanel", new[] { typeof(TutorialUI) } },
+    };
+
+    /// <summary>Prefabs loaded by path that are not panels.</summary>
+    public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
+    {
+        { "AlertTip", new[] { typeof(AlertTip) } },
+    };
+
+    /// <summary>Game time the start runs before reading commands: the boot scene loads the menu.</summary>
+    public const float BootSeconds = 3f;
+
+    /// <summary>A new engine over the save folder with the game's scenes and prefabs; loads the boot scene.</summary>
+    public static void Boot(string saveFolder)
+    {
+        Engine.Reset(saveFolder);
+        foreach (var p in Panels) Resources.RegisterPrefab(UIManager.UIPrefabPath + p.Key, p.Value);
+        foreach (var p in Prefabs) Resources.RegisterPrefab(p.Key, p.Value);
+        // Panels that have no line above have no prefab: ShowPanel of them changes nothing.
+        Resources.PlaceholderFor = path => !path.StartsWith(UIManager.UIPrefabPath);
+        Application.RegisterScene(0, "Boot", BootScene);
+        Application.RegisterScene(1, GameConfig.MainSceneName, MenuScene);
+        for (int i = 2; i <= 5; i++) Application.RegisterScene(i, "Game" + i, () => { });
+        Engine.LoadScene(0);
+    }
+
+    static void BootScene()
+    {
+        // The UI root is the placeholder child that the manager's field gets; the alert tip is a prefab.
+        UIManager manager = Engine.SceneObject("UIManager", typeof(UIManager)).GetComponent<UIManager>();
+        manager.AlertTipPanel = Engine.SceneObject("AlertTipPanel");
+        manager.AlertTip = Resources.Load("AlertTip") as GameObject;
+    }
+
+    static void MenuScene()
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public class GameConfig
+{
+    public const string MainSceneName = "Menu";   // scene 1
+}

@@ -1,0 +1,33 @@
+/// <summary>Button codes that GameSrvCtl.DoSuperViseBtn reports to the publisher's debug log.</summary>
+public enum SuperVisor
+{
+    GameOverGetLibaoBtn = 11,   // 2..10 are the roles screen's buttons, which RolesUI passes as numbers
+    GameOverReliveBtn,
+    ResurrectBtn,
+    RunnerResurrectBtn,
+    PkBossResurrectBtn,
+    PkBossExchangeBtn,
+    RunnerExchangeBtn,
+    RedLureExchangeBtn,
+    SmallCasrExchangeBtn,
+    clickTaskReward,
+    clickGiftDad,
+    clickGiftMum,
+    clickGiftPet,
+    RiderBuyBtn,
+    RiderUpgradeBtn,
+    RiderEvolveBtn,
+    EUpgardeShip,
+    ELimitUpgardeShip,
+    TURN_CARD_BUY_ALL,
+    GS_SUPERV_PET_CHOUJIANG,
+    GS_SUPERV_PET_JIANKANG,
+    GS_SUPERV_PET_ZHANGZHAN,
+    SC_Auto_DadGiftPack,
+    SC_Auto_MomGiftPack,
+    SC_Auto_MulFriPack,
+    SC_D_DadGiftPack,
+    SC_D_MomGiftPack,
+    SC_D_MulFriPack,
+    SC_D_RwdLvlPack,
+}

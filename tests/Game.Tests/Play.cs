@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A new player in a new save folder, started as `dotnet run --project host` starts.</summary>
+public static class Play
+{
+    public static string Folder;
+
+    public static void NewPlayer()
+    {
+        Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Start();
+    }
+
+    /// <summary>Starts again over the same save folder, with the game's statics as a new process has them.</summary>
+    public static void Start()
+    {
+        foreach (Type type in typeof(UIManager).Assembly.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition) continue;
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            type.TypeInitializer?.Invoke(null, null);
+        }
+        GameScenes.Boot(Folder);
+        Engine.Run(GameScenes.BootSeconds);
+    }
+
+    public static string Do(params string[] lines)
+    {
+        string output = "";
+        foreach (string line in lines) output += Commands.Run(line);
+        return output;
+    }
+}
