@@ -99,13 +99,23 @@ public static class GameScenes
 
     static void BootScene()
     {
+        // The managers that live through every scene sit on DataController's object, which it keeps.
+        Engine.SceneObject("DataController", typeof(DataController), typeof(LTUIInterface), typeof(ModelLevelManager),
+            typeof(DriverManager), typeof(DriverModelManager), typeof(LTUITest));
+        Engine.SceneObject("MusicManager", typeof(MusicManager));
+        Engine.SceneObject("VipManager", typeof(VipManager));
         // The UI root is the placeholder child that the manager's field gets; the alert tip is a prefab.
         UIManager manager = Engine.SceneObject("UIManager", typeof(UIManager)).GetComponent<UIManager>();
         manager.AlertTipPanel = Engine.SceneObject("AlertTipPanel");
         manager.AlertTip = Resources.Load("AlertTip") as GameObject;
+        // The loading screen is a panel under the UI root, so it sees the menu loaded before it goes.
+        Engine.SceneObject("LoadingGameUI", typeof(LoadingGameUI)).transform.parent = manager.UIRoot;
     }
 
     static void MenuScene()
     {
+        // The boat with its role anchors (pos1, pos4) and pet position are placeholders of StartSceneCtrl's fields.
+        Engine.SceneObject("Start", typeof(StartSceneCtrl));
+        Engine.SceneObject("Camera", typeof(Camera));
     }
 }
