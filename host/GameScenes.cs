@@ -11,11 +11,11 @@ public static class GameScenes
     /// <summary>Panel name -> the components its prefab carries (one line a panel).</summary>
     public static readonly Dictionary<string, Type[]> Panels = new Dictionary<string, Type[]>
     {
-        { "MainPanel", new[] { typeof(MainUI) } },
+        { "MainPanel", new[] { typeof(MainUI), typeof(UpdateUserCurrency) } },
         { "RolesPanel", new[] { typeof(RolesUI) } },
         { "UpgradePanel", new[] { typeof(UpgradeUI) } },
         { "OneKeyFullLevelPanel", new[] { typeof(UpgradeMaxUI) } },
-        { "GameRunPanel", new[] { typeof(GameRunUI) } },
+        { "GameRunPanel", new[] { typeof(GameRunUI), typeof(NormalTask) } },
         { "GamePausePanel", new[] { typeof(PauseUI) } },
         { "ResurrectPanel", new[] { typeof(ResurrectUI) } },
         { "GameOverPanel", new[] { typeof(GameOverUI) } },
@@ -26,12 +26,14 @@ public static class GameScenes
         { "UseGamePropsPanel", new[] { typeof(UsePropUI) } },
         { "StorePanel", new[] { typeof(StoreUI) } },
         { "RankPanel", new[] { typeof(RankUI) } },
-        { "NoNetworkAlertView", new[] { typeof(NoNetworkAlertViewUI) } },
+        { "NoNetworkAlertView", new[] { typeof(NoNetworkAlertViewUI), typeof(NetworkAlert) } },
         { "ExchangePanel", new[] { typeof(ExchangePanelUI) } },
         { "LotteryPanel", new[] { typeof(LotteryUI) } },
         { "InputCodeView", new[] { typeof(InputCodeUI) } },
         { "GifPanel", new[] { typeof(GifUI) } },
         { "HelpPanel", new[] { typeof(HelpUI) } },
+        { "AboutPanel", new[] { typeof(ClosePanelUI) } },
+        { "ActivityPanel", new[] { typeof(ClosePanelUI) } },
         { "SkipCGPanel", new[] { typeof(SkipCGUI) } },
         { "UpdateNicknamePanel", new[] { typeof(UpdateNicknameUI) } },
         { "BuyDiamondTipOnResurrection6Panel", new[] { typeof(BuyDiamondTipOnResurrectionUI) } },
@@ -62,22 +64,43 @@ public static class GameScenes
         { "VIPShowPanel", new[] { typeof(UI_VIPShowPanel) } },
         { "ModelLevelResultPanel", new[] { typeof(UI_ModelLevelResultPanel) } },
         { "ModelLevelChanllegeFailedPanel", new[] { typeof(UI_ModelLevelChanllegeFailedPanel) } },
-        { "ModelLevelListPanel", new[] { typeof(UI_ModelLevelListPanel) } },
+        { "ModelLevelListPanel", new[] { typeof(UI_ModelLevelListPanel), typeof(UI_Physical), typeof(UI_CurrencyPanel) } },
         { "ModelLevelShowPanel", new[] { typeof(UI_ModelLevelShowPanel) } },
         { "ModelLeveBuyPhysicalPanel", new[] { typeof(UI_ModelLeveBuyPhysicalPanel) } },
         { "ModelLevelGamePanel", new[] { typeof(UI_ModelLevelGamePanel) } },
         { "PetAtlasPanel", new[] { typeof(PetAtlasUI) } },
         { "LoadingPetModelPanel", new[] { typeof(PetloadModelUI) } },
         { "PetExchangeOKPanel", new[] { typeof(PetExchangeOKUI) } },
+        { "OpenEggPanel", new[] { typeof(OpenEggUI) } },
+        { "CheckPetPanel", new[] { typeof(CheckPetUI) } },
+        { "EvolvePanel", new[] { typeof(EvolveUI) } },
+        { "CancelLoadPetWarningPanel", new[] { typeof(CancelLoadPetWarningUI) } },
         { "LevelModelResultTipPanel", new[] { typeof(LevelModelResultTipUI) } },
         { "TestPetPanel", new[] { typeof(TestPet) } },
         { "TutorialPanel", new[] { typeof(TutorialUI) } },
     };
 
+    /// <summary>Panels whose prefab arrays hold another number of slots than a placeholder array, as their code indexes them.</summary>
+    public static readonly Dictionary<string, int> ArraySlots = new Dictionary<string, int>
+    {
+        { "StorePanel", 6 }, // StoreUI.PAGE_SIZE goods slots
+        { "ModelLevelShowPanel", 3 }, // the level mode's panels: one slot a star
+        { "ModelLevelGamePanel", 3 },
+        { "ModelLevelChanllegeFailedPanel", 3 },
+        { "ModelLevelResultPanel", 3 },
+        { "ToyExchangePanel", 4 }, // ToyExchangeUI.vecID: the four toy cards
+        { "LotteryPanel", 10 }, // LotteryUI.awards: the wheel's ten slots
+    };
+
+    /// <summary>The pets' and drivers' asset bundles on the local stand-in of the asset server: blank files (a bundle's models are placeholders).</summary>
+    public static readonly string[] AssetServerFiles = { "u3d/231/pet2.unity3d", "u3d/231/pet3.unity3d", "u3d/231/pet4.unity3d", "u3d/231/pet5.unity3d",
+        "u3d/231/driver2.unity3d", "u3d/231/driver3.unity3d" };
+
     /// <summary>Prefabs loaded by path that are not panels.</summary>
     public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
     {
         { "AlertTip", new[] { typeof(AlertTip) } },
+        { "UI/ModelLevelUIPrefab/ModelLevelUI_RewardItem", new[] { typeof(UISprite) } },
     };
 
     /// <summary>Game time the start runs before reading commands: the boot scene loads the menu.</summary>
@@ -87,13 +110,30 @@ public static class GameScenes
     public static void Boot(string saveFolder)
     {
         Engine.Reset(saveFolder);
-        foreach (var p in Panels) Resources.RegisterPrefab(UIManager.UIPrefabPath + p.Key, p.Value);
+        foreach (string f in AssetServerFiles)
+        {
+            string path = System.IO.Path.Combine(WWW.serverFolder, f);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            if (!System.IO.File.Exists(path)) System.IO.File.WriteAllBytes(path, new byte[0]);
+        }
+        int slots = Engine.PlaceholderArrayLength;
+        foreach (var p in Panels)
+        {
+            Engine.PlaceholderArrayLength = ArraySlots.TryGetValue(p.Key, out int n) ? n : slots;
+            Resources.RegisterPrefab(UIManager.UIPrefabPath + p.Key, p.Value);
+        }
+        Engine.PlaceholderArrayLength = slots;
         foreach (var p in Prefabs) Resources.RegisterPrefab(p.Key, p.Value);
         // Panels that have no line above have no prefab: ShowPanel of them changes nothing.
         Resources.PlaceholderFor = path => !path.StartsWith(UIManager.UIPrefabPath);
+        // A prefab can't point into the menu scene: RolesUI finds "Start" itself.
+        UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + RolesUI.Name).GetComponent<RolesUI>().sceneCtrl.gameObject);
+        // Nor can MainUI's: its placeholder would stand a second boat with models in the menu panel.
+        UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + PanelNames.MainPanel).GetComponent<MainUI>().sceneCtrl.gameObject);
         Application.RegisterScene(0, "Boot", BootScene);
         Application.RegisterScene(1, GameConfig.MainSceneName, MenuScene);
-        for (int i = 2; i <= 5; i++) Application.RegisterScene(i, "Game" + i, () => { });
+        // The run scenes hold none of this code; only their camera, which the run's panels look through.
+        for (int i = 2; i <= 5; i++) Application.RegisterScene(i, "Game" + i, () => Engine.SceneObject("Camera", typeof(Camera)));
         Engine.LoadScene(0);
     }
 
@@ -102,11 +142,19 @@ public static class GameScenes
         // The managers that live through every scene sit on DataController's object, which it keeps.
         Engine.SceneObject("DataController", typeof(DataController), typeof(LTUIInterface), typeof(ModelLevelManager),
             typeof(DriverManager), typeof(DriverModelManager), typeof(LTUITest));
+        // Drivers 2 and 3 come from the asset server (DriverModelManager.CheckModel), driver 1 from Resources.
+        GameObject.Find("DataController").GetComponent<DriverModelManager>().isLoadLocal = false;
         Engine.SceneObject("MusicManager", typeof(MusicManager));
         Engine.SceneObject("VipManager", typeof(VipManager));
+        Engine.SceneObject("SDKLinkUI", typeof(SDKLinkUI)); // the publisher SDK's receiver of jump orders (JumpPanelTest)
         // The UI root is the placeholder child that the manager's field gets; the alert tip is a prefab.
         UIManager manager = Engine.SceneObject("UIManager", typeof(UIManager)).GetComponent<UIManager>();
         manager.AlertTipPanel = Engine.SceneObject("AlertTipPanel");
+        // As in the scene, the root has only the panels put under it (HidePanel of one never shown finds none).
+        Transform root = new GameObject("UIRoot").transform;
+        root.parent = manager.UIRoot.parent;
+        UnityEngine.Object.Destroy(manager.UIRoot.gameObject);
+        manager.UIRoot = root;
         manager.AlertTip = Resources.Load("AlertTip") as GameObject;
         // The loading screen is a panel under the UI root, so it sees the menu loaded before it goes.
         Engine.SceneObject("LoadingGameUI", typeof(LoadingGameUI)).transform.parent = manager.UIRoot;

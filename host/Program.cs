@@ -100,8 +100,8 @@ public static class Commands
     public static void Menu(string className, string method, string[] args)
     {
         System.Type type = typeof(UIManager).Assembly.GetType(className, true);
-        GameObject go = new GameObject(className);
-        go.AddComponent(type);
+        // A scene object: fields the inspector would have wired are placeholders.
+        GameObject go = Engine.SceneObject(className, type);
         Call(go, method, args);
     }
 
@@ -136,11 +136,17 @@ public static class Commands
     {
         if (typeof(UnityEngine.Object).IsAssignableFrom(type))
         {
-            Transform child = FindDeep(owner.transform, text);
+            // A button that no field holds is a child of the prefab: on a placeholder, Find makes it.
+            Transform child = FindDeep(owner.transform, text) ?? owner.transform.Find(text);
             if (child == null) throw new ArgumentException(owner.name + " has no child " + text);
             return type.IsAssignableFrom(typeof(GameObject)) ? child.gameObject : (object)child.GetComponent(type);
         }
         if (type.IsEnum) return Enum.Parse(type, text, true);
+        if (type == typeof(Vector3))
+        {
+            float[] v = text.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(v[0], v[1], v[2]);
+        }
         return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 

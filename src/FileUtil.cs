@@ -3,8 +3,8 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 // Configs as XmlSerializer XML: <persistentDataPath>/XML/<name>.xml when present, else the text
-// asset Resources/<name>. With encoded set, files are written through MD5Code and read back through
-// it (which passes plain text as it is).
+// asset Resources/<name>. With encoded set, a file is written as Testing.Read reads an encoded one: the
+// int 5, two ints, then the MD5Code text as a length-prefixed string; any other file reads as plain text.
 public class FileUtil
 {
     private static string ConfigPath(string name)
@@ -18,16 +18,23 @@ public class FileUtil
         string text = null;
         if (File.Exists(ConfigPath(name)))
         {
-            text = File.ReadAllText(ConfigPath(name));
+            text = ReadFile(ConfigPath(name));
         }
         else
         {
             TextAsset asset = Resources.Load(name, typeof(TextAsset)) as TextAsset;
             if (asset != null) text = asset.text;
         }
-        bool result = text != null && Parse(encoded ? MD5Code.Decode(text) : text, ref target);
+        bool result = text != null && Parse(text, ref target);
         if (callBack != null) callBack(result);
         return result;
+    }
+
+    static string ReadFile(string path)
+    {
+        byte[] bytes = File.ReadAllBytes(path);
+        if (bytes.Length < 12 || System.BitConverter.ToInt32(bytes, 0) != 5) return File.ReadAllText(path);
+        return MD5Code.Decode(new BinaryReader(new MemoryStream(bytes, 12, bytes.Length - 12)).ReadString());
     }
 
     internal static bool Parse<T>(string text, ref T target)
@@ -49,8 +56,11 @@ public class FileUtil
     {
         StringWriter writer = new StringWriter();
         new XmlSerializer(typeof(T)).Serialize(writer, config);
-        string text = writer.ToString();
-        writeToFile(System.Text.Encoding.UTF8.GetBytes(encoded ? MD5Code.Encode(text) : text), ConfigPath(name));
+        MemoryStream stream = new MemoryStream();
+        BinaryWriter bw = new BinaryWriter(stream);
+        if (encoded) { bw.Write(5); bw.Write(0); bw.Write(0); bw.Write(MD5Code.Encode(writer.ToString())); }
+        else bw.Write(System.Text.Encoding.UTF8.GetBytes(writer.ToString()));
+        writeToFile(stream.ToArray(), ConfigPath(name));
     }
 
     public static void writeToFile(byte[] buffer, string path)

@@ -9,7 +9,7 @@ public enum G_DataType
     INVINCIBLE = 4,
     IS_WECHAT = 5,
     MOTION_RESCUE_DEGREE = 6,
-    Mission_Level_ID = 7,
+    Mission_Level_ID = AppData, // the level mode's level id, which SetTipUI reads as AppData
     PLAYER_RUN_SORCE = 8,
     Random_Card_Num = 9,
     gEquipSealed6 = 10,

@@ -71,6 +71,7 @@ public class PetManager
     public void AddItem(int itemId, int count)
     {
         m_Inf.AddItem(itemId, count);
+        if (GetPetItem(itemId).Level <= 0) m_Inf.UpgradeItemTo(FirstPetId + Index(itemId), 1);   // a new pet starts at level 1
     }
 
     public void Evolve(int petId)

@@ -57,11 +57,14 @@ public class ModelLevelUtil
         return (i < new System.Random().Next(0, 100)) ? false : true;
     }
 
+    private static DateTime? startTime;
     /// <summary>
-    /// Cuts off sub-second ticks so stored times and differences stay whole seconds.
+    /// Cuts off sub-second ticks so stored times and differences stay whole seconds. The clock is
+    /// the start's time plus Time.realtimeSinceStartup, so it runs with the game's own time.
     /// </summary>
     public static DateTime GetNowTime(){
-        DateTime now = DateTime.Now;
+        if (startTime == null) startTime = DateTime.Now.AddSeconds(-Time.realtimeSinceStartup);
+        DateTime now = startTime.Value.AddSeconds(Time.realtimeSinceStartup);
         return new DateTime(now.Year,now.Month,now.Day,now.Hour,now.Minute,now.Second);
     }
 

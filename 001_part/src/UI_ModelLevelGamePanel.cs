@@ -120,11 +120,12 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
                 scorePoint.text = (tempPoint/60) + "分" + (tempPoint % 60) + "秒";
             }
 
-            getSliderValue(tempPoint);
+            // Once every star is lit, the bar and the stars stay as they are.
+            if (nowStar < message.starConditions.Length)
+                getSliderValue(tempPoint);
 
-            // At most one star lights per call. Once nowStar reaches starConditions.Length, this
-            // index is past the end of the array.
-            if (point >= message.starConditions[nowStar]) {
+            // At most one star lights per call.
+            if (nowStar < message.starConditions.Length && point >= message.starConditions[nowStar]) {
                 stars[nowStar].spriteName = ConstType.LIANG_STAR;
                 nowStar++;
 

@@ -59,7 +59,7 @@ public class DriverAttribute
 	{
 		if(level <= this.m_maxLevel)
 		{
-			return (this.m_skillInit + this.m_level);
+			return (this.m_skillInit + level);
 		}
 		else
 		{

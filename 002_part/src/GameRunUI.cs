@@ -658,8 +658,8 @@ public class GameRunUI : MonoBehaviour
             yield return null;
 		}
         propItemSprite.gameObject.SetActive(false);
-        // The type (1 to 3) is passed straight to AddItem as the item id.
-        ItemManager.instance.AddItem(type, 1);
+        // Types 1 to 3 are the magnet, shield and ride announced above.
+        ItemManager.instance.AddItem((int)(type == 1 ? PropType.Magnet : type == 2 ? PropType.Shield : PropType.StartRide), 1);
 
         Flush();
 

@@ -328,7 +328,7 @@ public class LotteryUI : MonoBehaviour
         }
     }
     void OnShowShop() {
-        UIManager.instance.ShowPanel(PanelNames.ShopPanel);
+        UIManager.instance.ShowPanel(PanelNames.StorePanel);
     
     }
 }

@@ -89,9 +89,9 @@ public class MusicManager : MonoBehaviour
     public void Initialize() 
     {
         Debug.Log("MusicManager Initialize");
-        // The saved on/off setting is read through the payment SDK; UIManager and PaymentManager
-        // instances must exist before Start runs.
-        isMusic = PaymentManager.instance.paymentSdk.isMusic();
+        // The payment SDK's music switch, then the player's saved choice (LTUIInterface.IsMute); UIManager,
+        // PaymentManager and LTUIInterface instances must exist before Start runs.
+        isMusic = PaymentManager.instance.paymentSdk.isMusic() && !LTUIInterface.instance.IsMute;
         Debug.Log("isMusic :" + isMusic);
         if (isMusic)
             TurnVolumeOn();

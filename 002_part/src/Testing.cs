@@ -212,7 +212,7 @@ public class Testing : MonoBehaviour {
     [ContextMenu("读2")]
     public void Read2()
     { 
-        FileStream fs = File.Open("C:\\Users\\player\\AppData\\LocalLow\\ExampleStudio\\abcdefg\\XML\\roleAttrs.xml", FileMode.Open);
+        FileStream fs = File.Open(Application.persistentDataPath + "/XML/roleAttrs.xml", FileMode.Open);
         
         byte[] inputBytes = new byte[fs.Length];
         fs.Read(inputBytes, 0, inputBytes.Length);

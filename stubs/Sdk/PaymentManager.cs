@@ -24,18 +24,18 @@ public class PaymentManager
     public ChargeItem getNearChargeItem() { SdkLog.Log("PaymentManager.getNearChargeItem -> item=" + (ItemID?)nearItem?.itemId); return nearItem; }
     public ChargeItemContent getNearChargeItemContent() { SdkLog.Log("PaymentManager.getNearChargeItemContent -> nums=" + nearContent?.nums); return nearContent; }
     public void StartBuyItem(int req, ItemID item, int num, CallBack_Void_BII cb = null) { StartBuyItem(req, (int)item, num, cb); }
-    public void StartBuyItem(int req, int item, int num, CallBack_Void_BII cb = null) { Request("StartBuyItem req=" + req + " item=" + (ItemID)item + " num=" + num, req, item, num, cb); }
+    public void StartBuyItem(int req, int item, int num, CallBack_Void_BII cb = null) { Request("StartBuyItem req=" + req + " item=" + (ItemID)item + " num=" + num, req, item, num, cb, true); }
     public void StartPayByTag(int req, string tag, int num, CallBack_Void_BII cb) { Request("StartPayByTag req=" + req + " tag=" + tag + " num=" + num, req, 0, num, cb); }
     public void StartUpgrade(int req, int level, int id) { Request("StartUpgrade req=" + req + " item=" + (ItemID)id + " level=" + level, req, id, 1, null); }
     public void StartOneUpgrade(int req, int id, CallBack_Void_BII cb = null) { Request("StartOneUpgrade req=" + req + " item=" + (ItemID)id, req, id, 1, cb); }
 
-    void Request(string call, int req, int item, int num, CallBack_Void_BII cb)
+    void Request(string call, int req, int item, int num, CallBack_Void_BII cb, bool goods = false)
     {
         SdkLog.Log("PaymentManager." + call);
         nearItem = new ChargeItem { itemId = item };
         nearContent = new ChargeItemContent { nums = num };
         OnPayEvent?.Invoke(true);
-        Answer answer = new Answer { pm = this, req = req, item = item, num = num, cb = cb };
+        Answer answer = new Answer { pm = this, req = req, item = item, num = num, cb = cb, goods = goods };
         if (callBack == null) answer.OnConfirm();
         else callBack.ShowConfirm(req, item, answer, null);
     }
@@ -43,8 +43,10 @@ public class PaymentManager
     void Finish(Answer a, bool paid)
     {
         SdkLog.Log("PaymentManager answer req=" + a.req + " item=" + (ItemID)a.item + " num=" + a.num + (paid ? " paid" : " unpaid"));
+        // A paid StartBuyItem credits the goods bought before the game hears of it (the game spends them next).
+        if (paid && a.goods) ItemManager.instance.AddItem(a.item, a.num);
         a.cb?.Invoke(paid, a.item, a.num);
-        onPayResult?.Invoke(a.req, paid ? 1 : 0, a.item, false);
+        onPayResult?.Invoke(a.req, paid ? 1 : 0, a.item, paid && a.goods);
         OnPayEvent?.Invoke(false);
     }
 
@@ -54,6 +56,7 @@ public class PaymentManager
         public PaymentManager pm;
         public int req, item, num;
         public CallBack_Void_BII cb;
+        public bool goods;
         bool done;
         public void OnConfirm() { End(payForTests); }
         public void OnCancel() { End(false); }

@@ -379,10 +379,13 @@ namespace UnityEngine
             invokes.Add(new Invocation { owner = mb, method = method, due = Time.time + time, rate = rate });
 
         // ---- placeholders ----
-        static void Fill(Component c)
+        static void Fill(Component c) => Fill(c, c.GetType(), SerializedFields(c.GetType()), c.go);
+
+        // Fields of a component, or of a [Serializable] class it holds (which Unity never leaves null;
+        // its blank string arrays have placeholder length too).
+        static void Fill(object c, Type holder, IEnumerable<FieldInfo> fields, GameObject go)
         {
-            var holder = c.GetType();
-            foreach (var f in SerializedFields(holder))
+            foreach (var f in fields)
             {
                 if (f.IsDefined(typeof(HideInInspector))) continue;
                 var ft = f.FieldType;
@@ -391,19 +394,29 @@ namespace UnityEngine
                     var arr = f.GetValue(c) as Array;
                     if (arr == null || arr.Length == 0) arr = Array.CreateInstance(ft.GetElementType(), PlaceholderArrayLength);
                     for (int i = 0; i < arr.Length; i++)
-                        if (arr.GetValue(i) as Object == null) arr.SetValue(MakePlaceholder(c.go, f.Name + i, ft.GetElementType()), i);
+                        if (arr.GetValue(i) as Object == null) arr.SetValue(MakePlaceholder(go, f.Name + i, ft.GetElementType()), i);
                     f.SetValue(c, arr);
                 }
-                else if (Fillable(ft, holder) && f.GetValue(c) as Object == null) f.SetValue(c, MakePlaceholder(c.go, f.Name, ft));
+                else if (Fillable(ft, holder) && f.GetValue(c) as Object == null) f.SetValue(c, MakePlaceholder(go, f.Name, ft));
+                else if (ft == typeof(string[]) && !(c is Component) && f.GetValue(c) == null) f.SetValue(c, Enumerable.Repeat("", PlaceholderArrayLength).ToArray());
+                else if (c is Component && ft.IsClass && ft.IsSerializable && !ft.IsArray && !ft.IsGenericType && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft)
+                    && ft.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null)
+                {
+                    object v = Activator.CreateInstance(ft);
+                    Fill(v, holder, ft.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(x => !x.IsInitOnly && !x.IsNotSerialized), go);
+                    f.SetValue(c, v);
+                }
             }
         }
 
         static bool Fillable(Type t, Type holder) =>
-            t == typeof(GameObject) || t == typeof(Transform) ||
+            t == typeof(GameObject) || t == typeof(Transform) || t == typeof(AudioClip) || t == typeof(AnimationClip) ||
             typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && !t.IsAssignableFrom(holder);
 
         static object MakePlaceholder(GameObject holder, string name, Type t)
         {
+            if (t == typeof(AudioClip)) return new AudioClip { name = name, length = 1 };
+            if (t == typeof(AnimationClip)) return new AnimationClip { name = name };
             var tr = holder.transform.children.FirstOrDefault(x => x.name == name && !x.destroyed);
             if (tr == null)
             {

@@ -60,7 +60,13 @@ namespace UnityEngine
             return placeholder ? Engine.AutoAdd(this, type) : null;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+        // A placeholder that has none of them holds them as placeholder arrays do (the callers index them).
+        public Component[] GetComponents(Type type)
+        {
+            if (placeholder && !components.Any(c => !c.destroyed && type.IsInstanceOfType(c)))
+                for (int i = 0; i < Engine.PlaceholderArrayLength; i++) Engine.AutoAdd(this, type);
+            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+        }
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component GetComponentInChildren(Type type)
         {

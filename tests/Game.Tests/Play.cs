@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -25,10 +26,20 @@ public static class Play
             if (type.IsGenericTypeDefinition) continue;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+            if (type.TypeInitializer != null) Rerun(type.TypeInitializer);
         }
         GameScenes.Boot(Folder);
         Engine.Run(GameScenes.BootSeconds);
+    }
+
+    // ConstructorInfo.Invoke does not run a type initializer again; a call from IL does.
+    static void Rerun(ConstructorInfo cctor)
+    {
+        var dm = new DynamicMethod("cctor", null, Type.EmptyTypes, cctor.Module, true);
+        ILGenerator il = dm.GetILGenerator();
+        il.Emit(OpCodes.Call, cctor);
+        il.Emit(OpCodes.Ret);
+        dm.Invoke(null, null);
     }
 
     public static string Do(params string[] lines)

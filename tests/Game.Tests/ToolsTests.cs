@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class ToolsTests
+{
+    [Fact]
+    public void DriverConfigWrittenByTheEditorToolIsReadInsteadOfTheShippedOne()
+    {
+        Play.NewPlayer();
+        Assert.Equal("小飞", DriverManager.ShareDriverManager().GetDriverAttribute(930).m_driverName);
+        Play.Do("menu XmlCreater CreateDefaultDriverConfig");
+        List<DriverConfig> list = null;
+        Assert.True(FileUtil.loadConfig("DriverConfigList", ref list));
+        Assert.Equal(new[] { 930, 931, 932 }, list.ConvertAll(d => d.m_itemId));
+        Play.Start();
+        Assert.Equal("0", DriverManager.ShareDriverManager().GetDriverAttribute(930).m_driverName);
+    }
+}
