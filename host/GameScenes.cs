@@ -101,6 +101,7 @@ public static class GameScenes
     {
         { "AlertTip", new[] { typeof(AlertTip) } },
         { "UI/ModelLevelUIPrefab/ModelLevelUI_RewardItem", new[] { typeof(UISprite) } },
+        { "UI/RankListItem", new Type[0] }, // RankUI's row: its icon and labels are placeholder children
     };
 
     /// <summary>Game time the start runs before reading commands: the boot scene loads the menu.</summary>
@@ -130,6 +131,19 @@ public static class GameScenes
         UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + RolesUI.Name).GetComponent<RolesUI>().sceneCtrl.gameObject);
         // Nor can MainUI's: its placeholder would stand a second boat with models in the menu panel.
         UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + PanelNames.MainPanel).GetComponent<MainUI>().sceneCtrl.gameObject);
+        // The VIP panel's tier buttons stand where its Awake expects them: OnClickVIPLabel tells them apart by position.
+        UI_VIPShowPanel vip = Resources.Load<GameObject>(UIManager.UIPrefabPath + UI_VIPShowPanel.Name).GetComponent<UI_VIPShowPanel>();
+        vip.leftButton.localPosition = new Vector3(-135f, 345f, 0);
+        vip.rightButton.localPosition = new Vector3(145f, 330f, 0);
+        // TurnCard's prefab lists its six cards (a list, which placeholders leave empty); card 5 is the VIP card.
+        TurnCard turnCard = Resources.Load<GameObject>(UIManager.UIPrefabPath + TurnCard.Name).GetComponent<TurnCard>();
+        turnCard.ArrCardItemObj = new List<GameObject>();
+        for (int i = 0; i < 6; i++)
+        {
+            Transform card = turnCard.transform.Find("Card" + i);
+            card.GetComponent<TurnCardItem>().index = i;
+            turnCard.ArrCardItemObj.Add(card.gameObject);
+        }
         Application.RegisterScene(0, "Boot", BootScene);
         Application.RegisterScene(1, GameConfig.MainSceneName, MenuScene);
         // The run scenes hold none of this code; only their camera, which the run's panels look through.

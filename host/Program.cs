@@ -100,6 +100,8 @@ public static class Commands
     public static void Menu(string className, string method, string[] args)
     {
         System.Type type = typeof(UIManager).Assembly.GetType(className, true);
+        // A tool class that is no component is made and called as it is.
+        if (!typeof(Component).IsAssignableFrom(type)) { type.GetMethod(method).Invoke(Activator.CreateInstance(type), null); return; }
         // A scene object: fields the inspector would have wired are placeholders.
         GameObject go = Engine.SceneObject(className, type);
         Call(go, method, args);

@@ -189,8 +189,8 @@ public class ModelLevelManager : MonoBehaviour
 
 		bool isEndleassMode = (levelMessages[curLevelID - 1].UILevelType == 3);
 		// levelMessages[curLevelID] is the next level's entry (0-based index); the curLevelID <
-		// count check keeps it in range for the last level.
-		bool isUnlockNewLevel = (starNumOfResult > 0 && curLevelID < getLevelNumber() && (getAllStarNumbers() >= levelMessages[curLevelID].open_need_starNum));		
+		// count check keeps it in range for the last level. The total counts this result's new stars.
+		bool isUnlockNewLevel = (starNumOfResult > 0 && curLevelID < getLevelNumber() && (getAllStarNumbers() + Mathf.Max(0, starNumOfResult - getLevelStarNumer(curLevelID)) >= levelMessages[curLevelID].open_need_starNum));		
         ModelLevelCompleteManager.instance.UpdateMessage(resultNum, starNumOfResult, isEndleassMode, isUnlockNewLevel);
 
         return reMessage;

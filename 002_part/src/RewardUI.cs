@@ -192,7 +192,7 @@ public class RewardUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rewrites the full pair string from the in-memory list on every claim. It saves only when the
+	/// Grants the reward and rewrites the full pair string from the in-memory list on every claim. It saves only when the
 	/// index was found, so an unknown ID leaves the stored data untouched.
 	/// </summary>
 	public void MarkDailyTaskRwdGotten(int nIndex)
@@ -205,6 +205,7 @@ public class RewardUI : MonoBehaviour {
 			{
 				bFound = true;
 				vecDialyTaskVO[i].m_bGotten = true;
+				ItemManager.instance.AddItem((ItemID)vecDialyTaskVO[i].m_VO.nRewardID, vecDialyTaskVO[i].m_VO.nRewardNum);
 			}
 			strDailyTaskData += ("" == strDailyTaskData) ? "" : ";";
 			strDailyTaskData += vecDialyTaskVO[i].m_nIndex + ";" + (vecDialyTaskVO[i].m_bGotten ? "1" : "0");
@@ -236,6 +237,7 @@ public class RewardUI : MonoBehaviour {
 	{
 		updateBtnLibaoStatus();
 		showCommTask();
+		showDailyTask();
 		showMeritTask();
 	    setTaskRwdFocus(ETaskType.TaskCommon);
 	}

@@ -44,7 +44,9 @@ public class PaymentManager
     {
         SdkLog.Log("PaymentManager answer req=" + a.req + " item=" + (ItemID)a.item + " num=" + a.num + (paid ? " paid" : " unpaid"));
         // A paid StartBuyItem credits the goods bought before the game hears of it (the game spends them next).
-        if (paid && a.goods) ItemManager.instance.AddItem(a.item, a.num);
+        // For VIP (803) num is the tier asked for: the tier item is held once (VipManager counts a tier while
+        // it is held, expiry uses it up, levelUp raises the tier).
+        if (paid && a.goods) ItemManager.instance.AddItem(a.item, a.item != (int)ItemID.VipLevelLib1 ? a.num : 1 - ItemManager.instance.GetItem(a.item).Count);
         a.cb?.Invoke(paid, a.item, a.num);
         onPayResult?.Invoke(a.req, paid ? 1 : 0, a.item, paid && a.goods);
         OnPayEvent?.Invoke(false);

@@ -490,7 +490,7 @@ namespace UnityEngine
             t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) ||
             t.IsArray && Serializable(t.GetElementType()) ||
             t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]) ||
-            t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+            t.IsClass && t.IsSerializable && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t); // Unity keeps no Dictionary: a clone's stays as its initializer made it
 
         static object CloneValue(object v, Dictionary<Object, Object> map, int depth)
         {

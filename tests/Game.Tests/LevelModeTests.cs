@@ -35,7 +35,7 @@ public class LevelModeTests
 
     static int Count(ItemID id) { return ItemManager.instance.GetItem(id).Count; }
 
-    const string Cleared2 = "1,1,3,1500#2,1,1,30#3,1,0,0#4,0,0,0";
+    const string Level3Open = "1,1,1,600#2,1,1,30#3,1,0,0#4,0,0,0";
 
     [Fact]
     public void ListShowsStarsAndStatesAndARowOpensItsPreview()
@@ -55,7 +55,8 @@ public class LevelModeTests
     [Fact]
     public void PreviewShowsGoalsAndRewardsAndEnterSpendsStamina()
     {
-        string preview = NewPlayer().Contains("physicalPoint: 5") ? Play.Do("click Item0 OnClickButton 1", "show") : "";
+        Assert.Contains("physicalPoint: 5", NewPlayer());
+        string preview = Play.Do("click Item0 OnClickButton 1", "show");
         Assert.Contains("Target: 1000米", preview);
         Assert.Contains("RewardList: 200金币", preview);
         string hud = StartLevel(1, "show");
@@ -82,7 +83,7 @@ public class LevelModeTests
     public void StaminaComesBackEvery300SecondsAndIsKeptAcrossStarts()
     {
         NewPlayer();
-        StartLevel(1, "wait 299");
+        StartLevel(1, "wait 296"); // 299 s after the spend
         Assert.Equal(95, ModelLevelManager.instance.getPhysicalNumber());
         Play.Do("wait 2");
         Assert.Equal(96, ModelLevelManager.instance.getPhysicalNumber());
@@ -132,7 +133,7 @@ public class LevelModeTests
     [InlineData(3, "20.5", "timeLabel: 1分09秒50")]
     public void ProgressCountsByTheLevelsType(int level, string point, string label)
     {
-        NewPlayer(Cleared2);
+        NewPlayer(Level3Open);
         Assert.Contains(label, StartLevel(level, "click DataController UpdateGameUI " + point, "show"));
     }
 
@@ -162,7 +163,7 @@ public class LevelModeTests
         Assert.Contains("[LevelModelResultTipPanel]", Play.Do("click ModelLevelResultPanel showInitPanel", "show"));
         Assert.Contains("[PayConfirmDialog]", Play.Do("click LevelModelResultTipPanel OnOkButton", "show"));
         Play.Do("click PayConfirmDialog OnClose");
-        Assert.Equal(0, PetManager.SharedPetManager().GetPetItem(1).Count);
+        Assert.Equal(15, Count(ItemID.Diamond));
         Assert.Contains("[RolesPanel]", Play.Do("click LevelModelResultTipPanel OnClose", "wait 5", "show"));
         Play.Do("click RolesPanel OnClickStartGame", "wait 2");
         StartLevel(1, "click DataController GameFinish 0", "wait 2");
@@ -177,19 +178,20 @@ public class LevelModeTests
     [InlineData(95, 0, false)]
     public void TimeLimitStarsGoToLowerTimesAndTotalStarsOpenTheNext(int time, int stars, bool opened)
     {
-        NewPlayer(Cleared2);
+        NewPlayer(Level3Open);
         StartLevel(3, "click DataController GameFinish " + time);
         Assert.Equal(stars, ModelLevelCompleteManager.instance.GetStarNum(3));
-        Assert.Equal(opened ? 5 : 4, ModelLevelCompleteManager.instance.NextChallengeLevel() + 1);
+        Assert.Equal(opened ? 4 : 3, ModelLevelCompleteManager.instance.NextChallengeLevel());
     }
 
     [Theory]
-    [InlineData("GameFinish 0", "[BuyItemTipPanel]")]
-    [InlineData("GameTimeOver 10", "tipInfoL: 换个厉害的角色再来挑战吧！")]
-    public void TheLevelsTipRowOffersTheNextStep(string end, string offer)
+    [InlineData(2, "GameFinish 0", "click ModelLevelResultPanel showInitPanel", "[BuyItemTipPanel]")]
+    [InlineData(2, "GameTimeOver 10", "wait 1", "tipInfoL: 换个厉害的角色再来挑战吧！")]
+    [InlineData(3, "GameTimeOver 95", "wait 1", "[LevelModelResultTipPanel]")]
+    public void TheLevelsTipRowOffersTheNextStep(int level, string end, string then, string offer)
     {
-        NewPlayer(Cleared2);
-        Assert.Contains(offer, StartLevel(2, "click DataController " + end, "wait 1", "click ModelLevelResultPanel showInitPanel", "show"));
+        NewPlayer(Level3Open);
+        Assert.Contains(offer, StartLevel(level, "click DataController " + end, "wait 1", then, "show"));
     }
 
     [Fact]

@@ -84,7 +84,7 @@ public class RunTests
         string shown = Play.Do("key K", "click ResurrectPanel OnResurrection", "click PayConfirmDialog OnConfirm", "show");
         Assert.Contains("[ResurrectPanel]", shown);
         Assert.DoesNotContain("[GameRunPanel]", shown);
-        Assert.Contains("[GameOverPanel]", Play.Do("click ResurrectPanel OnClose", "show"));
+        Assert.Contains("TaskStateLabel: 未完成", Play.Do("click ResurrectPanel OnClose", "show"));   // the game over panel, not a blank one
     }
 
     [Fact]
@@ -106,10 +106,11 @@ public class RunTests
         DynamicData.RunDistance = 600;
         DynamicData.RunScore = 500;
         string shown = Play.Do("click DataController AddPlayerSingleRoundCurrency Coin 100", "click GameRunPanel ShowRandomMissionAward TresureBox",
-            "key K", "click ResurrectPanel OnClose", "show");
+            "key K", "click ResurrectPanel OnClose", "wait 1", "show");
         Assert.Contains("GoldNumLabel: 100", shown);
         Assert.Contains("GoldAddLabel: +10", shown);
         Assert.Contains("BoxGoldNumLabel: 200", shown);
+        Assert.Contains("labelTimeCnt", shown);   // the first box opened, then the reward pack
         Assert.Equal(500, MsgSaveManager.getInt(MsgSaveTag.nScoreHistoryMax));
         RankManager.instance.GetGameRank(() => { });
         Assert.Equal("550", RankManager.instance.mUserInfo.score);
