@@ -135,8 +135,10 @@ public static class GameScenes
         UI_VIPShowPanel vip = Resources.Load<GameObject>(UIManager.UIPrefabPath + UI_VIPShowPanel.Name).GetComponent<UI_VIPShowPanel>();
         vip.leftButton.localPosition = new Vector3(-135f, 345f, 0);
         vip.rightButton.localPosition = new Vector3(145f, 330f, 0);
-        // TurnCard's prefab lists its six cards (a list, which placeholders leave empty); card 5 is the VIP card.
+        // TurnCard's prefab lists its six cards (a list, which placeholders leave empty); card 5 is the VIP card. Its reward dialogs start hidden.
         TurnCard turnCard = Resources.Load<GameObject>(UIManager.UIPrefabPath + TurnCard.Name).GetComponent<TurnCard>();
+        turnCard.DialogRwdOne.SetActive(false);
+        turnCard.DialogRwdAll.SetActive(false);
         turnCard.ArrCardItemObj = new List<GameObject>();
         for (int i = 0; i < 6; i++)
         {
