@@ -85,13 +85,15 @@ public static class Commands
 
     static string Plain(string name) { return name.Replace("(Clone)", ""); }
 
-    /// <summary>The active object of that name: a panel under the UI root first, else a scene object.</summary>
+    /// <summary>The active object of that name: a panel under the UI root first, else a scene object, else the carrier of that component.</summary>
     public static GameObject Find(string name)
     {
         if (UIManager.instance != null)
             foreach (Transform panel in Children(UIManager.instance.UIRoot))
                 if (panel.gameObject.activeInHierarchy && Plain(panel.name) == name) return panel.gameObject;
         GameObject go = GameObject.Find(name);
+        // Else the object that carries an active component of that class (LTUIInterface sits on DataController's object).
+        if (go == null) go = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == name).Select(c => c.gameObject).FirstOrDefault();
         if (go == null) throw new ArgumentException("no active object " + name);
         return go;
     }
