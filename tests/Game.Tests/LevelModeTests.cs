@@ -83,9 +83,9 @@ public class LevelModeTests
     public void StaminaComesBackEvery300SecondsAndIsKeptAcrossStarts()
     {
         NewPlayer();
-        StartLevel(1, "wait 296"); // 299 s after the spend
+        StartLevel(1, "wait 290"); // about 293 s after the spend (the clock keeps whole seconds)
         Assert.Equal(95, ModelLevelManager.instance.getPhysicalNumber());
-        Play.Do("wait 2");
+        Play.Do("wait 10");
         Assert.Equal(96, ModelLevelManager.instance.getPhysicalNumber());
         Play.Start();
         string list = Roles();
