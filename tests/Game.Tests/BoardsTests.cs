@@ -14,7 +14,6 @@ public class BoardsTests
         return Play.Do(open.Concat(clicks).Append("show").ToArray());
     }
 
-    static int Count(int id) { return ItemManager.instance.GetItem(id).Count; }
 
     // Board 1 saved as given ("index,count,evolve,level,exp"), with coins and diamonds added to the new player's 10 diamonds.
     static void BoardOne(string detail, int diamonds, int coins)
@@ -37,8 +36,8 @@ public class BoardsTests
         Assert.Contains("RiderName: 闪电", shown);
         Assert.Contains("RiderLevel: Lv.2", shown);
         Assert.Contains("RiderExpNumb: 0 / 1000", shown);
-        Assert.Equal(10, Count(1));
-        Assert.Equal(0, Count(2));
+        Assert.Equal(10, Play.Count(1));
+        Assert.Equal(0, Play.Count(2));
         Play.Start();
         Assert.Equal("0,1,0,1,0;1,1,0,2,0" + Others, PlayerPrefs.GetString("player_rider_detail"));
         Assert.Equal(1, PlayerPrefs.GetInt("player_rider_using"));
@@ -57,9 +56,9 @@ public class BoardsTests
         BoardOne(before, 20, 2000);
         Boards("click RideChoosePanel OnClickNext", "click RideChoosePanel " + click, "wait 2");
         Assert.Equal("0,1,0,1,0;" + after + Others, PlayerPrefs.GetString("player_rider_detail"));
-        Assert.Equal(diamonds, Count(1));
-        Assert.Equal(coins, Count(2));
-        Assert.Equal(magnets, Count(20));
+        Assert.Equal(diamonds, Play.Count(1));
+        Assert.Equal(coins, Play.Count(2));
+        Assert.Equal(magnets, Play.Count(20));
     }
 
     [Theory]
@@ -72,7 +71,7 @@ public class BoardsTests
         Assert.Contains(message, Boards("click RideChoosePanel OnClickNext", "click RideChoosePanel " + click));
         Assert.DoesNotContain("[PayConfirmDialog]", Play.Do("click PayConfirmDialog OnConfirm", "wait 1", "show"));
         Assert.Equal("0,1,0,1,0;" + detail + Others, PlayerPrefs.GetString("player_rider_detail"));
-        Assert.Equal(10, Count(1));
+        Assert.Equal(10, Play.Count(1));
     }
 
     // Board 0 upgraded to level 2 gives its item, driver 930, level 2; then the driver panel.
@@ -99,7 +98,7 @@ public class BoardsTests
         Assert.Equal(3, ItemManager.instance.GetItem(930).Level);
         Play.Do("click RiderLevelUpPanel OnUpgradeToMaxClick");
         Assert.Equal(5, ItemManager.instance.GetItem(930).Level);
-        Assert.Equal(0, Count(1));
+        Assert.Equal(0, Play.Count(1));
     }
 
     [Theory]
@@ -118,9 +117,9 @@ public class BoardsTests
         DriverPanel(5000);
         Play.Do("click RiderLevelUpPanel " + click);
         Assert.Equal(level, ItemManager.instance.GetItem(930).Level);
-        Assert.Equal(0, Count(1040));
-        Assert.Equal(5000, Count(2));
-        Assert.Equal(150, Count(1));
+        Assert.Equal(0, Play.Count(1040));
+        Assert.Equal(5000, Play.Count(2));
+        Assert.Equal(150, Play.Count(1));
     }
 
     [Fact]

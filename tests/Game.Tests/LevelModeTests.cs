@@ -33,7 +33,6 @@ public class LevelModeTests
         return Play.Do(more);
     }
 
-    static int Count(ItemID id) { return ItemManager.instance.GetItem(id).Count; }
 
     const string Level3Open = "1,1,1,600#2,1,1,30#3,1,0,0#4,0,0,0";
 
@@ -61,7 +60,7 @@ public class LevelModeTests
         Assert.Contains("RewardList: 200金币", preview);
         string hud = StartLevel(1, "show");
         Assert.Equal("Game3", Application.loadedLevelName);
-        Assert.Equal(95, Count(ItemID.JSX_item_physical));
+        Assert.Equal(95, Play.Count(ItemID.JSX_item_physical));
         Assert.Contains("target: 当前目标：滑行500米", hud);
     }
 
@@ -76,7 +75,7 @@ public class LevelModeTests
         string shown = Play.Do("click Item" + (level - 1) + " OnClickButton " + level, "click ModelLevelShowPanel clickEnterGameButton", "show");
         Assert.Contains("[tip] " + tip, shown);
         Assert.Contains("[ModelLevelShowPanel]", shown);
-        Assert.Equal(100 - spent, Count(ItemID.JSX_item_physical));
+        Assert.Equal(100 - spent, Play.Count(ItemID.JSX_item_physical));
     }
 
     [Fact]
@@ -101,16 +100,16 @@ public class LevelModeTests
         Assert.Contains("[tip] 体力已满，无需购买体力！", Play.Do("click ModelLevelListPanel OnClickBuyPhysicalButton", "click ModelLeveBuyPhysicalPanel clickBuyPhysical", "show"));
         ItemManager.instance.UseItem(ItemID.JSX_item_physical, 20);
         Assert.Contains("[tip] 购买失败！", Play.Do("click ModelLeveBuyPhysicalPanel clickBuyPhysical", "click PayConfirmDialog OnClose", "show"));
-        Assert.Equal(80, Count(ItemID.JSX_item_physical));
+        Assert.Equal(80, Play.Count(ItemID.JSX_item_physical));
         ItemManager.instance.AddItem(ItemID.Coin, 2500);
         Assert.Contains("label: 90/100", Play.Do("click ModelLeveBuyPhysicalPanel clickBuyPhysical", "wait 1", "show"));
-        Assert.Equal(0, Count(ItemID.Coin));
-        ItemManager.instance.AddItem(ItemID.Diamond, 70 - Count(ItemID.Diamond));
+        Assert.Equal(0, Play.Count(ItemID.Coin));
+        ItemManager.instance.AddItem(ItemID.Diamond, 70 - Play.Count(ItemID.Diamond));
         Assert.Contains("remainTime: 永久体力", Play.Do("click ModelLeveBuyPhysicalPanel clickBuyPermanentPhysical", "wait 1", "show"));
-        Assert.Equal(0, Count(ItemID.Diamond));
+        Assert.Equal(0, Play.Count(ItemID.Diamond));
         StartLevel(1);
         Assert.Equal("Game3", Application.loadedLevelName);
-        Assert.Equal(100, Count(ItemID.JSX_item_physical));
+        Assert.Equal(100, Play.Count(ItemID.JSX_item_physical));
     }
 
     [Fact]
@@ -157,18 +156,18 @@ public class LevelModeTests
     {
         NewPlayer();
         StartLevel(1, "click DataController GameTimeOver 1100", "wait 2");
-        Assert.Equal(300, Count(ItemID.Coin));
-        Assert.Equal(15, Count(ItemID.Diamond));
+        Assert.Equal(300, Play.Count(ItemID.Coin));
+        Assert.Equal(15, Play.Count(ItemID.Diamond));
         Assert.Equal("1,1,2,1100#2,1,0,0#3,0,0,0#4,0,0,0", PlayerUtils.GetString("complete_message"));
         Assert.Contains("[LevelModelResultTipPanel]", Play.Do("click ModelLevelResultPanel showInitPanel", "show"));
         Assert.Contains("[PayConfirmDialog]", Play.Do("click LevelModelResultTipPanel OnOkButton", "show"));
         Play.Do("click PayConfirmDialog OnClose");
-        Assert.Equal(15, Count(ItemID.Diamond));
+        Assert.Equal(15, Play.Count(ItemID.Diamond));
         Assert.Contains("[RolesPanel]", Play.Do("click LevelModelResultTipPanel OnClose", "wait 5", "show"));
         Play.Do("click RolesPanel OnClickStartGame", "wait 2");
         StartLevel(1, "click DataController GameFinish 0", "wait 2");
-        Assert.Equal(300, Count(ItemID.Coin));
-        Assert.Equal(20, Count(ItemID.Diamond));
+        Assert.Equal(300, Play.Count(ItemID.Coin));
+        Assert.Equal(20, Play.Count(ItemID.Diamond));
         Assert.StartsWith("1,1,3,1500#", PlayerUtils.GetString("complete_message"));
     }
 

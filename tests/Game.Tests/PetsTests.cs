@@ -12,7 +12,6 @@ public class PetsTests
         return Play.Do("click MainPanel StartGame", "wait 2", "click RolesPanel OnClickChoosePet", "wait 1", "show");
     }
 
-    static int Count(int id) { return ItemManager.instance.GetItem(id).Count; }
 
     static string BoatPet() { return GameObject.Find("Start").transform.FindChild("Pet/PetPosition").GetChild(0).name; }
 
@@ -34,9 +33,9 @@ public class PetsTests
         AtPets();
         ItemManager.instance.AddItem(ItemID.Diamond, 90);
         Play.Do("click PetChoosePanel OnClickNext", "click PetChoosePanel OnClickCallPet", "wait 1");
-        Assert.Equal(1, Count(32));
+        Assert.Equal(1, Play.Count(32));
         Assert.Equal(1, ItemManager.instance.GetItem(32).Level);
-        Assert.Equal(20, Count(1));
+        Assert.Equal(20, Play.Count(1));
         string s = Play.Do("click PetChoosePanel OnClickCallPet", "wait 1", "show");
         Assert.Contains("[RolesPanel]", s);
         Assert.DoesNotContain("[PetChoosePanel]", s);
@@ -53,8 +52,8 @@ public class PetsTests
         AtPets();
         Assert.Contains("[PayConfirmDialog]", Play.Do("click PetChoosePanel OnClickCallPet", "show"));
         Play.Do("click PayConfirmDialog OnConfirm", "wait 1");
-        Assert.Equal(0, Count(31));
-        Assert.Equal(10, Count(1));
+        Assert.Equal(0, Play.Count(31));
+        Assert.Equal(10, Play.Count(1));
         Assert.Equal(-1, PetManager.SharedPetManager().m_OnBoatPetId);
     }
 
@@ -64,13 +63,13 @@ public class PetsTests
         AtPets();
         Assert.Contains("fragments: 0/10", Play.Do("click PetChoosePanel OnClickPetLottery", "show"));
         Assert.Contains("[tip] 碎片不足", Play.Do("click OpenEggPanel OnClickOpen", "show"));
-        Assert.Equal(0, Count(31));
+        Assert.Equal(0, Play.Count(31));
         ItemManager.instance.AddItem(1041, 10);
         Play.Do("click OpenEggPanel OnClose", "click PetChoosePanel OnClickNext");
         Assert.Contains("fragments: 10/10", Play.Do("click PetChoosePanel OnClickPetLottery", "show"));
         string s = Play.Do("click OpenEggPanel OnClickOpen", "wait 1", "show");
-        Assert.Equal(1, Count(32));
-        Assert.Equal(0, Count(1041));
+        Assert.Equal(1, Play.Count(32));
+        Assert.Equal(0, Play.Count(1041));
         Assert.Contains("恭喜你兑换成功：小卡拉", s);
         s = Play.Do("click PetExchangeOKPanel OnClickGoOn", "show");
         Assert.DoesNotContain("[PetExchangeOKPanel]", s);
@@ -97,11 +96,11 @@ public class PetsTests
         Play.Do("click PetChoosePanel OnClickPetAtlas", "click PetAtlasPanel OkBtnClick", "click LoadingPetModelPanel OnOkBtnClick",
             "click LoadingAllPetAssetPanel OnClose", "click CancelLoadPetWarningPanel OnConfirm", "wait 1");
         Assert.False(PetModelManager.SharedPetModelManager().IsAllPetLoaded());
-        Assert.Equal(0, Count(2));
+        Assert.Equal(0, Play.Count(2));
         string s = Play.Do("click PetAtlasPanel OkBtnClick", "click LoadingPetModelPanel OnOkBtnClick", "wait 1", "show");
         Assert.DoesNotContain("[LoadingAllPetAssetPanel]", s);
         Assert.Contains("okBtnLabel: 好的", s);
-        Assert.Equal(2500, Count(2));
+        Assert.Equal(2500, Play.Count(2));
         Assert.True(PetManager.SharedPetManager().IsPetAtlasLoad);
         s = Play.Do("click PetAtlasPanel OkBtnClick", "show");
         Assert.DoesNotContain("[PetAtlasPanel]", s);

@@ -12,9 +12,15 @@ public static class Play
 {
     public static string Folder;
 
-    public static void NewPlayer()
+    /// <summary>A new player; the save may already hold these "key&lt;TAB&gt;value" lines, as edited by hand.</summary>
+    public static void NewPlayer(string prefs = null)
     {
         Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        if (prefs != null)
+        {
+            Directory.CreateDirectory(Folder);
+            File.WriteAllText(Path.Combine(Folder, "PlayerPrefs.txt"), prefs);
+        }
         Start();
     }
 
@@ -40,6 +46,20 @@ public static class Play
         il.Emit(OpCodes.Call, cctor);
         il.Emit(OpCodes.Ret);
         dm.Invoke(null, null);
+    }
+
+    public static int Count(int id) { return ItemManager.instance.GetItem(id).Count; }
+
+    public static int Count(ItemID id) { return Count((int)id); }
+
+    /// <summary>What the commands print, together with the log lines they cause.</summary>
+    public static string Logged(params string[] lines)
+    {
+        TextWriter old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { return Do(lines) + log; }
+        finally { Console.SetOut(old); }
     }
 
     public static string Do(params string[] lines)

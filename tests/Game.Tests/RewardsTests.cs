@@ -6,7 +6,6 @@ using Xunit;
 
 public class RewardsTests
 {
-    static int Count(int id) { return ItemManager.instance.GetItem(id).Count; }
     static string Roles(params string[] more) { return Play.Do(new[] { "click MainPanel StartGame", "wait 2" }.Concat(more).ToArray()); }
     static string Adventure(params string[] more) { return Roles(new[] { "click RolesPanel OnClickAdventure", "wait 1" }.Concat(more).ToArray()); }
     static void Yesterday() { PlayerPrefs.SetString("loginDay", DateTime.Now.AddDays(-1).Day + "_1_1"); }
@@ -23,8 +22,8 @@ public class RewardsTests
         Assert.Contains("ContentOtherLabel: 累计滑行达到 2000米。", Play.Do("click RewardPanel OnClickTaskRwdDaily", "show"));
         Play.Do("click mGridDaily/Item0 OnClickGetRwd", "click RewardPanel OnClickTaskRwdComm",
             "click mGridCommn/Item0 OnClickGetRwd", "click mGridCommn/Item0 OnClickGetRwd", "wait 2", "click mGridCommn/Item0 OnClickGetRwd");
-        Assert.Equal(700, Count(2));   // daily 500 coins, main 200 once
-        Assert.Equal(20, Count(1));    // merit 10 diamonds
+        Assert.Equal(700, Play.Count(2));   // daily 500 coins, main 200 once
+        Assert.Equal(20, Play.Count(1));    // merit 10 diamonds
         Assert.Equal("", MsgSaveManager.getString(MsgSaveTag.sCompleteTaskNumers));
         Assert.Equal("11;1;12;0;13;0", MsgSaveManager.getString(MsgSaveTag.sTaskDaily));
         Assert.Equal("1;0;0", MsgSaveManager.getString(MsgSaveTag.sMeritTaskState));
@@ -40,7 +39,7 @@ public class RewardsTests
         string shown = Play.Do("click mGridCommn/Item0 OnClickGetRwd", "wait 2", "click RewardPanel OnClickClose", "show");
         Assert.Contains("TaskRwdBtnText: 已领取", shown);
         Assert.DoesNotContain("[RewardPanel]", shown);
-        Assert.Equal(200, Count(2));
+        Assert.Equal(200, Play.Count(2));
     }
 
     static (int id, int num) Shows(int card)
@@ -52,7 +51,7 @@ public class RewardsTests
 
     static Dictionary<int, int> Purse(params int[] cards)
     {
-        var d = new[] { 1, 2, 3, 20 }.ToDictionary(id => id, Count);
+        var d = new[] { 1, 2, 3, 20 }.ToDictionary(id => id, id => Play.Count(id));
         foreach (int c in cards) { var s = Shows(c); d[s.id] += s.num; }
         return d;
     }
@@ -73,7 +72,7 @@ public class RewardsTests
         Assert.False(TurnCard.instance.ArrCardItemObj[5].GetComponent<TurnCardItem>().isTurned);   // no VIP: the last card stays shut
         Assert.Contains("[CardVipPurchasePanel]", Play.Do("click Card5/positive OnClick", "show"));
         Play.Do("click CardVipPurchasePanel OnClickCloseButton");
-        ItemManager.instance.UseItem(ItemID.Diamond, Count(1) - 19);
+        ItemManager.instance.UseItem(ItemID.Diamond, Play.Count(1) - 19);
         expect = Purse();
         Play.Do("click TurnCardPanel OnClickGetAll", "click PayConfirmDialog OnConfirm");   // 19 diamonds: a purchase, unpaid
         Assert.Equal(expect, Purse());
@@ -108,9 +107,9 @@ public class RewardsTests
         Assert.Contains("numLabel: 2/10", shown);
         Assert.Contains("[tip] 兑换吸铁石成功!", shown);
         Assert.Contains("[tip] 路人碎片不足!", shown);
-        Assert.Equal(1, Count(20));
+        Assert.Equal(1, Play.Count(20));
         Assert.Contains("vecToyCardOwn0: 3张", Play.Do("click ExchangePanel OnGoodsReward", "click ToyExchangePanel OnClickExchange", "show"));
-        Assert.Equal(3, Count(201));
+        Assert.Equal(3, Play.Count(201));
     }
 
     [Fact]
@@ -122,13 +121,13 @@ public class RewardsTests
         ItemManager.instance.AddItem(ItemID.Lottery, 1);
         ItemManager.instance.AddItem(ItemID.Coin, 2500);
         Adventure("click PKBossPanel OnClickViewWheelPanel", "click LotteryPanel OnStart", "wait 8", "click LotteryPanel OnStart", "wait 8");
-        Assert.Equal(0, Count(801));
-        Assert.Equal(500, Count(2));
-        Assert.Equal(2, Count(1040));
+        Assert.Equal(0, Play.Count(801));
+        Assert.Equal(500, Play.Count(2));
+        Assert.Equal(2, Play.Count(1040));
         Assert.Contains("labMessage: 金币不足，是否立即购买?", Play.Do("click LotteryPanel OnStart", "show"));
         Assert.Contains("[StorePanel]", Play.Do("click PayConfirmDialog OnConfirm", "wait 8", "click LotteryPanel OnShowShop", "show"));
-        Assert.Equal(500, Count(2));
-        Assert.Equal(2, Count(1040));
+        Assert.Equal(500, Play.Count(2));
+        Assert.Equal(2, Play.Count(1040));
     }
 
     [Theory]
@@ -141,10 +140,10 @@ public class RewardsTests
         Play.NewPlayer();
         MsgSaveManager.save(MsgSaveTag.bHasPlayGameOverBox, 1);   // the revive screen offers the pack after a first game over box
         int[] ids = { 1, 2, 3, 20, 31, 102 };
-        int[] before = ids.Select(Count).ToArray();
+        int[] before = ids.Select(id => Play.Count(id)).ToArray();
         Roles(open.Split('|'));
         Assert.Contains("[GifPanel]", Play.Do("click GifPanel OnBuyGif", "wait 1", "show"));
-        Assert.Equal(before, ids.Select(Count).ToArray());
+        Assert.Equal(before, ids.Select(id => Play.Count(id)).ToArray());
         Assert.Equal(0, MsgSaveManager.getInt(MsgSaveTag.bHasBoughtRwdLibao) + MsgSaveManager.getInt(MsgSaveTag.bHasRole3));
     }
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +6,7 @@ public class RolesTests
     // A new player whose save holds these "key<TAB>value" lines, on the roles screen.
     static string Roles(string prefs = "")
     {
-        Play.Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Play.Folder);
-        File.WriteAllText(Path.Combine(Play.Folder, "PlayerPrefs.txt"), prefs.Replace(' ', '\t').Replace(';', '\n'));
-        Play.Start();
+        Play.NewPlayer(prefs.Replace(' ', '\t').Replace(';', '\n'));
         return Play.Do("click MainPanel StartGame", "wait 2", "show");
     }
 

@@ -11,7 +11,6 @@ public class RunTests
         return Play.Do(new[] { "click MainPanel StartGame", "wait 2", "click RolesPanel OnClickStartGame", "wait 3", "open GameRunPanel" }.Concat(more).ToArray());
     }
 
-    static int Count(ItemID id) { return ItemManager.instance.GetItem(id).Count; }
 
     [Fact]
     public void HudFollowsTheRoundAndSavesAFinishedTask()
@@ -38,14 +37,14 @@ public class RunTests
         StartRun();
         ItemManager.instance.AddItem(ItemID.Magnet, 2);
         Play.Do("click GameRunPanel OnClickMagnet", "click GameRunPanel OnClickMagnet");
-        Assert.Equal(1, Count(ItemID.Magnet));   // the second press falls in the magnet's time
+        Assert.Equal(1, Play.Count(ItemID.Magnet));   // the second press falls in the magnet's time
         Assert.Contains("[BuyDiamondAlertView]", Play.Do("click GameRunPanel OnClickShield", "click NoticeLogoUI OnConfirm", "show"));
         Play.Do("click BuyDiamondAlertView OKButtonClick", "click PayConfirmDialog OnConfirm");
-        Assert.Equal(0, Count(ItemID.Shield));
+        Assert.Equal(0, Play.Count(ItemID.Shield));
         ItemManager.instance.AddItem(ItemID.Diamond, 10);
         Play.Do("click GameRunPanel OnClickShield", "click NoticeLogoUI OnConfirm");
-        Assert.Equal(1, Count(ItemID.Shield));   // two bought, one in use
-        Assert.Equal(0, Count(ItemID.Diamond));
+        Assert.Equal(1, Play.Count(ItemID.Shield));   // two bought, one in use
+        Assert.Equal(0, Play.Count(ItemID.Diamond));
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("[LevelModelResultTipPanel]", Play.Do("click GameRunPanel OnClickSkill", "show"));   // no pet: the pet is offered
     }
@@ -57,7 +56,7 @@ public class RunTests
     {
         StartRun("click DataController AddPlayerSingleRoundCurrency Coin 30", open);
         Play.Do(leave, "wait 3");
-        Assert.Equal(30, Count(ItemID.Coin));
+        Assert.Equal(30, Play.Count(ItemID.Coin));
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -78,9 +77,9 @@ public class RunTests
     {
         StartRun();
         Assert.Contains("[GameRunPanel]", Play.Do("key K", "click ResurrectPanel OnResurrection", "show"));
-        Assert.Equal(10, Count(ItemID.Diamond));
+        Assert.Equal(10, Play.Count(ItemID.Diamond));
         Play.Do("key K", "click ResurrectPanel OnResurrection");
-        Assert.Equal(0, Count(ItemID.Diamond));
+        Assert.Equal(0, Play.Count(ItemID.Diamond));
         string shown = Play.Do("key K", "click ResurrectPanel OnResurrection", "click PayConfirmDialog OnConfirm", "show");
         Assert.Contains("[ResurrectPanel]", shown);
         Assert.DoesNotContain("[GameRunPanel]", shown);
@@ -93,8 +92,8 @@ public class RunTests
         StartRun("key K", "click ResurrectPanel OnResurrection", "key K");
         ItemManager.instance.AddItem(ItemID.FuHuo, 1);
         Play.Do("click ResurrectPanel OnResurrection");
-        Assert.Equal(0, Count(ItemID.FuHuo));
-        Assert.Equal(10, Count(ItemID.Diamond));
+        Assert.Equal(0, Play.Count(ItemID.FuHuo));
+        Assert.Equal(10, Play.Count(ItemID.Diamond));
     }
 
     [Fact]
@@ -115,8 +114,8 @@ public class RunTests
         RankManager.instance.GetGameRank(() => { });
         Assert.Equal("550", RankManager.instance.mUserInfo.score);
         Play.Do("click GameOverPanel OnClickAgain", "wait 3");
-        Assert.Equal(310, Count(ItemID.Coin));
-        Assert.Equal(1, Count(ItemID.Debris_Iceman) + Count(ItemID.Debris_Passerby));
+        Assert.Equal(310, Play.Count(ItemID.Coin));
+        Assert.Equal(1, Play.Count(ItemID.Debris_Iceman) + Play.Count(ItemID.Debris_Passerby));
         Assert.Equal(1, Enumerable.Range(201, 4).Sum(id => ItemManager.instance.GetItem(id).Count));
         Assert.Equal("Menu", Application.loadedLevelName);
     }
@@ -171,7 +170,7 @@ public class RunTests
     public void APropFromARandomMissionIsThatProp()
     {
         StartRun(Enumerable.Repeat(new[] { "click GameRunPanel ShowRandomMissionAward PropItem", "wait 4" }, 4).SelectMany(x => x).ToArray());
-        Assert.Equal(4, Count(ItemID.Magnet) + Count(ItemID.Shield) + Count(ItemID.StartRide));
-        Assert.Equal(10, Count(ItemID.Diamond));
+        Assert.Equal(4, Play.Count(ItemID.Magnet) + Play.Count(ItemID.Shield) + Play.Count(ItemID.StartRide));
+        Assert.Equal(10, Play.Count(ItemID.Diamond));
     }
 }

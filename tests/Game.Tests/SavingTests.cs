@@ -75,12 +75,7 @@ public class SavingTests
         List<RoleAttr> roles = null;
         FileUtil.loadConfig("roleAttrs", ref roles);
         FileUtil.writeConfigToFile("roleAttrs", roles);
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Play.Do("menu Testing Read2"); }
-        finally { Console.SetOut(old); }
-        Assert.Contains("result : True__" + roles.Count, log.ToString());
+        Assert.Contains("result : True__" + roles.Count, Play.Logged("menu Testing Read2"));
     }
 
     [Fact]

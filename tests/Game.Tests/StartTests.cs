@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +6,6 @@ public class StartTests
 {
     static MainUI Menu => UIManager.instance.GetPanel("MainPanel").GetComponent<MainUI>();
 
-    // What the commands print, together with the log lines they cause.
-    static string Logged(params string[] lines)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { return Play.Do(lines) + log; }
-        finally { Console.SetOut(old); }
-    }
 
     [Fact]
     public void BootShowsTheMenuWithTheModelsOnTheBoatAndGivesTheFirstDiamondsOnce()
@@ -131,7 +121,7 @@ public class StartTests
     public void PlatformButtonsReachTheirSdk(string button, string line)
     {
         Play.NewPlayer();
-        Assert.Contains(line, Logged("click MainPanel " + button));
+        Assert.Contains(line, Play.Logged("click MainPanel " + button));
     }
 
     [Fact]
@@ -146,7 +136,7 @@ public class StartTests
     public void StartGameLeavesTheMenuForTheRolesScreen()
     {
         Play.NewPlayer();
-        string shown = Logged("click GifPanel OnBuyGif", "click MainPanel StartGame", "wait 2", "show");
+        string shown = Play.Logged("click GifPanel OnBuyGif", "click MainPanel StartGame", "wait 2", "show");
         Assert.DoesNotContain("[MainPanel]", shown);
         Assert.Contains("[RolesPanel]", shown);
         Assert.DoesNotContain("[Exception]", shown);

@@ -4,7 +4,6 @@ using Xunit;
 public class VipTests
 {
     static int Tier => VipManager.instance.getVipLevel();
-    static int Count(ItemID id) { return ItemManager.instance.GetItem(id).Count; }
     static string Sprite(Transform button, string path) { return button.Find(path).GetComponent<UISprite>().spriteName; }
 
     // Buys the next tier this many times through the purchase panel, billing set to pay.
@@ -43,10 +42,10 @@ public class VipTests
         Play.Do("click VIPPurchasePanel OnClickCloseButton", "click VIPShowPanel OnClickClose");
         Buy(1);
         Play.Do("click MainPanel OnClickVIP", "click VIPShowPanel OnClickGetRewardOnly", "wait 1");
-        Assert.Equal(1000, Count(ItemID.Coin));
-        Assert.Equal(1, Count(ItemID.Magnet));
+        Assert.Equal(1000, Play.Count(ItemID.Coin));
+        Assert.Equal(1, Play.Count(ItemID.Magnet));
         Assert.Contains("[tip] 今日的VIP奖励已经领取过了！", Play.Do("click VIPShowPanel OnClickGetReward", "show"));
-        Assert.Equal(1000, Count(ItemID.Coin));
+        Assert.Equal(1000, Play.Count(ItemID.Coin));
         Assert.Equal(1, PlayerUtils.GetInt("VIP_Prefix" + VipHelp.getToday().Ticks));
     }
 
@@ -65,7 +64,7 @@ public class VipTests
         Assert.Contains("[tip] 恭喜你已经升级为：白银贵宾!", shown);
         Assert.Equal(1, Tier);
         Assert.Equal(VipHelp.getToday().Ticks.ToString(), PlayerUtils.GetString("Create_Vip_Time"));
-        Assert.Equal(1000, Count(ItemID.Coin));   // the open panel gives the new tier's gift of the day
+        Assert.Equal(1000, Play.Count(ItemID.Coin));   // the open panel gives the new tier's gift of the day
         Buy(1);
         Assert.Equal(2, PaymentManager.instance.getNearChargeItemContent().nums);   // the tier asked for
         Assert.Equal(2, Tier);
@@ -104,7 +103,7 @@ public class VipTests
         RankManager.instance.GetGameRank(() => { });
         Assert.Equal("550", RankManager.instance.mUserInfo.score);
         Play.Do("click GameOverPanel OnClickAgain", "wait 3");
-        Assert.Equal(110, Count(ItemID.Coin));
+        Assert.Equal(110, Play.Count(ItemID.Coin));
     }
 
     [Fact]
@@ -115,11 +114,11 @@ public class VipTests
         LTUIInterface.instance.gameModel = GameModel.LevelModel;
         Play.Do("click RolesPanel OnClickStartGame", "wait 2", "click Item0 OnClickButton 1", "click ModelLevelShowPanel clickEnterGameButton", "wait 3",
             "open ModelLevelGamePanel", "click DataController GameTimeOver 1100", "wait 2");
-        int coins = Count(ItemID.Coin);
+        int coins = Play.Count(ItemID.Coin);
         Assert.Contains("[VIPPurchasePanel]", Play.Do("click ModelLevelResultPanel OnClickGetVIPReward", "show"));
-        Assert.Equal(coins, Count(ItemID.Coin));
+        Assert.Equal(coins, Play.Count(ItemID.Coin));
         Buy(1);
         Play.Do("click ModelLevelResultPanel OnClickGetVIPReward", "click ModelLevelResultPanel OnClickGetVIPReward", "wait 1", "click ModelLevelResultPanel showInitPanel");
-        Assert.Equal(coins + 500, Count(ItemID.Coin));
+        Assert.Equal(coins + 500, Play.Count(ItemID.Coin));
     }
 }
