@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -48,12 +49,20 @@ public static class Commands
             case "type": Type(w[1], w[2], string.Join(" ", w.Skip(3))); break;
             case "menu": Menu(w[1], w[2], w.Skip(3).ToArray()); break;
             case "open": UIManager.instance.ShowPanel(w[1]); break;
+            case "run": Run(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
-            case "wait": Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return "";
+            case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); return "";
             default: return "unknown command: " + w[0] + "\n";
         }
         Engine.Frame();
         return output;
+    }
+
+    /// <summary>What the run scene does while the player runs: the round's distance and score grow.</summary>
+    static void Run(float metres, float points)
+    {
+        DynamicData.RunDistance += metres;
+        DynamicData.RunScore += points;
     }
 
     /// <summary>Each active panel under the UI root and each alert tip, with its active labels.</summary>

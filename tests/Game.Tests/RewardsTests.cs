@@ -166,9 +166,11 @@ public class RewardsTests
     public void RankListsTheReportedScoresAfterTheNicknameIsSet()
     {
         Play.NewPlayer();
-        RankManager.instance.HandlePlayerScoreOnGameOver(300);
-        RankManager.instance.HandlePlayerScoreOnGameOver(900);
-        Assert.Contains("[UpdateNicknamePanel]", Adventure("click PKBossPanel OnClickViewAwardRank", "show"));
+        Roles();
+        foreach (string run in new[] { "run 100 900", "run 100 300" })
+            Play.Do("click RolesPanel OnClickStartGame", "wait 3", "open GameRunPanel", run, "key K", "click ResurrectPanel OnClose", "click GameOverPanel OnClickAgain", "wait 3");
+        Assert.Equal(900, MsgSaveManager.getInt(MsgSaveTag.nScoreHistoryMax));
+        Assert.Contains("[UpdateNicknamePanel]", Play.Do("click RolesPanel OnClickAdventure", "wait 1", "click PKBossPanel OnClickViewAwardRank", "show"));
         Assert.Contains("[tip] 昵称不能为空", Play.Do("click UpdateNicknamePanel OnConfirm", "show"));
         string shown = Play.Do("click UpdateNicknamePanel OnEditor", "type UpdateNicknamePanel inputText Xiaoming", "click UpdateNicknamePanel OnConfirm", "show");
         Assert.DoesNotContain("[UpdateNicknamePanel]", shown);

@@ -17,9 +17,8 @@ public class RunTests
     {
         StartRun();
         LTUIInterface.instance.AcquriedToyCardDistance = 100;
-        DynamicData.RunDistance = 600;
         NormalTask.instance.curDuckCount = 20;
-        string shown = Play.Do("click DataController AddPlayerSingleRoundCurrency Coin 150", "click DataController OnPlayerHurt 0",
+        string shown = Play.Do("run 600 0", "click DataController AddPlayerSingleRoundCurrency Coin 150", "click DataController OnPlayerHurt 0",
             "click GameRunPanel ShowRandomMissionAward TresureBox", "click GameRunPanel PlayBingGanAni 1_12_50", "wait 4", "show");
         Assert.Contains("currentCoin: 150", shown);
         Assert.Contains("bxNumLabel: 1", shown);
@@ -102,9 +101,7 @@ public class RunTests
         StartRun();
         ItemManager.instance.UpgradeItemTo(ItemID.nimakeniba, 3);   // 10% more coins and score
         LTUIInterface.instance.AcquriedToyCardDistance = 100;
-        DynamicData.RunDistance = 600;
-        DynamicData.RunScore = 500;
-        string shown = Play.Do("click DataController AddPlayerSingleRoundCurrency Coin 100", "click GameRunPanel ShowRandomMissionAward TresureBox",
+        string shown = Play.Do("run 600 500", "click DataController AddPlayerSingleRoundCurrency Coin 100", "click GameRunPanel ShowRandomMissionAward TresureBox",
             "key K", "click ResurrectPanel OnClose", "wait 1", "show");
         Assert.Contains("GoldNumLabel: 100", shown);
         Assert.Contains("GoldAddLabel: +10", shown);
@@ -125,8 +122,7 @@ public class RunTests
     {
         StartRun();
         MsgSaveManager.save(MsgSaveTag.nScoreHistoryMax, 900);
-        DynamicData.RunScore = 500;
-        Play.Do("key K", "click ResurrectPanel OnClose");
+        Play.Do("run 0 500", "key K", "click ResurrectPanel OnClose");
         Assert.Equal(900, MsgSaveManager.getInt(MsgSaveTag.nScoreHistoryMax));
     }
 

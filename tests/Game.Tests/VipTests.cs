@@ -95,8 +95,7 @@ public class VipTests
         Buy(1);
         Play.Do("click MainPanel StartGame", "wait 2", "click RolesPanel OnClickStartGame", "wait 3", "open GameRunPanel");
         ItemManager.instance.AddItem(ItemID.Magnet, 1);
-        DynamicData.RunScore = 500;
-        string shown = Play.Do("click DataController AddPlayerSingleRoundCurrency Coin 100", "click GameRunPanel OnClickMagnet",
+        string shown = Play.Do("run 0 500", "click DataController AddPlayerSingleRoundCurrency Coin 100", "click GameRunPanel OnClickMagnet",
             "key K", "click ResurrectPanel OnClose", "wait 1", "show");
         Assert.Contains("GoldAddLabel: +10", shown);
         Assert.Equal(11f, PropManger.items.Find(p => p.type == PropType.Magnet).cdTime, 3);
