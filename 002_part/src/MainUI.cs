@@ -291,9 +291,10 @@ public class MainUI : MonoBehaviour
 
         SDKManager.instance.sdkInstance.ShowInitBanner(false);
 
-        // Mode is fixed to 1, so only the matching switch case applies, and START_SCENE_MODEL is
-        // then overwritten with the mode value itself.
-        int Index = 1;
+        // The clicked start button's name is its mode (GameModel); with no button, or a name that is
+        // no number, a normal run (1). START_SCENE_MODEL is then overwritten with the mode value itself.
+        int Index;
+        if (ob == null || !int.TryParse(ob.name, out Index)) Index = 1;
         
         Debug.Log(Index);
 

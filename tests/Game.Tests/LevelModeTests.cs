@@ -5,13 +5,10 @@ using Xunit;
 
 public class LevelModeTests
 {
-    // The roles screen in level mode shows the level list. No file sets the mode (MainUI.StartGame
-    // fixes the normal one): the test sets it as the mode's missing entry would.
+    // The main menu's start button named 2 (GameModel.LevelModel): the roles screen's start shows the level list.
     static string Roles()
     {
-        Play.Do("click MainPanel StartGame", "wait 3");
-        LTUIInterface.instance.gameModel = GameModel.LevelModel;
-        return Play.Do("click RolesPanel OnClickStartGame", "wait 2", "show");
+        return Play.Do("click MainPanel StartGame 2", "wait 3", "click RolesPanel OnClickStartGame", "wait 2", "show");
     }
 
     // A new player, with saved level progress ("id,open,stars,best" a level) when given.
@@ -145,6 +142,7 @@ public class LevelModeTests
         string revived = Play.Do("click ModelLevelChanllegeFailedPanel OnClickContinue", "show");
         Assert.DoesNotContain("[ModelLevelChanllegeFailedPanel]", revived);
         Assert.Contains("[ModelLevelGamePanel]", revived);
+        Assert.DoesNotContain("[GameRunPanel]", revived);
         Play.Do("click DataController GameDead 600");
         Assert.Contains("[UpgradePanel]", Play.Do("click ModelLevelChanllegeFailedPanel OnClickUpdateButton", "show"));
         Assert.Contains("[ModelLevelResultPanel]", Play.Do("click ModelLevelChanllegeFailedPanel OnCloseFailedPanelAndShowResult", "show"));

@@ -109,9 +109,7 @@ public class VipTests
     public void TheLevelResultGivesTheTiersRewardOnceOrOffersTheNextTier()
     {
         Play.NewPlayer();
-        Play.Do("click MainPanel StartGame", "wait 3");
-        LTUIInterface.instance.gameModel = GameModel.LevelModel;
-        Play.Do("click RolesPanel OnClickStartGame", "wait 2", "click Item0 OnClickButton 1", "click ModelLevelShowPanel clickEnterGameButton", "wait 3",
+        Play.Do("click MainPanel StartGame 2", "wait 3", "click RolesPanel OnClickStartGame", "wait 2", "click Item0 OnClickButton 1", "click ModelLevelShowPanel clickEnterGameButton", "wait 3",
             "open ModelLevelGamePanel", "click DataController GameTimeOver 1100", "wait 2");
         int coins = Play.Count(ItemID.Coin);
         Assert.Contains("[VIPPurchasePanel]", Play.Do("click ModelLevelResultPanel OnClickGetVIPReward", "show"));
