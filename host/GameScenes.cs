@@ -128,15 +128,15 @@ public static class GameScenes
         // Panels that have no line above have no prefab: ShowPanel of them changes nothing.
         Resources.PlaceholderFor = path => !path.StartsWith(UIManager.UIPrefabPath);
         // A prefab can't point into the menu scene: RolesUI finds "Start" itself.
-        UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + RolesUI.Name).GetComponent<RolesUI>().sceneCtrl.gameObject);
+        UnityEngine.Object.DestroyImmediate(Prefab<RolesUI>(RolesUI.Name).sceneCtrl.gameObject);
         // Nor can MainUI's: its placeholder would stand a second boat with models in the menu panel.
-        UnityEngine.Object.DestroyImmediate(Resources.Load<GameObject>(UIManager.UIPrefabPath + PanelNames.MainPanel).GetComponent<MainUI>().sceneCtrl.gameObject);
+        UnityEngine.Object.DestroyImmediate(Prefab<MainUI>(PanelNames.MainPanel).sceneCtrl.gameObject);
         // The VIP panel's tier buttons stand where its Awake expects them: OnClickVIPLabel tells them apart by position.
-        UI_VIPShowPanel vip = Resources.Load<GameObject>(UIManager.UIPrefabPath + UI_VIPShowPanel.Name).GetComponent<UI_VIPShowPanel>();
+        UI_VIPShowPanel vip = Prefab<UI_VIPShowPanel>(UI_VIPShowPanel.Name);
         vip.leftButton.localPosition = new Vector3(-135f, 345f, 0);
         vip.rightButton.localPosition = new Vector3(145f, 330f, 0);
         // TurnCard's prefab lists its six cards (a list, which placeholders leave empty); card 5 is the VIP card. Its reward dialogs start hidden.
-        TurnCard turnCard = Resources.Load<GameObject>(UIManager.UIPrefabPath + TurnCard.Name).GetComponent<TurnCard>();
+        TurnCard turnCard = Prefab<TurnCard>(TurnCard.Name);
         turnCard.DialogRwdOne.SetActive(false);
         turnCard.DialogRwdAll.SetActive(false);
         turnCard.ArrCardItemObj = new List<GameObject>();
@@ -146,11 +146,47 @@ public static class GameScenes
             card.GetComponent<TurnCardItem>().index = i;
             turnCard.ArrCardItemObj.Add(card.gameObject);
         }
+        // The joins that the prefabs make in the inspector: a tween, off until the code plays it, calls a method of its panel when it ends.
+        TipTextUI tip = Prefab<TipTextUI>(TipTextUI.Name);
+        OnFinished(tip.labelTextUp.GetComponent<TweenPosition>(), tip, "CheckList");
+        OnFinished(tip.labelTextDown.GetComponent<TweenPosition>(), tip, "CheckList");
+        PKBossFailUI bossFailed = Prefab<PKBossFailUI>(PKBossFailUI.Name);
+        OnFinished(bossFailed.GetComponent<TweenScale>(), bossFailed, "onFinishBreathe");
+        NormalTask task = Prefab<NormalTask>(PanelNames.GameRun);
+        TweenPosition[] finishTarget = task.finishTarget.GetComponents<TweenPosition>();
+        OnFinished(finishTarget[0], task, "FinishTargetTweenPos");
+        OnFinished(finishTarget[1], task, "AfterTargetTweenPos");
+        OnFinished(task.coinTweenPostion, task, "AfterCoinTweenPostion");
+        OnFinished(task.coinTweenScale, task, "AfterCoinTweenScale");
+        // The task's target panel moves in as it shows, waits, shrinks, and its icon moves to the bar.
+        task.targetPanel.GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(task, "TargetTweenPos"));
+        OnFinished(task.frameScale, task, "PlayPositionMove");
+        OnFinished(task.typeSprite.GetComponent<TweenPosition>(), task, "AfterTypeSpriteTPos");
+        // A new best score's texts slide in one after the other from the fourth, then its reward button.
+        GameOverUI gameOver = Prefab<GameOverUI>(PanelNames.GameOver);
+        OnFinished(gameOver.scaleMoveTxt4, gameOver, "playAnimText3");
+        OnFinished(gameOver.scaleMoveTxt3, gameOver, "playAnimText2");
+        OnFinished(gameOver.scaleMoveTxt2, gameOver, "playAnimText1");
+        OnFinished(gameOver.scaleMoveTxt1, gameOver, "playAnimBttn");
+        // The level's goal slides in and out, then waits off screen; a reward that flies to the icon is removed.
+        UI_ModelLevelGamePanel level = Prefab<UI_ModelLevelGamePanel>(UI_ModelLevelGamePanel.Name);
+        TweenPosition[] goal = level.target.GetComponents<TweenPosition>();
+        OnFinished(goal[0], level, "PlayTargetTweenPart2");
+        OnFinished(goal[1], level, "ResetTargetTween");
+        OnFinished(level.getRewardInGameItem.GetComponent<TweenPosition>(), level, "GetRewardTweenFinish", level.getRewardInGameItem.gameObject);
         Application.RegisterScene(0, "Boot", BootScene);
         Application.RegisterScene(1, GameConfig.MainSceneName, MenuScene);
         // The run scenes hold none of this code; only their camera, which the run's panels look through.
         for (int i = 2; i <= 5; i++) Application.RegisterScene(i, "Game" + i, () => Engine.SceneObject("Camera", typeof(Camera)));
         Engine.LoadScene(0);
+    }
+
+    static T Prefab<T>(string panel) { return Resources.Load<GameObject>(UIManager.UIPrefabPath + panel).GetComponent<T>(); }
+
+    static void OnFinished(UITweener tween, MonoBehaviour target, string method, UnityEngine.Object parameter = null)
+    {
+        tween.enabled = false;
+        tween.onFinished.Add(new EventDelegate(target, method, parameter));
     }
 
     static void BootScene()

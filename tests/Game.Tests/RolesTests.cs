@@ -138,7 +138,7 @@ public class RolesTests
     public void BossStartAfterTheTutorialPlaysTheGuideSpeech()
     {
         Roles("IsTutorial 0");
-        Play.Do("click RolesPanel StartBossGame", "wait 1", "click TipTextFlyPannel OnFinish");
+        Play.Do("click RolesPanel StartBossGame", "wait 3.5");   // the count tip stays 1.5 s after its 0.5 s wait and leaves in 1 s
         Assert.Contains("[DialogBoxPanel]\n  boxContent: 哈哈哈，我是不会被打败的！", Play.Do("show"));
         Assert.True(RolesUI.instance.isPKBossGuiding());
         Assert.Contains("boxContent: 别得意太早啦！", Play.Do("wait 10", "show"));

@@ -25,7 +25,7 @@ public class RunTests
         Assert.Equal(200, LTUIInterface.instance.GetPlayerSingleRoundCurrency());
         Assert.Equal("xr_kongxin", GameRunUI.instance.Hearts.FindChild("heart1").GetComponent<UISprite>().spriteName);
         Assert.Equal(1, GameRunUI.instance.getCardNumAll());
-        Play.Do("click GameRunPanel FinishTask", "click GameRunPanel FinishTargetTweenPos");
+        Play.Do("click GameRunPanel FinishTask", "wait 2");
         Assert.True(NormalTask.instance.getTaskDoneRate() >= 100);
         Assert.NotEqual("", MsgSaveManager.getString(MsgSaveTag.sCompleteTaskNumers));
     }
@@ -136,7 +136,7 @@ public class RunTests
         Assert.Equal("Game4", Application.loadedLevelName);
         Assert.Equal(4, MsgSaveManager.getInt(MsgSaveTag.nPKBossJackRemain));
         string shown = Play.Do("open PKBossFailedPanel", "click PKBossFailedPanel Show 1 0", "click PKBossFailedPanel OnClickReturn",
-            "click PKBossFailedPanel onFinishBreathe", "show");
+            "wait 2", "show");
         Assert.Contains("确定返回", shown);
         Play.Do("click PKBossFailedPanel OnClickReturn", "wait 3", "click RolesPanel OnClickAdventure", "click PKBossPanel OnClickChaseRun", "wait 3");
         Assert.Equal(GameModel.ChaseModel, LTUIInterface.instance.gameModel);
@@ -149,9 +149,9 @@ public class RunTests
         StartRun();
         TipTextUI.Show("a");
         TipTextUI.Show("b");
-        Assert.Contains("labelTextUp: a", Play.Do("wait 1", "show"));
-        Assert.Contains("labelTextUp: b", Play.Do("click TipTextFlyPannel CheckList", "wait 1", "show"));
-        Assert.DoesNotContain("[TipTextFlyPannel]", Play.Do("click TipTextFlyPannel CheckList", "show"));
+        Assert.Contains("labelTextUp: a", Play.Do("wait 1", "show"));   // each stays 1.5 s and leaves in 1 s
+        Assert.Contains("labelTextUp: b", Play.Do("wait 2", "show"));
+        Assert.DoesNotContain("[TipTextFlyPannel]", Play.Do("wait 2.5", "show"));
         Play.Do("click DataController CreateClickItem 0,0,10 0 3", "click DataController CreateClickItem 0,0,10 1 3", "click DataController TapClickItem 0");
         Assert.Single(ClickItemManager.clickItems);
         Play.Do("wait 4");
