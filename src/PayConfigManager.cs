@@ -18,6 +18,13 @@ public class PayConfigManager
 {
     private static Dictionary<int, PayConfigItem> configs = new Dictionary<int, PayConfigItem>();
 
+    // The editor's default pay config (Testing.CreateDefaultPayConfig): a plain template of three default items.
+    public PayConfigManager()
+    {
+        List<PayConfigItem> list = new List<PayConfigItem> { new PayConfigItem(), new PayConfigItem(), new PayConfigItem() };
+        FileUtil.writeConfigToFile("tmp_pay_config", list, false);
+    }
+
     public static void Initialize()
     {
         List<PayConfigItem> list = new List<PayConfigItem>();

@@ -20,7 +20,7 @@ public class DriverAttribute
 	{
 		get
 		{
-			return ItemManager.instance.GetItem (m_itemId).Level;
+			return Mathf.Clamp(ItemManager.instance.GetItem (m_itemId).Level, 1, m_maxLevel);
 		}
 		set
 		{

@@ -64,19 +64,19 @@ public class LoadingGameUI : MonoBehaviour
         {
             loginDay = int.Parse(evda[1]);
             UIManager.instance.ShowPanel("GifPanel");
-            // Shows awardCoin[loginDay], but getLoginRwd credits awardCoin[loginDay] after
-            // incrementing loginDay, i.e. awardCoin[old loginDay].
-            GifUI.instance.showByType(LibaoType.dayLibao, null, awardCoin[loginDay]);
+            // Shows awardCoin[loginDay], what getLoginRwd credits after incrementing loginDay,
+            // i.e. awardCoin[old loginDay]; from the 7th day on, awardCoin[6].
+            GifUI.instance.showByType(LibaoType.dayLibao, null, awardCoin[Mathf.Min(loginDay, 6)]);
         }
     }
     public static void getLoginRwd()
     {
         int[] awardCoin = new int[] { 100, 200, 400, 600, 800, 1000, 2000 };
-        // The streak is capped at 6, so 1000 coins (index 5) is the largest amount this method can
+        // The streak is capped at 7, so 2000 coins (index 6) is the largest amount this method can
         // credit. For a stored streak of 2, loginDay becomes 3 and 400 coins are credited.
         loginDay++;
-        if (loginDay > 6)
-            loginDay = 6;
+        if (loginDay > 7)
+            loginDay = 7;
         // Saves today's day with claimed = 1, so ShowLoginDay and showEverydayRwd skip the reward
         // until the day number changes.
         PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.Day + "_" + loginDay + "_1"));

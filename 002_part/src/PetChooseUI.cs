@@ -597,8 +597,8 @@ public class PetChooseUI : MonoBehaviour
 
     public void OnClickPetLotteryWithoutLogo(int newPetID)
     {
-        // Taking the new id here makes later refreshes and purchases act on that pet.
-        petId = newPetID;
+        // The egg's item id (31-35) is taken as its 0-4 index, so later refreshes and purchases act on that pet.
+        petId = newPetID >= 31 ? newPetID - 31 : newPetID;
         int openEggPetId = this.petId < 31 ? this.petId + 31 : this.petId;
         OpenEggUI.Show(openEggPetId, 0, false);
     }

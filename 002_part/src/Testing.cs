@@ -58,7 +58,7 @@ public class Testing : MonoBehaviour {
     [ContextMenu("生成默认价格配置文件")]
     public void CreateDefaultPayConfig()
     {
-        // Only the constructor runs; whatever file it produces comes from PayConfigManager itself.
+        // The constructor writes the template tmp_pay_config, as the role templates below are written.
         PayConfigManager manager = new PayConfigManager();
     }
 

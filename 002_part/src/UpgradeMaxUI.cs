@@ -40,18 +40,6 @@ public class UpgradeMaxUI : MonoBehaviour
     {
         instance = this;
         GameEventDispatcher.addListener("ItemUpgradeEvent", OnRoleUpgradeEvent);
-        // Runs before Show has set roleId, so the attributes come from role 0; attr5 is read as
-        // "coin,prop" and needs both parts.
-        RoleAttr _attr = RoleManager.instance.getRoleAttr(roleId);
-        string attr5 = _attr.attr5;
-        maxCoinAttrLabel.text = "";
-        maxPropAttrLabel.text = "";
-        if (!attr5.Equals(""))
-        {
-            string[] attrs = attr5.Split(',');
-            maxCoinAttrLabel.text = attrs[0];
-            maxPropAttrLabel.text = attrs[1];
-        }
         UpgradeMaxPriceLabel.text = (GameSrvCtl.is_1_5_open()) ? "12元" : "";
     }
 
@@ -71,6 +59,17 @@ public class UpgradeMaxUI : MonoBehaviour
     /// </summary>
     void Flush()
     {
+        // Read once Show has set roleId; attr5 is read as "coin,prop" and needs both parts.
+        RoleAttr _attr = RoleManager.instance.getRoleAttr(roleId);
+        string attr5 = _attr.attr5;
+        maxCoinAttrLabel.text = "";
+        maxPropAttrLabel.text = "";
+        if (!attr5.Equals(""))
+        {
+            string[] attrs = attr5.Split(',');
+            maxCoinAttrLabel.text = attrs[0];
+            maxPropAttrLabel.text = attrs[1];
+        }
         if (playerModel != null) Destroy(playerModel);
         playerModel = RoleManager.instance.getRoleModel(roleId);
         playerModel.SendMessage("createSkateBoard", LTUIInterface.instance.GetRoleMaxLevel(), SendMessageOptions.DontRequireReceiver);

@@ -101,6 +101,16 @@ public class BoardsTests
         Assert.Equal(0, Play.Count(1));
     }
 
+    // Driver 930's item level 0 (a new player) shows as level 1, the board's level 7 as the top level 5.
+    [Theory]
+    [InlineData(0, "冷却时间7")]
+    [InlineData(7, "冷却时间11")]
+    public void DriverPanelShowsItsItemLevelWithinItsRange(int level, string skill)
+    {
+        Play.NewPlayer("item_level_930\t" + level + "\n");
+        Assert.Contains(skill, Play.Do("open RiderLevelUpPanel", "show"));
+    }
+
     [Theory]
     [InlineData(152, "OnUpgradeClick", 3)]
     [InlineData(155, "OnUpgradeToMaxClick", 5)]

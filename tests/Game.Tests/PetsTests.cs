@@ -77,6 +77,17 @@ public class PetsTests
     }
 
     [Fact]
+    public void GoOnOpensTheOfferedEggForItsFragments()
+    {
+        AtPets();
+        ItemManager.instance.AddItem(1041, 10);
+        ItemManager.instance.AddItem(1042, 10);
+        Play.Do("click PetChoosePanel OnClickNext", "click PetChoosePanel OnClickPetLottery", "click OpenEggPanel OnClickOpen", "wait 1",
+            "click PetExchangeOKPanel OnClickGoOn", "click OpenEggPanel OnClickOpen", "wait 1");
+        Assert.Equal(1, Play.Count(33));
+    }
+
+    [Fact]
     public void AtlasShowsEveryPetOwnedOrAsAnEgg()
     {
         AtPets();

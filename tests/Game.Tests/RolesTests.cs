@@ -96,6 +96,14 @@ public class RolesTests
     }
 
     [Fact]
+    public void MaxLevelPanelShowsTheRolesOwnTopBonuses()
+    {
+        Roles("item_count_101 1;item_level_101 1");
+        Assert.Contains("maxCoinAttrLabel: 金币加成+25%", Play.Do("click RolesPanel OnClickNextRole", "click RolesPanel OnClickUpgrade",
+            "click UpgradePanel OnClickViewMaxInfo", "show"));
+    }
+
+    [Fact]
     public void MaxLevelInOneStepIsBoughtThroughBilling()
     {
         Roles();

@@ -62,6 +62,19 @@ public class StartTests
     }
 
     [Fact]
+    public void DailyGiftFromTheSeventhDayPaysTheShown2000()
+    {
+        Play.NewPlayer();
+        PlayerPrefs.SetString("loginDay", MD5Code.Encode("-1_6_1"));
+        Play.Start();
+        Assert.Contains("labelDayValue: 2000", Play.Do("show"));
+        Assert.Contains("labelCoin: 2000", Play.Do("click GifPanel OnBuyGif", "show"));
+        PlayerPrefs.SetString("loginDay", MD5Code.Encode("-1_7_1"));
+        Play.Start();
+        Assert.Contains("labelCoin: 4000", Play.Do("click GifPanel OnBuyGif", "show"));
+    }
+
+    [Fact]
     public void SoundChoiceIsKeptAcrossStarts()
     {
         Play.NewPlayer();

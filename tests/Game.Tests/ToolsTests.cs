@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 public class ToolsTests
@@ -14,5 +15,14 @@ public class ToolsTests
         Assert.Equal(new[] { 930, 931, 932 }, list.ConvertAll(d => d.m_itemId));
         Play.Start();
         Assert.Equal("0", DriverManager.ShareDriverManager().GetDriverAttribute(930).m_driverName);
+    }
+
+    [Fact]
+    public void DefaultPayConfigToolWritesAPlainTemplateOfThreeItems()
+    {
+        Play.NewPlayer();
+        Play.Do("menu Testing CreateDefaultPayConfig");
+        string xml = File.ReadAllText(Path.Combine(Play.Folder, "XML", "tmp_pay_config.xml"));
+        Assert.Equal(3, xml.Split("<PayConfigItem>").Length - 1);
     }
 }
