@@ -157,10 +157,10 @@ public static class Commands
         if (type.IsEnum) return Enum.Parse(type, text, true);
         if (type == typeof(Vector3))
         {
-            float[] v = text.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            float[] v = text.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
             return new Vector3(v[0], v[1], v[2]);
         }
-        return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
     static Transform FindDeep(Transform t, string name)
