@@ -359,19 +359,22 @@ class LevelSymbolItem : MonoBehaviour
     {
         num.text = "" + message.id;
         //方块颜色
-        for (int i = 0; i < body.materials.Length; i++)
+        // materials hands out a copy, so the copy is changed and then set back.
+        Material[] mats = body.materials;
+        for (int i = 0; i < mats.Length; i++)
         {
             if (message.isOpen)
             {
-                body.materials[i] = lightBody;
+                mats[i] = lightBody;
             }
             else
             {
-                body.materials[i] = darkBody;
+                mats[i] = darkBody;
                 body.material = darkBody;
             }
 
         }
+        body.materials = mats;
 
         //已获得星星数
         if (message.starNumber > 0)

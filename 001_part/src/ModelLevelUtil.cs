@@ -53,8 +53,9 @@ public class ModelLevelUtil
 
     public static  bool Probability(int i)
     {
-        // True when i >= a roll in 0..99, so 100 always hits and 0 hits 1 time in 100.
-        return (i < new System.Random().Next(0, 100)) ? false : true;
+        // True when i >= a roll in 0..99, so 100 always hits and 0 hits 1 time in 100. The engine's
+        // one generator, so checks in quick succession roll independently.
+        return (i < UnityEngine.Random.Range(0, 100)) ? false : true;
     }
 
     private static DateTime? startTime;

@@ -117,7 +117,7 @@ class AdditionManager
             }else
                 if(isStrPercent == isPercent &&!isPercent)
             {
-                additioner += (value / 100);
+                additioner += value;
             }
             
         }
@@ -150,7 +150,7 @@ class AdditionManager
             else
                 if (isStrPercent == isPercent && !isPercent)
             {
-                additioner += (value / 100);
+                additioner += value;
             }
 
         }

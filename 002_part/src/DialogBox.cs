@@ -36,8 +36,9 @@ public class DialogBox : MonoBehaviour {
 	
 	public void ShowDialogBoxPanel(string str, EnterDirection eDir, float delay, float stay, Speakers speaker, DialogBoxCallback callback = null){
 		// Status is reset first, so an end-of-tween callback from an earlier show is ignored until
-		// the new tween starts.
+		// the new tween starts; an earlier show's pending slide-out is dropped.
 		animStatus = 0;
+		StopAllCoroutines();
 		
 		if(mTweenPos == null)
 		{

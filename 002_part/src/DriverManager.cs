@@ -50,7 +50,7 @@ public class DriverManager : MonoBehaviour
 	public void BuyDriver(int driverId)
 	{
 		var ly = GetDriverAttribute (driverId);
-		if(ItemManager.instance.GetItem(driverId).Count > 0 )
+		if(ItemManager.instance.GetItem(ly.m_itemId).Count > 0 )
 		{
 			Debug.LogError("Driver  "+ driverId +"  .count > 0");
 		}

@@ -150,8 +150,8 @@ public class DriverModelManager : MonoBehaviour {
             driverId -= 930;
         }
         string fileName = GetPetAssetBundleFileName(driverId);
-        Debug.Log(m_ServerURL + fileName+"  "+PetManager.SharedPetManager().GetPetAttribute(driverId).m_Config.m_Version);
-        m_DriverAssetFromWWW = WWW.LoadFromCacheOrDownload(m_ServerURL + fileName, PetManager.SharedPetManager().GetPetAttribute(driverId).m_Config.m_Version);
+        Debug.Log(m_ServerURL + fileName+"  "+DriverManager.ShareDriverManager().GetDriverAttribute(driverId).m_modelVersion);
+        m_DriverAssetFromWWW = WWW.LoadFromCacheOrDownload(m_ServerURL + fileName, DriverManager.ShareDriverManager().GetDriverAttribute(driverId).m_modelVersion);
 
         yield return m_DriverAssetFromWWW;
         Debug.Log(m_DriverAssetFromWWW);

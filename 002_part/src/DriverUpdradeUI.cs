@@ -95,6 +95,12 @@ public class DriverUpdradeUI : MonoBehaviour {
             itemId = ItemID.DIAMONDS;
             price = payConfig.priceInDiamond;
         }
+        else
+        {
+            // A step that costs only money: the price label shows yuan and the upgrade asks for the payment.
+            itemId = ItemID.AVATORINVALID;
+            price = (int)payConfig.priceInMoney;
+        }
 
     }
     private void InitModel()
@@ -216,7 +222,8 @@ public class DriverUpdradeUI : MonoBehaviour {
         }
         if (id > 0 || force)
         {
-            if(id == 0 && force || ItemManager.instance.UseItem(id,price))
+            // force: the money payment for the whole upgrade went through, so no coins or diamonds are spent.
+            if(force || ItemManager.instance.UseItem(id,price))
             {
                 //支付成功
                 dManager.LevelUp(driverId,4);
@@ -230,11 +237,20 @@ public class DriverUpdradeUI : MonoBehaviour {
         }
         else
         {
-            PaymentManager.instance.StartBuyItem((int)(-1), (int)id, maxLevelPayConfig.priceInLess, new CallBack_Void_BII(PayMoneyResult));
+            PaymentManager.instance.StartBuyItem((int)(-1), (int)id, maxLevelPayConfig.priceInLess, new CallBack_Void_BII(MaxLevelPayMoneyResult));
         }
     }
 
     private void MaxLevelPayResult(bool isPayOK, int cid, int num)
+    {
+        if (isPayOK)
+        {
+            UpgradeToMax(true);
+        }
+    }
+
+    // The lacking coins or diamonds were bought: the upgrade to the top level is tried again and spends them.
+    private void MaxLevelPayMoneyResult(bool isPayOK, int cid, int num)
     {
         if (isPayOK)
         {

@@ -916,6 +916,7 @@ public class GameRunUI : MonoBehaviour
             {
                 itemArr[i].Hide();
                 itemArr.RemoveAt(i);
+                i--;
             }
         }
         UpdateArrow();

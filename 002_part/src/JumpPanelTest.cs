@@ -66,7 +66,7 @@ public class JumpPanelTest : MonoBehaviour {
 		if(method!=null){
 			order+=",\"method\":\""+method+"\"";
 			if(paragma!=null)
-				order+=",\"param\":\"{\"roleId\":102}\"";
+				order+=",\"param\":\"{\\\"roleId\\\":102}\"";
 		}
 		order+="}";
 		

@@ -1566,13 +1566,13 @@ public class LTUIInterface : MonoBehaviour
         {
             // When no pet is on the boat, only the selected role, the pet collection and the role
             // unlocks decide; otherwise the on-boat pet must also reach evolution level 5.
-            return ItemManager.instance.GetItem(LTUIInterface.instance.GetSelectedRoleId()).Level >= 5 && 
+            return GetRoleLevel(LTUIInterface.instance.GetSelectedRoleId()) >= 5 && 
                 PetManager.SharedPetManager().IsAllPetGot()
                 && LTUIInterface.instance.IsAllRoleUnlock();
         }
         else
         {
-            return ItemManager.instance.GetItem(LTUIInterface.instance.GetSelectedRoleId()).Level >= 5 && 
+            return GetRoleLevel(LTUIInterface.instance.GetSelectedRoleId()) >= 5 && 
                 PetManager.SharedPetManager().IsAllPetGot()
                 && LTUIInterface.instance.IsAllRoleUnlock() && PetManager.SharedPetManager().GetPetAttribute(PetManager.SharedPetManager().m_OnBoatPetId).m_EvoLevel >= 5;
         }

@@ -27,12 +27,13 @@ public class UIManager : MonoBehaviour {
 		// The last instance to wake wins; it survives scene loads together with the alert layer.
 		instance = this;
         showUIList = new List<GameObject>();
+        // Made here, not in Start, so another object's Start may already show or get a panel.
+        PanelsPool = new Dictionary<string, GameObject>();
         DontDestroyOnLoad(gameObject);
         DontDestroyOnLoad(AlertTipPanel);
 	}
     void Start()
     {
-        PanelsPool = new Dictionary<string, GameObject>();
     }
 	// Update is called once per frame
 	void Update () {

@@ -102,8 +102,8 @@ public class LevelModelInterface : ModelLevelInterface{
 	
 	public void OnPayResult(int requestCode, int resultCode, int chargeId, bool alreadyAddToUserData)
 	{
-		// Only codes 230 to 250 reach the caller's callback, but the callback is dropped and the
-		// handler unsubscribed for any result.
+		// Only codes 230 to 250 reach the caller's callback; only such a result ends the wait, so a
+		// result for another request leaves the callback and the handler in place.
 		if (requestCode >= PayCodes.PAY_GAME_LEVEL_MODULES && requestCode <= PayCodes.PAY_GAME_LEVEL_MODULES_END)
 		{
 			if ( resultCode == 1 )
@@ -123,10 +123,10 @@ public class LevelModelInterface : ModelLevelInterface{
 			BuyDiamondUI.Hide();
 			
 			BuyCoinUI.Hide();
-		}
 		
-		this.payCallBack = null;
-		PaymentManager.instance.onPayResult -= OnPayResult;
+			this.payCallBack = null;
+			PaymentManager.instance.onPayResult -= OnPayResult;
+		}
 	}
 
 	public bool shouldShowHelp()

@@ -835,11 +835,11 @@ public class LevelModelResultTipUI : MonoBehaviour
                 buyInLess = payconfigitem.priceInDiamond;
             }
 
-            // force is true only after a successful real-money payment. In that case, with no coin
-            // or diamond price, the pet is granted without charging any in-game currency.
+            // force is true only after a successful real-money payment. In that case the pet is
+            // granted without charging any in-game currency.
             if (itemId > 0 || force)
             {
-                if (itemId == 0 && force || ItemManager.instance.UseItem(itemId, buyInLess))
+                if (force || ItemManager.instance.UseItem(itemId, buyInLess))
                 {
                     PetManager.SharedPetManager().AddItem((int)petItem.itemId, 1);
                     MsgSaveManager.save(MsgSaveTag.nPetOwnNum, MsgSaveManager.getInt(MsgSaveTag.nPetOwnNum) + 1);

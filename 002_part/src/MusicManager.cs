@@ -679,10 +679,9 @@ public class MusicManager : MonoBehaviour
         if (isMusic)
         {
             uiAduio.PlayOneShot(cheer);
+            // Only with music on: the fade ends with the volume at 1.
+            FadeOffAndIn(0.1f, 2.9f, 0.1f);
         }
-       
-        // The fade runs regardless of isMusic; with music off the volume still ends at 1.
-        FadeOffAndIn(0.1f, 2.9f, 0.1f);
     }
 
     public void PlaySlide()

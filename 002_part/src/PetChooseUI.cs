@@ -319,11 +319,11 @@ public class PetChooseUI : MonoBehaviour
                 itemId = ItemID.Diamond;
                 itemNums = payConfig.priceInDiamond;
             }
-            // force is set only after a real-money purchase, granting a pet with no coin or
-            // diamond price without charging.
+            // force is set only after a real-money purchase of the pet, granting it without
+            // charging its coin or diamond price.
             if (itemId > 0 || (force && itemId == 0))
             {
-                if((itemId == 0 && force)||ItemManager.instance.UseItem(itemId, itemNums)) 
+                if(force||ItemManager.instance.UseItem(itemId, itemNums)) 
                 {
                     pmr.AddItem(pet.itemId, 1);
                     if (!PetRewardManager.SharedPetRewardManager().OpenEgg(petId, new PetRewardManager.OpenEggCallback(BuyPetResult)))

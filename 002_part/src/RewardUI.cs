@@ -65,6 +65,11 @@ public class RewardUI : MonoBehaviour {
 				{
 					vecMeritTaskStatus.Add("1" == strVals[i] ? true : false);
 				}
+				// Merit tasks added to the config after the state was saved start unclaimed.
+				for (int i = vecMeritTaskStatus.Count; i < NormalTask.VecMeritTaskVO.Count; i++)
+				{
+					vecMeritTaskStatus.Add(false);
+				}
 			}
 		}
 
@@ -125,12 +130,13 @@ public class RewardUI : MonoBehaviour {
 
 			if (vecID.Count < 5) //如果少于5个就全部显示
 			{
-				for (int m = 0; m < vecID.Count; m++)
+				// Each pass takes a random one of the IDs left, until none is left.
+				for (int m = 0; vecID.Count > 0; m++)
 				{
-					int nRandom = Random.Range(0, vecID.Count - 1);
+					int nRandom = Random.Range(0, vecID.Count);
 					for (int i = 0; i < vecAllDailyVO.Count; i++)
 					{
-						if (vecID[m] == vecAllDailyVO[i].nIndex)
+						if (vecID[nRandom] == vecAllDailyVO[i].nIndex)
 						{
 							DailyTaskVO dailyVO = new DailyTaskVO();
 							dailyVO.m_VO = vecAllDailyVO[i];
@@ -142,29 +148,33 @@ public class RewardUI : MonoBehaviour {
 							break;
 						}
 					}
-					vecID.Remove((int)nRandom);
+					vecID.RemoveAt(nRandom);
 				}
 				MsgSaveManager.save(MsgSaveTag.sTaskDaily, strDailyTaskData);
 			}
 			else //否则挑选五个显示
 			{
+				// Each pass takes a random one of the IDs left, so five different tasks are chosen.
 				for (int m = 0; m < DIALY_TAST_SIZE; m++)
 				{
-					int nRandom = Random.Range(0, vecID.Count - 1);
+					int nRandom = Random.Range(0, vecID.Count);
 					for (int i = 0; i < vecAllDailyVO.Count; i++)
 					{
-						if (vecID[m] == vecAllDailyVO[i].nIndex)
+						if (vecID[nRandom] == vecAllDailyVO[i].nIndex)
 						{
 							DailyTaskVO dailyVO = new DailyTaskVO();
 							dailyVO.m_VO = vecAllDailyVO[i];
 							dailyVO.m_nIndex = vecAllDailyVO[i].nIndex;
 							dailyVO.m_bGotten = false;
 							vecDialyTaskVO.Add(dailyVO);
+							strDailyTaskData += (m == 0) ? "" : ";";
+							strDailyTaskData += dailyVO.m_nIndex + ";" + (dailyVO.m_bGotten ? "1" : "0");
 							break;
 						}
 					}
-					vecID.Remove((int)nRandom);
+					vecID.RemoveAt(nRandom);
 				}
+				MsgSaveManager.save(MsgSaveTag.sTaskDaily, strDailyTaskData);
 			}
 		}
 		else

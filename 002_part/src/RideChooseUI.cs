@@ -353,8 +353,8 @@ public class RideChooseUI : MonoBehaviour
 
     /// <summary>
     /// Jumps straight to the end of an experience animation that is still running. It replays the
-    /// end effects but does not grant the top-level reward, so closing the screen, opening the
-    /// store or switching boards during the animation skips that reward.
+    /// end effects and grants the top-level reward, so closing the screen, opening the store or
+    /// switching boards during the animation keeps that reward.
     /// </summary>
     private void StopPlayRiderExpChange()
     {
@@ -366,6 +366,12 @@ public class RideChooseUI : MonoBehaviour
             PlayLevelupParticle();
             updateAttribute();
             updateExpAndRation();
+            if (RiderManager.getInstance().getRiderVO(-1).isMaxCommonLevel())
+            {
+                ItemManager.instance.AddItem(ItemID.DIAMOND, 5);
+                ItemManager.instance.AddItem(ItemID.IRONSTONE, 5);
+                TipTextUI.Show("恭喜你获得了：\n钻石x5\n吸铁石x5", 1.5f, 1f, 0f, null, false);
+            }
         }
     }
 

@@ -181,7 +181,7 @@ public class RolesUI : MonoBehaviour
 
 	private void TryToOpenGifUI(int srcUIType)
 	{
-		float delay_show_gif = 0f;	//增加动画之前的延迟
+		float delay_show_gif = fGifUIDelay;	//增加动画之前的延迟
 		if (1 == enterUITime) 
 		{
 			delay_show_gif = 0f;	// 第1次进入角色界面不延迟了，为了挽留！！！

@@ -49,9 +49,8 @@ public class StoreUI : MonoBehaviour
     void OnEnable()
     {
         nPageCur = 0;
-        // Always adds one page, so a count that is an exact multiple gets an empty last page: 12
-        // items give 3 pages, 0 items give 1.
-        nPageNum = lstStoreItemVO.Count / PAGE_SIZE + 1;
+        // Rounds up, so 12 items give 2 pages and 13 give 3.
+        nPageNum = (lstStoreItemVO.Count + PAGE_SIZE - 1) / PAGE_SIZE;
         UpdateGoods();
     }
     void UpdateGoods()

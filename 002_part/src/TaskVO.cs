@@ -58,13 +58,13 @@ public class TaskVO {
 			else if(this.nTargetKmNum > 0)
 				return (float)this.nTargetKmNum;
 			else if(this.nTargetRoleNum > 0)
-				return (float)this.nTargetKmNum;
+				return (float)this.nTargetRoleNum;
 			else if(this.nTargetMaxRoleNum > 0)
-				return (float)this.nTargetKmNum;
+				return (float)this.nTargetMaxRoleNum;
 			else if(this.nTargetPetNum > 0)
-				return (float)this.nTargetKmNum;
+				return (float)this.nTargetPetNum;
 			else if(this.nTargetPetMaxNum > 0)
-				return (float)this.nTargetKmNum;
+				return (float)this.nTargetPetMaxNum;
 		}
 		return 0.0f;
 	}

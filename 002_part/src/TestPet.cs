@@ -65,7 +65,8 @@ public class TestPet : MonoBehaviour
 
 		if (showTip)
 		{
-			showTipTime -= Time.deltaTime;
+			// Real time, since the slowdown takes timeScale towards zero.
+			showTipTime -= Time.unscaledDeltaTime;
 			if (showTipTime < 0)
 			{
 				showTip = false;

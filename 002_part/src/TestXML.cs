@@ -96,12 +96,13 @@ public class TestXML
 		sw.Close();		
 	}
 	/// <summary>
-	/// Reads ten lines and deserializes each one. A null or partial XML line makes the Deserialize
-	/// call throw.
+	/// Reads up to ten lines, to the end of the file, and deserializes each one. A partial XML line
+	/// makes the Deserialize call throw; the file is closed either way.
 	/// </summary>
 	private void Load(){	
-		StreamReader sr=File.OpenText(_FileLocation + "/" + _FileName);
-		for(i=0;i<10;i++)
+		using (StreamReader sr=File.OpenText(_FileLocation + "/" + _FileName))
+		{
+		for(i=0;i<10 && !sr.EndOfStream;i++)
 		{			
 			
 			string line=sr.ReadLine();
@@ -110,6 +111,7 @@ public class TestXML
 			myData[i]=(UserData)DeserializeObject(_data);			
 		}		
 		sr.Close();		
+		}
 	}
 	
 	

@@ -164,8 +164,9 @@ public class Testing : MonoBehaviour {
 
             Debug.Log("result:" + result);
         }
-        catch
+        catch (System.Exception ex)
         {
+            Debug.LogError(filePath + "_____Read Error : " + ex.Message);
         }
         finally
         {
@@ -199,9 +200,8 @@ public class Testing : MonoBehaviour {
         Debug.Log("read string:" + reader.ReadString());
 
         byte b = 0;
-        // A byte is always >= 0, so this loop ends only when ReadByte throws at end of stream; the
-        // Close calls after it are not reached.
-        while ((b = reader.ReadByte()) >= 0)
+        // Reads to the end of the stream, then closes the reader and the file.
+        while (fs.Position < fs.Length && (b = reader.ReadByte()) >= 0)
         {
             Debug.Log("b == "+ b);
         }

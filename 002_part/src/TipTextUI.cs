@@ -138,13 +138,17 @@ public class TipTextUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes the next queued message in first-in order, or hides the panel and ends showing when
-    /// the queue is empty.
+    /// Takes the next queued message in first-in order, after running the finished message's
+    /// callback, or hides the panel and ends showing when the queue is empty.
     /// </summary>
     public void CheckList()
     {
         if (lstStrTexts.Count > 0)
         {
+            if (null != mCallback)
+            {
+                mCallback();
+            }
             UIManager.instance.ShowPanel(Name);
             mText = lstStrTexts[0];
             mStayTime = lstStayTimes[0];
@@ -176,6 +180,12 @@ public class TipTextUI : MonoBehaviour
         {
             OnFinish();
             isShowing = false;
+            // A message that the finished one's callback queued is shown now.
+            if (lstStrTexts.Count > 0)
+            {
+                isShowing = true;
+                CheckList();
+            }
         }
     }
 }

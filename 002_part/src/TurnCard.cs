@@ -267,7 +267,7 @@ public class TurnCard:MonoBehaviour
         { 
             smallRwdCardVO = ItemManager.instance.GetItem(201 + nToyCardType);
             //  玩家最大拥有量是28张卡
-            if (smallRwdCardVO.Count > 28)
+            if (smallRwdCardVO.Count >= 28)
                 smallRwdCardVO = null;//有28张的话，就改成null
         }
     }
@@ -626,12 +626,8 @@ public class TurnCard:MonoBehaviour
                 }
                 else
                 {
-                    // The upper bound shrinks by j while the list shrinks by one per removal. This
-                    // keeps the draw inside the list only while every earlier position either
-                    // removed an entry or was the picked card, and it can leave the tail entries
-                    // never chosen. Example: 5 leftovers, j=0 gives 0..4, and after one removal
-                    // j=1 gives 0..3.
-                    int forcePoint = UnityEngine.Random.Range(0, ArrCardItemLeftVO.Count - j);
+                    // Any entry still left may be drawn; it is removed once shown.
+                    int forcePoint = UnityEngine.Random.Range(0, ArrCardItemLeftVO.Count);
                     ArrCardItemShowVO.Add(ArrCardItemLeftVO[forcePoint]);
                     labelCount.text = ArrCardItemLeftVO[forcePoint].number + "";
                     spriteCount.spriteName = ItemSpriteName[ArrCardItemLeftVO[forcePoint].itemId];

@@ -56,8 +56,8 @@ public class TutorialUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides every panel first, so only one gesture hint can show at a time; the wait at the end
-    /// holds nothing back.
+    /// Hides every panel first, so only one gesture hint can show at a time; the hint is hidden
+    /// again when the duration has passed.
     /// </summary>
     public IEnumerator Show(Gesture id)
     {
@@ -72,6 +72,7 @@ public class TutorialUI : MonoBehaviour
             case Gesture.Down: ShowDown(); break;
         }
         yield return new WaitForSeconds(duration);
+        Hide();
     }
     public void ShowLeft()
     {

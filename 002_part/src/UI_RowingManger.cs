@@ -320,7 +320,7 @@ public class UISkillManager
                 if ( bResult )
                 {
                     GameDataManager.addCostItem((ItemID)skill.itemId, 1);
-                    spLogo.fillAmount = 1;
+                    spCDLogo.fillAmount = 1;
                     
                     cdRemain = cdTime;
                     isCDing = true;

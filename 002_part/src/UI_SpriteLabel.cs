@@ -28,6 +28,7 @@ public class UI_SpriteLabel : MonoBehaviour
         // Old glyph sprites are removed first so repeated calls do not stack copies.
         transform.DeleteAllChild();
         char[] txt = mText.ToCharArray();
+        float x = 0, lastWidth = 0;
         for (int i = 0; i < txt.Length; i++)
         {
             string str = txt[i].ToString();
@@ -49,20 +50,24 @@ public class UI_SpriteLabel : MonoBehaviour
                 cloneLabel.depth = depth;
                 cloneLabel.name = i + "";
                 cloneLabel.MakePixelPerfect();
+                // Neighbouring glyph centres lie half of each glyph's width plus xSpace apart, so
+                // glyphs of mixed widths neither overlap nor leave uneven gaps.
+                if (i > 0) x += (lastWidth + cloneLabel.width) / 2f + xSpace;
+                lastWidth = cloneLabel.width;
                 if (alignment == AlignmentType.left)
                 {
-                    // Uses each glyph's own width as its step, so mixed-width sprites keep fixed
-                    // slots rather than packing tightly.
-                    cloneLabel.transform.localPosition = new Vector3(i * (xSpace + cloneLabel.width), 0, 0);
+                    cloneLabel.transform.localPosition = new Vector3(x, 0, 0);
                 }
                 else if (alignment == AlignmentType.center)
                 {
-                    // Shifts every glyph left by (length + 0.5) / 2 slots; for 4 chars of width 20
-                    // with xSpace 0 the first glyph sits at -45 and the last at 15.
-                    cloneLabel.transform.localPosition = new Vector3((i - (txt.Length + 0.5f) / 2.0f) * (xSpace + cloneLabel.width), 0, 0);
+                    // Placed as for left; the row is then moved back by half its length below.
+                    cloneLabel.transform.localPosition = new Vector3(x, 0, 0);
                 }
             }
         }
+        // Centred: for 4 chars of width 20 with xSpace 0 the first glyph sits at -30 and the last at 30.
+        if (alignment == AlignmentType.center)
+            foreach (Transform glyph in transform) glyph.localPosition -= new Vector3(x / 2f, 0, 0);
     }
 
     void OnWizardUpdate()

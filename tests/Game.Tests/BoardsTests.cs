@@ -62,6 +62,18 @@ public class BoardsTests
     }
 
     [Theory]
+    [InlineData("OnClickClose")]
+    [InlineData("OnClickNext")]
+    [InlineData("OnClickGoldStore")]
+    public void TopLevelRewardIsKeptWhenTheUpgradeAnimationIsCutShort(string click)
+    {
+        BoardOne("1,1,4,24,4000", 20, 2000);
+        Boards("click RideChoosePanel OnClickNext", "click RideChoosePanel OnClickUpGrade", "click RideChoosePanel " + click, "wait 2");
+        Assert.Equal(35, Play.Count(1));
+        Assert.Equal(5, Play.Count(20));
+    }
+
+    [Theory]
     [InlineData("1,0,0,1,0", "OnClickBuy", "钻石不足")]
     [InlineData("1,1,0,1,0", "OnClickUpGrade", "金币不足")]
     [InlineData("1,1,0,5,0", "OnClickEvolve", "钻石不足")]
@@ -111,6 +123,50 @@ public class BoardsTests
         Assert.Contains(skill, Play.Do("open RiderLevelUpPanel", "show"));
     }
 
+    // The pay config of that id made to cost only money.
+    static void MoneyOnly(int payConfigId, float yuan)
+    {
+        string xml = File.ReadAllText(Path.Combine(Resources.Root, "payConfig.xml"));
+        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
+        File.WriteAllText(Path.Combine(Play.Folder, "XML", "payConfig.xml"), System.Text.RegularExpressions.Regex.Replace(xml,
+            "<PayConfigItem><id>" + payConfigId + "</id>.*?</PayConfigItem>", "<PayConfigItem><id>" + payConfigId + "</id><priceInMoney>" + yuan + "</priceInMoney></PayConfigItem>"));
+    }
+
+    [Fact]
+    public void DriverStepThatCostsOnlyMoneyShowsYuanAndSpendsNoCoins()
+    {
+        Play.NewPlayer();
+        MoneyOnly(153, 12);
+        Play.Start();
+        DriverPanel(15000);
+        Assert.Contains("priceLabel: 12元", Play.Do("click RiderLevelUpPanel OnUpgradeClick", "show"));
+        Assert.Equal(3, ItemManager.instance.GetItem(930).Level);
+        Assert.Contains("PaymentManager.StartUpgrade", Play.Logged("click RiderLevelUpPanel OnUpgradeClick"));
+        Assert.Equal(10000, Play.Count(2));
+    }
+
+    [Theory]
+    [InlineData(0, 40)]    // short of the 150 diamonds: 180 bought, then spent
+    [InlineData(30, 10)]   // 30 yuan for the whole upgrade: no diamonds
+    public void DriverUpgradeToMaxGoesThroughOncePaid(float yuan, int diamonds)
+    {
+        Play.NewPlayer();
+        if (yuan > 0) MoneyOnly(155, yuan);
+        Play.Start();
+        DriverPanel(0);
+        PaymentManager.payForTests = true;
+        try
+        {
+            Play.Do("click RiderLevelUpPanel OnUpgradeToMaxClick");
+            if (UIManager.instance.GetPanel("PayConfirmDialog")?.activeSelf == true) Play.Do("click PayConfirmDialog OnConfirm");   // a money price is asked without it
+            Play.Do("wait 1");
+        }
+        finally { PaymentManager.payForTests = false; }
+        Assert.DoesNotContain("[PayConfirmDialog]", Play.Do("show"));
+        Assert.Equal(5, ItemManager.instance.GetItem(930).Level);
+        Assert.Equal(diamonds, Play.Count(1));
+    }
+
     [Theory]
     [InlineData(152, "OnUpgradeClick", 3)]
     [InlineData(155, "OnUpgradeToMaxClick", 5)]
@@ -136,12 +192,16 @@ public class BoardsTests
     public void DriverModelComesFromResourcesOrTheAssetServerAndItsDownloadIsCancelled()
     {
         Play.NewPlayer();
+        string xml = File.ReadAllText(Path.Combine(Resources.Root, "DriverConfigList.xml"));
+        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
+        File.WriteAllText(Path.Combine(Play.Folder, "XML", "DriverConfigList.xml"), System.Text.RegularExpressions.Regex.Replace(xml, "(931</m_itemId>.*?<m_modelVersion>)1", "${1}2"));
+        Play.Start();
         DriverModelManager models = DriverModelManager.ShareDriverModelManager();
         bool ready = false;
         Assert.True(models.CheckModel(930, () => ready = true));
         Assert.True(ready);
         Assert.Null(models.DriverPrefabs[1]);
-        Play.Do("open LoadDriverAssetPanel", "click DataController CheckModel 931");
+        Assert.Contains("driver2.unity3d  2", Play.Logged("open LoadDriverAssetPanel", "click DataController CheckModel 931"));   // its own model version
         Assert.Equal("Driver_2", models.DriverPrefabs[1].name);
         Assert.Equal(1f, UIManager.instance.GetPanel("LoadDriverAssetPanel").GetComponent<LoadDriverAssetUI>().loadingProgress.fillAmount);
         Assert.Contains("[CancelLoadDriverPanel]", Play.Do("click LoadDriverAssetPanel OnClose", "show"));

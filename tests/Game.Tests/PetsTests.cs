@@ -57,6 +57,24 @@ public class PetsTests
         Assert.Equal(-1, PetManager.SharedPetManager().m_OnBoatPetId);
     }
 
+    [Theory]
+    [InlineData("click RolesPanel OnClickChoosePet|wait 1|click PetChoosePanel OnClickCallPet")]   // the pet screen
+    [InlineData("click RolesPanel OnClickStartGame|wait 3|open GameRunPanel|click GameRunPanel OnClickSkill|click LevelModelResultTipPanel OnOkButton")]   // the run's offer
+    public void PetBoughtWithMoneyIsGivenWithoutItsDiamondPrice(string commands)
+    {
+        Play.NewPlayer();
+        string xml = System.IO.File.ReadAllText(System.IO.Path.Combine(Resources.Root, "payConfig.xml"));
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Play.Folder, "XML"));
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Play.Folder, "XML", "payConfig.xml"), xml.Replace("<id>131</id>", "<id>131</id><priceInMoney>6</priceInMoney>"));
+        Play.Start();
+        UIManager.instance.HidePanel("GifPanel", false);
+        PaymentManager.payForTests = true;
+        try { Play.Do(new[] { "click MainPanel StartGame", "wait 2" }.Concat(commands.Split('|')).Append("wait 1").ToArray()); }   // 10 diamonds: short of 80, so the pet is bought for 6 yuan
+        finally { PaymentManager.payForTests = false; }
+        Assert.True(Play.Count(31) > 0);
+        Assert.Equal(10, Play.Count(1));
+    }
+
     [Fact]
     public void LotteryEggGivesItsPetForFragments()
     {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -20,14 +22,54 @@ public class RewardsTests
         Assert.Contains("ContentCommnLabel: 拾取 100个金币。", shown);
         Assert.Contains("RationTextSprite: 6000/5000", shown);
         Assert.Contains("ContentOtherLabel: 累计滑行达到 2000米。", Play.Do("click RewardPanel OnClickTaskRwdDaily", "show"));
-        Play.Do("click mGridDaily/Item0 OnClickGetRwd", "click RewardPanel OnClickTaskRwdComm",
+        string daily = MsgSaveManager.getString(MsgSaveTag.sTaskDaily);   // the three daily tasks in the order drawn
+        int item = Array.IndexOf(daily.Split(';'), "11") / 2;
+        Play.Do("click mGridDaily/Item" + item + " OnClickGetRwd", "click RewardPanel OnClickTaskRwdComm",
             "click mGridCommn/Item0 OnClickGetRwd", "click mGridCommn/Item0 OnClickGetRwd", "wait 2", "click mGridCommn/Item0 OnClickGetRwd");
         Assert.Equal(700, Play.Count(2));   // daily 500 coins, main 200 once
         Assert.Equal(20, Play.Count(1));    // merit 10 diamonds
         Assert.Equal("", MsgSaveManager.getString(MsgSaveTag.sCompleteTaskNumers));
-        Assert.Equal("11;1;12;0;13;0", MsgSaveManager.getString(MsgSaveTag.sTaskDaily));
+        Assert.Equal(daily.Replace("11;0", "11;1"), MsgSaveManager.getString(MsgSaveTag.sTaskDaily));
         Assert.Equal("1;0;0", MsgSaveManager.getString(MsgSaveTag.sMeritTaskState));
         Assert.DoesNotContain("拾取 100个金币", Play.Do("click RewardPanel OnClickClose", "click RolesPanel OnClickRewards", "show"));
+    }
+
+    // The config's daily tasks replaced by ids 0 .. count-1, which the draws' random numbers can equal.
+    static void DailyTasks(int count)
+    {
+        Play.NewPlayer();
+        string rows = string.Concat(Enumerable.Range(0, count).Select(i => "<TaskVO><nIndex>" + i
+            + "</nIndex><nTaskType>2</nTaskType><nRewardID>2</nRewardID><nRewardNum>500</nRewardNum><nTargetCoinNum>500</nTargetCoinNum></TaskVO>"));
+        string xml = Regex.Replace(File.ReadAllText(Path.Combine(Resources.Root, "TaskAndReward.xml")), "<TaskVO><nIndex>1[123]<.*?</TaskVO>", "");
+        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
+        File.WriteAllText(Path.Combine(Play.Folder, "XML", "TaskAndReward.xml"), xml.Replace("</ArrayOfTaskVO>", rows + "</ArrayOfTaskVO>"));
+        Play.Start();
+    }
+
+    [Theory]
+    [InlineData(3, 3)]   // fewer than five: all of them
+    [InlineData(6, 5)]   // else five different ones
+    public void DailyTasksAreDrawnOnceSavedAndKept(int count, int drawn)
+    {
+        DailyTasks(count);
+        Roles("click RolesPanel OnClickRewards");
+        string saved = MsgSaveManager.getString(MsgSaveTag.sTaskDaily);
+        Assert.Equal(drawn, saved.Split(';').Where((x, i) => i % 2 == 0).Distinct().Count());
+        Assert.Equal(drawn * 2, saved.Split(';').Length);
+        Assert.Equal(drawn, RewardUI.instance.mGridDaily.transform.childCount);
+        Play.Start();
+        Roles("click RolesPanel OnClickRewards");
+        Assert.Equal(saved, MsgSaveManager.getString(MsgSaveTag.sTaskDaily));
+    }
+
+    [Fact]
+    public void MeritTasksAddedAfterTheStateWasSavedAreListedUnclaimed()
+    {
+        Play.NewPlayer();
+        MsgSaveManager.save(MsgSaveTag.sMeritTaskState, "1;0");   // saved when the config held two merit tasks
+        Roles("click RolesPanel OnClickRewards");
+        Assert.Equal(3, RewardUI.instance.mGridCommn.transform.childCount);
+        Assert.Contains("RationTextSprite: 0/1", Play.Do("show"));   // the third: one pet
     }
 
     [Fact]
@@ -82,6 +124,23 @@ public class RewardsTests
         Play.Do("click TurnCardPanel OnClickGetAll");
         Assert.Equal(expect, Purse());
         Assert.DoesNotContain("[TurnCardPanel]", Play.Do("click TurnCardPanel OnClickClose", "show"));
+    }
+
+    [Fact]
+    public void TheCardsBesideTheFlippedOneAreDrawnFromAllThatAreLeft()
+    {
+        Play.NewPlayer();
+        Yesterday();
+        UnityEngine.Random.seed = 1;
+        Play.Do("open SevenDayReward", "click SevenDayReward OnSure", "click Card2/positive OnClick", "wait 1");
+        var last = Shows(2) == (3, 2) ? (3, 1) : (3, 2);   // the last of the ten cards left: 2 shields, or 1 if those were flipped
+        int seen = 0;
+        for (int n = 0; n < 40; n++)
+        {
+            Play.Do("click TurnCardPanel initLeftCardData 2");   // the five others are filled again
+            seen += new[] { 0, 1, 3, 4, 5 }.Count(c => Shows(c) == last);
+        }
+        Assert.InRange(seen, 12, 28);   // five of ten: about half of the fills
     }
 
     [Theory]

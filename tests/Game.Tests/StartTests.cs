@@ -85,6 +85,8 @@ public class StartTests
         Assert.False(MusicManager.instance.IsMusicOn);
         Assert.Equal(0, MusicManager.instance.audio.volume);
         Assert.Equal("fm_jingyin", Menu.musicSprite.spriteName);
+        Play.Do("click MusicManager PlayCheer", "wait 4");   // a cheer's fade stays off with the music
+        Assert.Equal(0, MusicManager.instance.audio.volume);
         Play.Do("click MainPanel OnClickSoundSet");
         Assert.True(MusicManager.instance.IsMusicOn);
         Assert.Equal("fm_youyin", Menu.musicButton.normalSprite);
