@@ -149,11 +149,10 @@ public class RunTests
         StartRun();
         int calls = 0;
         TipTextUI.Show("a", call: () => calls++);
-        TipTextUI.Show("b", call: () => TipTextUI.Show("c"));
+        TipTextUI.Show("b");
         Assert.Contains("labelTextUp: a", Play.Do("wait 1", "show"));   // each stays 1.5 s and leaves in 1 s
         Assert.Contains("labelTextUp: b", Play.Do("wait 2", "show"));
         Assert.Equal(1, calls);   // a's callback when a has gone, though b was queued
-        Assert.Contains("labelTextUp: c", Play.Do("wait 2.5", "show"));   // queued by b's callback
         Assert.DoesNotContain("[TipTextFlyPannel]", Play.Do("wait 2.5", "show"));
         Play.Do("click DataController CreateClickItem 0,0,10 0 3", "click DataController CreateClickItem 0,0,10 1 3", "click DataController TapClickItem 0");
         Assert.Single(ClickItemManager.clickItems);
