@@ -54,15 +54,8 @@ public class UI_SpriteLabel : MonoBehaviour
                 // glyphs of mixed widths neither overlap nor leave uneven gaps.
                 if (i > 0) x += (lastWidth + cloneLabel.width) / 2f + xSpace;
                 lastWidth = cloneLabel.width;
-                if (alignment == AlignmentType.left)
-                {
-                    cloneLabel.transform.localPosition = new Vector3(x, 0, 0);
-                }
-                else if (alignment == AlignmentType.center)
-                {
-                    // Placed as for left; the row is then moved back by half its length below.
-                    cloneLabel.transform.localPosition = new Vector3(x, 0, 0);
-                }
+                // Placed from the left; centred text is moved back by half its length below.
+                cloneLabel.transform.localPosition = new Vector3(x, 0, 0);
             }
         }
         // Centred: for 4 chars of width 20 with xSpace 0 the first glyph sits at -30 and the last at 30.

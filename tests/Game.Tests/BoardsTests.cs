@@ -1,5 +1,5 @@
-using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -126,9 +126,7 @@ public class BoardsTests
     // The pay config of that id made to cost only money.
     static void MoneyOnly(int payConfigId, float yuan)
     {
-        string xml = File.ReadAllText(Path.Combine(Resources.Root, "payConfig.xml"));
-        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
-        File.WriteAllText(Path.Combine(Play.Folder, "XML", "payConfig.xml"), System.Text.RegularExpressions.Regex.Replace(xml,
+        Play.EditConfig("payConfig", xml => Regex.Replace(xml,
             "<PayConfigItem><id>" + payConfigId + "</id>.*?</PayConfigItem>", "<PayConfigItem><id>" + payConfigId + "</id><priceInMoney>" + yuan + "</priceInMoney></PayConfigItem>"));
     }
 
@@ -173,9 +171,7 @@ public class BoardsTests
     public void DriverPaysWithFragmentsWhenItsPriceNamesThem(int payConfigId, string click, int level)
     {
         Play.NewPlayer();
-        string xml = File.ReadAllText(Path.Combine(Resources.Root, "payConfig.xml"));
-        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
-        File.WriteAllText(Path.Combine(Play.Folder, "XML", "payConfig.xml"), xml.Replace("<id>" + payConfigId + "</id>",
+        Play.EditConfig("payConfig", xml => xml.Replace("<id>" + payConfigId + "</id>",
             "<id>" + payConfigId + "</id><priceInFragment>10</priceInFragment><buyInFragmentId>1040</buyInFragmentId>"));
         ItemManager.instance.AddItem(1040, 10);
         ItemManager.instance.AddItem(ItemID.Diamond, 140);
@@ -192,9 +188,7 @@ public class BoardsTests
     public void DriverModelComesFromResourcesOrTheAssetServerAndItsDownloadIsCancelled()
     {
         Play.NewPlayer();
-        string xml = File.ReadAllText(Path.Combine(Resources.Root, "DriverConfigList.xml"));
-        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
-        File.WriteAllText(Path.Combine(Play.Folder, "XML", "DriverConfigList.xml"), System.Text.RegularExpressions.Regex.Replace(xml, "(931</m_itemId>.*?<m_modelVersion>)1", "${1}2"));
+        Play.EditConfig("DriverConfigList", xml => Regex.Replace(xml, "(931</m_itemId>.*?<m_modelVersion>)1", "${1}2"));
         Play.Start();
         DriverModelManager models = DriverModelManager.ShareDriverModelManager();
         bool ready = false;

@@ -63,9 +63,7 @@ public class PetsTests
     public void PetBoughtWithMoneyIsGivenWithoutItsDiamondPrice(string commands)
     {
         Play.NewPlayer();
-        string xml = System.IO.File.ReadAllText(System.IO.Path.Combine(Resources.Root, "payConfig.xml"));
-        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Play.Folder, "XML"));
-        System.IO.File.WriteAllText(System.IO.Path.Combine(Play.Folder, "XML", "payConfig.xml"), xml.Replace("<id>131</id>", "<id>131</id><priceInMoney>6</priceInMoney>"));
+        Play.EditConfig("payConfig", xml => xml.Replace("<id>131</id>", "<id>131</id><priceInMoney>6</priceInMoney>"));
         Play.Start();
         UIManager.instance.HidePanel("GifPanel", false);
         PaymentManager.payForTests = true;

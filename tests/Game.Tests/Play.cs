@@ -48,6 +48,13 @@ public static class Play
         dm.Invoke(null, null);
     }
 
+    /// <summary>The shipped config of that name, edited, in the save's XML folder, which the game reads instead.</summary>
+    public static void EditConfig(string name, Func<string, string> edit)
+    {
+        Directory.CreateDirectory(Path.Combine(Folder, "XML"));
+        File.WriteAllText(Path.Combine(Folder, "XML", name + ".xml"), edit(File.ReadAllText(Path.Combine(Resources.Root, name + ".xml"))));
+    }
+
     public static int Count(int id) { return ItemManager.instance.GetItem(id).Count; }
 
     public static int Count(ItemID id) { return Count((int)id); }

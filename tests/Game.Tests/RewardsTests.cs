@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -40,9 +39,7 @@ public class RewardsTests
         Play.NewPlayer();
         string rows = string.Concat(Enumerable.Range(0, count).Select(i => "<TaskVO><nIndex>" + i
             + "</nIndex><nTaskType>2</nTaskType><nRewardID>2</nRewardID><nRewardNum>500</nRewardNum><nTargetCoinNum>500</nTargetCoinNum></TaskVO>"));
-        string xml = Regex.Replace(File.ReadAllText(Path.Combine(Resources.Root, "TaskAndReward.xml")), "<TaskVO><nIndex>1[123]<.*?</TaskVO>", "");
-        Directory.CreateDirectory(Path.Combine(Play.Folder, "XML"));
-        File.WriteAllText(Path.Combine(Play.Folder, "XML", "TaskAndReward.xml"), xml.Replace("</ArrayOfTaskVO>", rows + "</ArrayOfTaskVO>"));
+        Play.EditConfig("TaskAndReward", xml => Regex.Replace(xml, "<TaskVO><nIndex>1[123]<.*?</TaskVO>", "").Replace("</ArrayOfTaskVO>", rows + "</ArrayOfTaskVO>"));
         Play.Start();
     }
 
