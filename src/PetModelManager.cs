@@ -59,6 +59,7 @@ public class PetModelManager : MonoBehaviour
         if (string.IsNullOrEmpty(m_PetAssetFromWWW.error))
         {
             m_PetModels[petId] = m_PetAssetFromWWW.assetBundle.Load("Pet_" + (petId + 1)) as GameObject;
+            m_PetAssetFromWWW.assetBundle.Unload(false);
         }
         else
         {

@@ -121,8 +121,8 @@ public class UI_LevelItem : MonoBehaviour
         yield return new WaitForSeconds(0.15f);
         TweenPosition pos = GetComponent<TweenPosition>();
         EventDelegate del = new EventDelegate(this, "OnAnimaEnd");
-        // A new delegate is added on every play, so a reused row fires OnAnimaEnd once per earlier
-        // play too.
+        // Clearing first stops the delegates of earlier plays from stacking up on the same tween.
+        pos.onFinished.Clear();
         pos.onFinished.Add(del);
         pos.from = new Vector3(600, yOffset, 0);
         pos.to = new Vector3(0, yOffset, 0);

@@ -136,6 +136,8 @@ public class DriverModelManager : MonoBehaviour {
         if (string.IsNullOrEmpty(m_DriverAssetFromWWW.error))
         {
 			DriverPrefabs[driverId] = m_DriverAssetFromWWW.assetBundle.Load("Driver_" +(driverId + 1)) as GameObject;
+			// The model stays loaded; the bundle's own data is released.
+			m_DriverAssetFromWWW.assetBundle.Unload(false);
         }
         else
         {

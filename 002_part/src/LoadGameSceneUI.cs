@@ -10,6 +10,12 @@ public class LoadGameSceneUI : MonoBehaviour
     private float uptime = 0;
     private float targetProgress;
     private float progress;
+    private float particleStartX;
+
+    void Awake()
+    {
+        particleStartX = particle.localPosition.x;
+    }
 
     void OnEnable()
     {
@@ -53,12 +59,12 @@ public class LoadGameSceneUI : MonoBehaviour
     public void SetProgress(float p)
     {
         progressBar.value = p;
-        // The particle moves a fraction p of its remaining distance to x = 305 on every call, e.g.
-        // from 0 with p = 0.5 it moves to 152.5, then to 228.75.
-        if (particle.localPosition.x < 305)
+        // The particle stands the fraction p of the way from its start to x = 305, e.g. from 0
+        // with p = 0.5 at 152.5, so it follows the bar and goes back with it.
+        if (particleStartX < 305)
         {
             particle.localPosition = new Vector3(
-                particle.localPosition.x + p * (305 - particle.localPosition.x),
+                particleStartX + p * (305 - particleStartX),
                 particle.localPosition.y,
                 particle.localPosition.z);
         }

@@ -39,13 +39,12 @@ public class LoadingGameUI : MonoBehaviour
 
     bool ShowLoginDay()
     {
-        // The saved value is encoded "day_streak_claimed". The default "-1_0_0" never matches a
-        // calendar day, so a first run always counts as a new day.
+        // The saved value is encoded "date_streak_claimed", the date as yyyyMMdd. The default
+        // "-1_0_0" never matches a date, so a first run always counts as a new day.
         string evd = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
         string[] evda = evd.Split(new char[] { '_' });
-        // Only the day of the month is compared. The same day number in a later month, or one
-        // month apart, counts as the same day.
-        if (int.Parse(evda[0]) != DateTime.Now.Day)
+        // The whole date is compared, so the same day number in a later month is a new day.
+        if (evda[0] != DateTime.Now.ToString("yyyyMMdd"))
         {
             return true;
         }
@@ -60,7 +59,7 @@ public class LoadingGameUI : MonoBehaviour
         string[] evda = evd.Split(new char[] { '_' });
         int[] awardCoin = new int[] { 100, 200, 400, 600, 800, 1000, 2000 };
         // The reward shows on a new day, or on the same day while the claimed flag is still 0.
-        if (int.Parse(evda[0]) != DateTime.Now.Day || (int.Parse(evda[0]) == DateTime.Now.Day && int.Parse(evda[2]) == 0))
+        if (evda[0] != DateTime.Now.ToString("yyyyMMdd") || (evda[0] == DateTime.Now.ToString("yyyyMMdd") && int.Parse(evda[2]) == 0))
         {
             loginDay = int.Parse(evda[1]);
             UIManager.instance.ShowPanel("GifPanel");
@@ -77,9 +76,9 @@ public class LoadingGameUI : MonoBehaviour
         loginDay++;
         if (loginDay > 7)
             loginDay = 7;
-        // Saves today's day with claimed = 1, so ShowLoginDay and showEverydayRwd skip the reward
-        // until the day number changes.
-        PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.Day + "_" + loginDay + "_1"));
+        // Saves today's date with claimed = 1, so ShowLoginDay and showEverydayRwd skip the reward
+        // until the date changes.
+        PlayerPrefs.SetString("loginDay", MD5Code.Encode(DateTime.Now.ToString("yyyyMMdd") + "_" + loginDay + "_1"));
         PlayerPrefs.Save();
         ItemManager.instance.AddItem(ItemID.Coin, awardCoin[loginDay - 1]);
         UIManager.instance.showAlertTip("获得" + awardCoin[loginDay - 1] + "金币");

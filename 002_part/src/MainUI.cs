@@ -37,14 +37,14 @@ public class MainUI : MonoBehaviour
 
     private bool isFirstLogin()
     {
-        // Stored value is "day_count" encoded; default "-1_0_0" gives day -1 and count 0, so a
-        // fresh install counts as a first login.
+        // Stored value is "date_count" encoded, the date as yyyyMMdd; default "-1_0_0" gives date -1
+        // and count 0, so a fresh install counts as a first login.
         string strFirstLogin = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
         string[] info = strFirstLogin.Split('_');
         int timer = int.Parse(info[1]);
         // A day change adds one to the count, e.g. stored count 0 on a new day gives 1, which
         // means first login.
-        if (int.Parse(info[0]) != DateTime.Now.Day)
+        if (info[0] != DateTime.Now.ToString("yyyyMMdd"))
         {
             timer++;
         }

@@ -37,9 +37,9 @@ public class SevenDayRewardUI : MonoBehaviour
     {
         // Clamped again so coinNum[loginDay-1] stays inside the seven-entry table.
         if(loginDay >= 7 )loginDay = 7;
-        // Writing flag 1 with today's day makes Show treat today as already claimed until the day
+        // Writing flag 1 with today's date makes Show treat today as already claimed until the date
         // changes.
-        PlayerPrefs.SetString("loginDay",MD5Code.Encode(System.DateTime.Now.Day + "_" + loginDay + "_1"));
+        PlayerPrefs.SetString("loginDay",MD5Code.Encode(System.DateTime.Now.ToString("yyyyMMdd") + "_" + loginDay + "_1"));
         PlayerPrefs.Save();
         UIManager.instance.HidePanel("SevenDayReward",false);
         ItemManager.instance.AddItem(ItemID.Coin,coinNum[loginDay-1]);
@@ -61,15 +61,15 @@ public class SevenDayRewardUI : MonoBehaviour
 
     private void getLoginDay()
     {
-        // The stored record is "day_loginDay_flag" where day is the day of month, loginDay is 1..7
+        // The stored record is "date_loginDay_flag" where date is yyyyMMdd, loginDay is 1..7
         // and flag 1 means today's coins were taken; with nothing stored the default "-1_0_0"
         // never matches today, so a first run gives loginDay 1 and claimable.
         string localString = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
         string[] days = localString.Split(new char[]{'_'});
         loginDay = int.Parse(days[1]);
-        // Only the day of month is compared, so a new calendar day always advances the streak by
-        // one, however many days were skipped.
-        if( int.Parse(days[0]) != System.DateTime.Now.Day)
+        // Only the date is compared, so a new calendar day always advances the streak by one,
+        // however many days were skipped.
+        if( days[0] != System.DateTime.Now.ToString("yyyyMMdd"))
         {
             isGet = false;
             loginDay++;

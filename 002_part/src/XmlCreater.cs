@@ -50,8 +50,10 @@ public class XmlCreater : MonoBehaviour {
             attr[i] = new DriverAttribute(test[i]);
         }
         DriverManager.ShareDriverManager().m_driverAttributeArr = attr;
-        // This log needs a driver with id 930, or it fails on a null result.
-        Debug.Log(DriverManager.ShareDriverManager().GetDriverAttribute(930).m_driverName);
+        // Logs the first driver's name when the config has a driver with id 930.
+        DriverAttribute firstDriver = DriverManager.ShareDriverManager().GetDriverAttribute(930);
+        if (firstDriver != null)
+            Debug.Log(firstDriver.m_driverName);
     }
 
     public static XmlCreater instance
@@ -60,9 +62,8 @@ public class XmlCreater : MonoBehaviour {
         {
             if (XmlCreater._instance == null)
             {
-                // The component is created with new, so this instance is not attached to any
-                // GameObject.
-                XmlCreater._instance = new XmlCreater();
+                // A component can't be made with new; it is added to a GameObject of its own.
+                XmlCreater._instance = new GameObject("XmlCreater").AddComponent<XmlCreater>();
             }
             return XmlCreater._instance;
         }

@@ -195,5 +195,6 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         public Object Load(string name) => Resources.Load(name);
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 }

@@ -9,7 +9,7 @@ public class RewardsTests
 {
     static string Roles(params string[] more) { return Play.Do(new[] { "click MainPanel StartGame", "wait 2" }.Concat(more).ToArray()); }
     static string Adventure(params string[] more) { return Roles(new[] { "click RolesPanel OnClickAdventure", "wait 1" }.Concat(more).ToArray()); }
-    static void Yesterday() { PlayerPrefs.SetString("loginDay", DateTime.Now.AddDays(-1).Day + "_1_1"); }
+    static void Yesterday() { PlayerPrefs.SetString("loginDay", DateTime.Now.AddDays(-1).ToString("yyyyMMdd") + "_1_1"); }
 
     [Fact]
     public void TasksListWithProgressAndAFinishedOneGivesItsRewardOnce()

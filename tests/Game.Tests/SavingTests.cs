@@ -49,7 +49,7 @@ public class SavingTests
         string saved = PlayerPrefs.GetString("loginDay");
         Assert.Contains("loginDay\t" + saved, Prefs);
         Assert.DoesNotContain("_", saved);
-        Assert.Equal(DateTime.Now.Day + "_1_1", MD5Code.Decode(saved));
+        Assert.Equal(DateTime.Now.ToString("yyyyMMdd") + "_1_1", MD5Code.Decode(saved));
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class StartTests
     public void DailyGiftFollowsTheStreakAndTheClaimedFlag(string saved, int coins)
     {
         Play.NewPlayer();
-        PlayerPrefs.SetString("loginDay", MD5Code.Encode(saved.Replace("today", DateTime.Now.Day.ToString())));
+        PlayerPrefs.SetString("loginDay", MD5Code.Encode(saved.Replace("today", DateTime.Now.ToString("yyyyMMdd"))));
         Play.Start();
         if (coins == 0) { Assert.DoesNotContain("[GifPanel]", Play.Do("show")); return; }
         Assert.Contains("labelDayValue: " + coins, Play.Do("show"));
