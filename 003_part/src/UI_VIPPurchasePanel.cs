@@ -37,8 +37,8 @@ public class UI_VIPPurchasePanel : MonoBehaviour
         {
             VipManager.instance.levelUp();
             UIManager.instance.HidePanel(Name);
-            GameObject come_panel = UIManager.instance.GetPanel(UI_VIPShowPanel.Name);
-            if (null != come_panel && come_panel.activeSelf)
+            GameObject showPanel = UIManager.instance.GetPanel(UI_VIPShowPanel.Name);
+            if (null != showPanel && showPanel.activeSelf)
             {
                 UI_VIPShowPanel.instance.isShowButtonEffect = true;
                 // For the carriers is3Special reports, the daily-gift fly-out tween after
