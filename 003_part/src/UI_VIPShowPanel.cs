@@ -145,7 +145,7 @@ public class UI_VIPShowPanel : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // This grants the gifts and marks today as claimed, without checking
         // isTodayCanGetDailyReward first.
-        List<Item> items = VipManager.instance.getDailyReward();
+        VipManager.instance.getDailyReward();
         StartCoroutine(showGetDailyReward());
         showTweenNow = false;
     }
@@ -210,7 +210,7 @@ public class UI_VIPShowPanel : MonoBehaviour
     {
         if (VipManager.instance.isTodayCanGetDailyReward())
         {
-            List<Item> items = VipManager.instance.getDailyReward();
+            VipManager.instance.getDailyReward();
             StartCoroutine(showGetDailyReward());
         }
         else

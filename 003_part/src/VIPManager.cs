@@ -174,7 +174,7 @@ public class VipManager : MonoBehaviour
         // One flag per calendar day: 0 means the gift can still be claimed, 1 means it was
         // claimed.
         int flag = PlayerUtils.GetInt(VIP_MESSAGE_PREFIX + VipHelp.getToday().Ticks.ToString(), 0);
-        return flag == 0 ? true : false;
+        return flag == 0;
     }
 
     public List<Item> getDailyReward()
