@@ -17,13 +17,13 @@ public enum G_DataType
     TempData = 12,              // the run's coins, also shown as gLastRunningCoin, counted as MODEL_COIN_NUM
     gLastRunningCoin = TempData,
     MODEL_COIN_NUM = TempData,
-    GameModel = 15,             // the game mode (RolesUI sets it as 15)
+    GameModel = 15,             // the game mode
     START_SCENE_MODEL = GameModel,
     BackMenuGameModel = GameModel,
-    Model = 101,                // the role of the run (RolesUI: 101); 103 and 104 hold its level
-    nOnBoatPetId = 106,         // the pet on the boat (RolesUI: 106)
+    Model = 101,                // the role of the run; 103 and 104 hold its level
+    nOnBoatPetId = 106,         // the pet on the boat
     CURWAR_PETID = nOnBoatPetId,
-    RiderIndex = 107,           // the rider in use, 0-based (RolesUI: 107)
+    RiderIndex = 107,           // the rider in use, 0-based
 }
 
 // Pick-up counts of the run, held in the same table at these numbers.

@@ -755,7 +755,7 @@ public class RolesUI : MonoBehaviour
 		// stored before OnClickStartGame, which branches on it.
 		LTUIInterface.instance.gamePrevModel = LTUIInterface.instance.gameModel;
 		LTUIInterface.instance.gameModel = GameModel.ChaseModel;
-		GameDataManager.setVal((G_DataType)15, (int)LTUIInterface.instance.gameModel);
+		GameDataManager.setVal(G_DataType.GameModel, (int)LTUIInterface.instance.gameModel);
 		Debug.Log("Prev GameModel = "+ LTUIInterface.instance.gamePrevModel);
 		Debug.Log("Curr GameModel = "+ LTUIInterface.instance.gameModel);
 		OnClickStartGame();
@@ -784,7 +784,7 @@ public class RolesUI : MonoBehaviour
 	{
 		LTUIInterface.instance.gamePrevModel = LTUIInterface.instance.gameModel;
 		LTUIInterface.instance.gameModel = GameModel.BossModel;
-		GameDataManager.setVal((G_DataType)15, (int)LTUIInterface.instance.gameModel);
+		GameDataManager.setVal(G_DataType.GameModel, (int)LTUIInterface.instance.gameModel);
 		Debug.Log("Prev GameModel = "+ LTUIInterface.instance.gamePrevModel);
 		Debug.Log("Curr GameModel = "+ LTUIInterface.instance.gameModel);
 		OnClickStartGame();
@@ -841,11 +841,11 @@ public class RolesUI : MonoBehaviour
 				UIManager.instance.showAlertTip("宠物未下载，请重新召唤");
 			}
 			
-			GameDataManager.setVal((G_DataType)101, mRole.itemId);
-			GameDataManager.setVal((G_DataType)106, PetManager.SharedPetManager().m_OnBoatPetId);
+			GameDataManager.setVal(G_DataType.Model, mRole.itemId);
+			GameDataManager.setVal(G_DataType.nOnBoatPetId, PetManager.SharedPetManager().m_OnBoatPetId);
 			GameDataManager.setVal((G_DataType)103, mRole.Level);
 			GameDataManager.setVal((G_DataType)104, mRole.Level);
-			Debug.Log("setpetid  " + GameDataManager.getVali((G_DataType)106, false));
+			Debug.Log("setpetid  " + GameDataManager.getVali(G_DataType.nOnBoatPetId, false));
 			LTUIInterface.instance.SelectRole(mRole.itemId);
 			LTUIInterface.instance.IsTestPet = false;
 		}
@@ -1063,12 +1063,12 @@ public class RolesUI : MonoBehaviour
 				UIManager.instance.showAlertTip("宠物未下载，请重新召唤");
 			}
 			
-			GameDataManager.setVal((G_DataType)101, mRole.itemId);
-			GameDataManager.setVal((G_DataType)106, PetManager.SharedPetManager().m_OnBoatPetId);
+			GameDataManager.setVal(G_DataType.Model, mRole.itemId);
+			GameDataManager.setVal(G_DataType.nOnBoatPetId, PetManager.SharedPetManager().m_OnBoatPetId);
 			GameDataManager.setVal((G_DataType)103, mRole.Level);
 			GameDataManager.setVal((G_DataType)104, mRole.Level);
-			GameDataManager.setVal((G_DataType)107, RiderManager.getInstance().getUsedRiderID());
-			Debug.Log("setpetid  " + GameDataManager.getVali((G_DataType)106, false));
+			GameDataManager.setVal(G_DataType.RiderIndex, RiderManager.getInstance().getUsedRiderID());
+			Debug.Log("setpetid  " + GameDataManager.getVali(G_DataType.nOnBoatPetId, false));
 			LTUIInterface.instance.SelectRole(mRole.itemId);
 			LTUIInterface.instance.IsTestPet = false;
 			if (LTUIInterface.instance.gameModel == GameModel.NormalType)
