@@ -599,7 +599,7 @@ public class TurnCard:MonoBehaviour
         ArrCardItemShowVO.Clear();
         // Six card positions are filled, skipping the flipped one. ArrCardItemShowVO therefore
         // ends with five entries in position order, with the flipped slot left out.
-        for (int j = 0; j < 6; ++j )
+        for (int j = 0; j < CARD_SIZE_6; ++j )
         {
             if (j != nFocusPos)
             {
