@@ -45,7 +45,7 @@ public class PropManger
     }
     public static void Reset()
     {
-        for (int i = 0, niPanel = items.Count; i < niPanel; i++)
+        for (int i = 0, count = items.Count; i < count; i++)
         {
             items[i].Reset();
         }
