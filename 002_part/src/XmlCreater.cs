@@ -41,13 +41,13 @@ public class XmlCreater : MonoBehaviour {
     public void InitDriverData()
     {
         //读XML
-        List<DriverConfig> test = new List<DriverConfig>();
-        FileUtil.loadConfig<List<DriverConfig>>(driverConfigName, ref test);
-        int count = test.Count;
+        List<DriverConfig> config = new List<DriverConfig>();
+        FileUtil.loadConfig<List<DriverConfig>>(driverConfigName, ref config);
+        int count = config.Count;
         DriverAttribute[] attr = new DriverAttribute[count];
         for (int i = 0; i < count; ++i)
         {
-            attr[i] = new DriverAttribute(test[i]);
+            attr[i] = new DriverAttribute(config[i]);
         }
         DriverManager.ShareDriverManager().m_driverAttributeArr = attr;
         // Logs the first driver's name when the config has a driver with id 930.
