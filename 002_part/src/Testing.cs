@@ -235,9 +235,9 @@ public class Testing : MonoBehaviour {
 
             List<RoleAttr> list = new List<RoleAttr>();
             // If the marker is not 5, result stays empty and is parsed as empty content.
-            bool b3 = LTool.OpenSerializedInfoByContent(result, ref list);
+            bool parsed = LTool.OpenSerializedInfoByContent(result, ref list);
 
-            Debug.Log("result : " + b3 + "__" + list.Count);
+            Debug.Log("result : " + parsed + "__" + list.Count);
 
             int count = list.Count;
             for (int i = 0; i < count; ++i)
