@@ -419,9 +419,9 @@ public class RolesUI : MonoBehaviour
 				// A dot product with up below 0.6 in magnitude means the drag is mostly sideways.
 				// A horizontal travel of 20 or more then counts. Dragging left selects the next
 				// role and dragging right the previous one.
-				float a = Vector2.Dot(mouseUp, (mouseCurr-mouse).normalized);   
+				float dot = Vector2.Dot(mouseUp, (mouseCurr-mouse).normalized);   
 				
-				if(a > -angleValue && a < angleValue)   
+				if(dot > -angleValue && dot < angleValue)   
 				{   
 					if((mouse.x-mouseCurr.x >= length))   
 					{   
