@@ -213,11 +213,11 @@ public class StoreUI : MonoBehaviour
             if (mouse != Vector2.zero)
             {
                 Vector2 current = touch.position;
-                Vector2 angle = (current - mouse).normalized;
-                float test = Vector2.Dot(mouseUp, angle);
+                Vector2 direction = (current - mouse).normalized;
+                float dot = Vector2.Dot(mouseUp, direction);
                 // Direction must be within about 53 degrees of horizontal (|cos| < 0.6 against up)
                 // to count.
-                if (test > -angleValue && test < angleValue)
+                if (dot > -angleValue && dot < angleValue)
                 {
                     // Dragging left by 20 pixels or more goes to the next page, and dragging right
                     // goes to the previous page.
