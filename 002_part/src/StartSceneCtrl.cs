@@ -86,13 +86,13 @@ public class StartSceneCtrl : MonoBehaviour
     //播放腰部动画
     IEnumerator PlayerAnimation(GameObject player)
     {
-        if ((bool)player)
+        if (player)
         {
             player.animation.Play("Idle_01");
             // Idle_01 plays once, then Idle_02 loops; the player is checked again because it may
             // be destroyed during the wait.
             yield return new WaitForSeconds(player.animation["Idle_01"].length);
-            if ((bool)player)
+            if (player)
             {
                 player.animation.CrossFade("Idle_02");
                 player.animation.wrapMode = WrapMode.Loop;
