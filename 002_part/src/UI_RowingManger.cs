@@ -668,11 +668,11 @@ public class GifUI : MonoBehaviour
                     // Builds hours, minutes and seconds with two-digit padding; e.g. 3725 seconds
                     // shows as 01时02分05秒. Hours are not capped, so up to 48 can show.
                     strTime = ((seconds % 60) < 10) ? "0" + (seconds % 60) + "秒" : "" + (seconds % 60) + "秒";
-                    seconds = (long)(seconds / 60);
+                    seconds = seconds / 60;
 
                     // 分
                     strTime = (((seconds % 60) < 10) ? "0" + (seconds % 60) : "" + (seconds % 60)) + "分" + strTime;
-                    seconds = (long)(seconds / 60);
+                    seconds = seconds / 60;
 
                     // 时
                     strTime = ((seconds) < 10 ? "0" + (seconds) : "" + (seconds)) + "时" + strTime;
