@@ -423,7 +423,7 @@ public class RolesUI : MonoBehaviour
 				
 				if(dot > -angleValue && dot < angleValue)   
 				{   
-					if((mouse.x-mouseCurr.x >= length))   
+					if(mouse.x-mouseCurr.x >= length)   
 					{   
 						Debug.Log("left!!!!!" + (mouse.x-mouseCurr.x));   
 						OnClickNextRole();
@@ -431,7 +431,7 @@ public class RolesUI : MonoBehaviour
 						return;   
 					}   
 
-					if((mouseCurr.x-mouse.x >= length))   
+					if(mouseCurr.x-mouse.x >= length)   
 					{   
 						Debug.Log("right!!!!!" + (mouseCurr.x-mouse.x));   
 						OnClickPrevRole();

@@ -65,7 +65,7 @@ public class StoreUI : MonoBehaviour
                 vecItem[i].gameObject.SetActive(true);
                 vecLabelTitleTxt[i].text = lstStoreItemVO[iidx].title; 
                 // The title image backs the title text, so it is hidden when the title is empty.
-                vecLabelTitleImg[i].gameObject.SetActive(("" != lstStoreItemVO[iidx].title));
+                vecLabelTitleImg[i].gameObject.SetActive("" != lstStoreItemVO[iidx].title);
                 vecSpriteBigIcon[i].spriteName = lstStoreItemVO[iidx].bigIconName;
                 vecSpriteSmlIcon[i].spriteName = lstStoreItemVO[iidx].smallIconName;
                 vecLabelPrice[i].text = lstStoreItemVO[iidx].price;
