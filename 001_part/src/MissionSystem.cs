@@ -15,7 +15,7 @@ public class ChallengeFailedResultMessage{
 	{
 		// Level type 3 always measures against the first star condition. starNumber indexes
 		// getStarCondition(), which must hold an entry at that index.
-		starNumber=message.UILevelType == 3 ? 0 : message.getResultStarNum(resultNum);
+		starNumber=message.UILevelType == (int)UIModeType.TimeLimit ? 0 : message.getResultStarNum(resultNum);
 		// With a condition of 500 and a result of 320, this is 180.
 		remainNeedToComplete=message.getStarCondition()[starNumber]-resultNum;
 		targetPoint=resultNum;

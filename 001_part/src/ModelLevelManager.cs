@@ -187,7 +187,7 @@ public class ModelLevelManager : MonoBehaviour
             }
         }
 
-		bool isEndleassMode = (levelMessages[curLevelID - 1].UILevelType == 3);
+		bool isEndleassMode = (levelMessages[curLevelID - 1].UILevelType == (int)UIModeType.TimeLimit);
 		// levelMessages[curLevelID] is the next level's entry (0-based index); the curLevelID <
 		// count check keeps it in range for the last level. The total counts this result's new stars.
 		bool isUnlockNewLevel = (starNumOfResult > 0 && curLevelID < getLevelNumber() && (getAllStarNumbers() + Mathf.Max(0, starNumOfResult - getLevelStarNumer(curLevelID)) >= levelMessages[curLevelID].open_need_starNum));		

@@ -89,7 +89,7 @@ public class ModelLevelMessage : IComparable
 
         // In endless levels (UILevelType 3) the game-over count is minNumber; otherwise it is the
         // last star threshold.
-        numberOfCoundGameOver = UILevelType == 3 ? minNumber : _Star_Condition[_Star_Condition.Length - 1];
+        numberOfCoundGameOver = UILevelType == (int)UIModeType.TimeLimit ? minNumber : _Star_Condition[_Star_Condition.Length - 1];
     }
 
     public int getFinishGameNumber()
@@ -148,7 +148,7 @@ public class ModelLevelMessage : IComparable
         {
             return 0;
         }
-        else if (UILevelType == 3)
+        else if (UILevelType == (int)UIModeType.TimeLimit)
         {
             for (int i = _Star_Condition.Length; i >0; --i)
             {
