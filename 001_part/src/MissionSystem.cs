@@ -89,7 +89,7 @@ public class ModelLevelCompleteMessage:IComparable
         _levelID = int.Parse(str[0]);
 
         // Only "1" counts as open. Any other value reads as locked.
-        _canChallenge =(str[1]=="1"?true:false);
+        _canChallenge =(str[1]=="1");
 
         _starNum = int.Parse(str[2]);
 

@@ -252,7 +252,7 @@ public class ModelLevelSimpleMessage
 		Gift_Package_Reward = message.getGiftPackageReward();
         Full_Message = message;
         // Open means the level's ID is no higher than the next challenge level.
-        isOpen = ModelLevelCompleteManager.instance.NextChallengeLevel() >= this.id ? true: false ;
+        isOpen = ModelLevelCompleteManager.instance.NextChallengeLevel() >= this.id;
 
     }
 }

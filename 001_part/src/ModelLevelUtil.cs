@@ -55,7 +55,7 @@ public class ModelLevelUtil
     {
         // True when i >= a roll in 0..99, so 100 always hits and 0 hits 1 time in 100. The engine's
         // one generator, so checks in quick succession roll independently.
-        return (i < UnityEngine.Random.Range(0, 100)) ? false : true;
+        return i >= UnityEngine.Random.Range(0, 100);
     }
 
     private static DateTime? startTime;

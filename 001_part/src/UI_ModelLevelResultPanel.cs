@@ -129,7 +129,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
         UpdateVIPPanel();
         StartCoroutine(showStarTween());
         // Same rule as the win sprite: any star counts as a win, zero stars as a loss.
-        bool isWin = message.starNumber <= 0 ? false : true;
+        bool isWin = message.starNumber > 0;
         //发送log日志
         ModelLevelUIController.ModelLevelImpl.SendGameOverLog(isWin);
     }
