@@ -14,8 +14,7 @@ public static class Extensions
         // loop and every index stays valid.
         for (int i = 0; i < t.childCount; i++)
         {
-            GameObject temp = t.GetChild(i).gameObject;
-            GameObject.Destroy(temp);
+            GameObject.Destroy(t.GetChild(i).gameObject);
         }
     }
 

@@ -255,8 +255,7 @@ public class ModelLevelCompleteManager
     private void Read()
     {
         completeMessages = new List<ModelLevelCompleteMessage>();
-		bool flag = PlayerUtils.HasKey(COMPLETE_MESSAGE);
-        if(flag)
+        if(PlayerUtils.HasKey(COMPLETE_MESSAGE))
         {		
             string completeMessage = PlayerUtils.GetString(COMPLETE_MESSAGE, "");
             string[] messageArray = completeMessage.Split('#');

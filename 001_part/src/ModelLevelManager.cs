@@ -212,8 +212,7 @@ public class ModelLevelManager : MonoBehaviour
 
     public int getAllStarNumbers()
     {
-        int re = ModelLevelCompleteManager.instance.GetAllStarNumber();
-        return re;
+        return ModelLevelCompleteManager.instance.GetAllStarNumber();
     }
 	
     public int getPhysicalNumber()
@@ -281,8 +280,7 @@ public class ModelLevelManager : MonoBehaviour
     }
     private int getLevelStarNumer(int level)
     {
-        int re =  ModelLevelCompleteManager.instance.GetStarNum(level);
-        return re;
+        return ModelLevelCompleteManager.instance.GetStarNum(level);
     }
 
     public void getRewardByItems(List<Item> items)

@@ -162,8 +162,7 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
             // Time left to the next star. The part after 秒 is truncated hundredths without zero
             // padding, so 4.05 shows as 4秒5.
             float distance = nowStar < message.starConditions.Length ? (message.starConditions[nowStar] - point) : 0;
-            string tmpStr = ((int)distance)+"秒" + ((int)((distance - (int)distance) * 100));
-            labTargetRemain.text = tmpStr;
+            labTargetRemain.text = ((int)distance)+"秒" + ((int)((distance - (int)distance) * 100));
         }
 
     }
