@@ -130,7 +130,6 @@ public class ModelLevelMessage : IComparable
     public List<string> getLevelRewardSpriteNames()
     {
         List<string> ere = new List<string>();
-        int index = 0;
         foreach (KeyValuePair<Item, int> pair in _Level_Reward)
         {
             ere.Add(pair.Key.spriteName);

@@ -136,7 +136,6 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
     //显示胜利或失败图标
     void UpdateWinOrLoseSprite()
     {
-        bool isWin = message.starNumber>0;
         winOrLoseLabel.spriteName = message.starNumber > 0 ? ConstType.WIN_SPRTENAME : ConstType.LOSE_SPRITENAME;
 
         // Only a win shows the VIP claim button; the win and lose sprites use different fixed
