@@ -44,8 +44,8 @@ public class ConstType
     public static string PERMANENT_PHYSICAL = "永久体力";
 
     //结算界面
-	public static string WIN_SPRTENAME = ("gq_shengli");
-	public static string LOSE_SPRITENAME = ("gq_shibai");
+	public static string WIN_SPRTENAME = "gq_shengli";
+	public static string LOSE_SPRITENAME = "gq_shibai";
 
     //体力购买
     public static int physical_coin_price = 2500;

@@ -56,19 +56,19 @@ public class UI_LevelItem : MonoBehaviour
         // Any star counts as completed, so "open" is only checked for levels with zero stars.
         if (message.starNumber > 0)
         {
-            levelState.text = ("[299A68]已完成[-]");
+            levelState.text = "[299A68]已完成[-]";
             levelState.effectColor = new Color(0.1607843f, 0.6039216f, 0.4078431f);
         }
         else
         {
             if (message.isOpen)
             {
-                levelState.text = ("[E0401C]新目标[-]");
+                levelState.text = "[E0401C]新目标[-]";
                 levelState.effectColor = new Color(0.8784314f, 0.2509804f, 0.1098039f);
             }
             else
             {
-                levelState.text = ("[777777]未开启[-]");
+                levelState.text = "[777777]未开启[-]";
                 levelState.effectColor = new Color(0.4666667f, 0.4666667f, 0.4666667f);
             }
         }

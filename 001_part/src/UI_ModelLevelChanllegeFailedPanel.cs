@@ -227,7 +227,7 @@ public class UI_ModelLevelChanllegeFailedPanel : MonoBehaviour
 		if(ModelLevelManager.instance.CurLevelID > 1 && 1 == PlayerUtils.GetInt ("nPayedDeadTime", 0))
 		{
 			Debug.Log ("--------------handBtnContinue.active = true");
-			handBtnContinue.SetActive ((ModelLevelUIController.ModelLevelImpl.getCurRoleLevel() > 1));
+			handBtnContinue.SetActive (ModelLevelUIController.ModelLevelImpl.getCurRoleLevel() > 1);
 		}
 		Debug.Log ("ModelLevelManager.instance.CurLevelID=" + ModelLevelManager.instance.CurLevelID);
 		Debug.Log ("--------------nUnFreeDeadTime = " + PlayerUtils.GetInt ("nPayedDeadTime", 0));

@@ -86,7 +86,7 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
         PlayGetRewardTween(point);
         if (message.type == UIModeType.TimeLimit) {
             //从大到小去减
-            int temp = message.starConditions[0] * 100 - ((int)(point*100));
+            int temp = message.starConditions[0] * 100 - (int)(point*100);
             // Clamped so the label stops at zero and never shows a negative time.
             if (temp < 0)
                 temp = 0;
