@@ -159,11 +159,11 @@ public class UI_ModelLevelChanllegeFailedPanel : MonoBehaviour
         // the zero-star path.
         if (message.type != UIModeType.TimeLimit)
         {
-            GameOverMessage party = ModelLevelManager.instance.gameOverAndGetReward(message.targetPoint);
-            if (party.starNumber > 0)
+            GameOverMessage gameOverMessage = ModelLevelManager.instance.gameOverAndGetReward(message.targetPoint);
+            if (gameOverMessage.starNumber > 0)
             {
                 UIManager.instance.ShowPanel("ModelLevelResultPanel", 0);
-                UI_ModelLevelResultPanel.instance.message = party;
+                UI_ModelLevelResultPanel.instance.message = gameOverMessage;
                 UI_ModelLevelResultPanel.instance.Flush();
                 // Return skips the zero-star handling when any star was earned.
                 return;
