@@ -129,12 +129,12 @@ public class ModelLevelMessage : IComparable
 
     public List<string> getLevelRewardSpriteNames()
     {
-        List<string> ere = new List<string>();
+        List<string> spriteNames = new List<string>();
         foreach (KeyValuePair<Item, int> pair in _Level_Reward)
         {
-            ere.Add(pair.Key.spriteName);
+            spriteNames.Add(pair.Key.spriteName);
         }
-        return ere;
+        return spriteNames;
     }
 
     /// <summary>
