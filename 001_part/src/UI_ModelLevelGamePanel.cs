@@ -207,12 +207,12 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
 		}
 
         TweenPosition[] tp = target.GetComponents<TweenPosition>();
-        Camera cameraselfar = GameObject.Find("Camera").GetComponent<Camera>();
+        Camera sceneCamera = GameObject.Find("Camera").GetComponent<Camera>();
         // Screen width in UI units, based on a 1280 reference scaled by the camera aspect.
         // Example: aspect 1.5 gives 1920.
-        int wwidth = (int)(1280f * cameraselfar.aspect);
+        int screenWidth = (int)(1280f * sceneCamera.aspect);
 
-        tp[0].from = new Vector3(-(80 + wwidth), -100, 0);
+        tp[0].from = new Vector3(-(80 + screenWidth), -100, 0);
 
 
         // Deactivating around ResetToBeginning restarts the tween from its start position, even if
@@ -230,10 +230,10 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
     /// </summary>
     public void PlayTargetTweenPart2() {
         TweenPosition[] tp = target.GetComponents<TweenPosition>();
-        Camera cameraselfar = GameObject.Find("Camera").GetComponent<Camera>();
-        int wwidth = (int)(1280f * cameraselfar.aspect);
+        Camera sceneCamera = GameObject.Find("Camera").GetComponent<Camera>();
+        int screenWidth = (int)(1280f * sceneCamera.aspect);
 
-        tp[1].to = new Vector3(80+wwidth, -100, 0);
+        tp[1].to = new Vector3(80+screenWidth, -100, 0);
         tp[1].ResetToBeginning();
         tp[1].PlayForward();
     }
