@@ -39,7 +39,7 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
 
     private int nowStar = 0;
 
-    private int tempNumber = 0;
+    private int lastRewardTweenPoint = 0;
 
     private bool shouldShowGetTween = false;
 
@@ -316,7 +316,7 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
             stars[i].spriteName = ConstType.HEI_STAR;
         }
 
-        tempNumber = 0;
+        lastRewardTweenPoint = 0;
         shouldShowGetTween = false;
         firstEnterGamePlay = true;
 
@@ -446,12 +446,12 @@ public class UI_ModelLevelGamePanel : MonoBehaviour {
     private void PlayGetRewardTween(float point)
     {
         // One popup per whole-point increase. Fractional gains inside the same integer do nothing.
-        if (!shouldShowGetTween || (int)point <= tempNumber)
+        if (!shouldShowGetTween || (int)point <= lastRewardTweenPoint)
         {
             return;
         }
 
-        tempNumber = (int)point;
+        lastRewardTweenPoint = (int)point;
 
         // Clones the template, so each finished clone must be destroyed via GetRewardTweenFinish.
         GameObject temp = NGUITools.AddChild(this.gameObject, getRewardInGameItem.gameObject);
