@@ -9,7 +9,7 @@ public class GameLevelAdapter : ListAdapter
 
 	private UI_LevelItem temp;
 
-	private System.Collections.Generic.Dictionary<int, UI_LevelItem> tmps = new System.Collections.Generic.Dictionary<int, UI_LevelItem>();
+	private System.Collections.Generic.Dictionary<int, UI_LevelItem> itemsByIndex = new System.Collections.Generic.Dictionary<int, UI_LevelItem>();
 
 	private CustomGrid mGrid;
 
@@ -37,13 +37,13 @@ public class GameLevelAdapter : ListAdapter
 		}
 		// Maps a data index to the view now showing it. A reused view may stay listed under older
 		// indices too.
-		if (this.tmps.ContainsKey(index))
+		if (this.itemsByIndex.ContainsKey(index))
 		{
-			this.tmps[index] = this.temp;
+			this.itemsByIndex[index] = this.temp;
 		}
 		else
 		{
-			this.tmps.Add(index, this.temp);
+			this.itemsByIndex.Add(index, this.temp);
 		}
 		if (this.temp != null)
 		{
@@ -75,9 +75,9 @@ public class GameLevelAdapter : ListAdapter
 
 	public override UnityEngine.GameObject getGameObejct(int index)
 	{
-		if (this.tmps.ContainsKey(index))
+		if (this.itemsByIndex.ContainsKey(index))
 		{
-			return this.tmps[index].gameObject;
+			return this.itemsByIndex[index].gameObject;
 		}
 		
 		return null;
