@@ -463,10 +463,10 @@ public class CustomGrid : MonoBehaviour {
     public int showNum = 4;
 
     bool locked = false;
-    float deltaTime = 0f;
+    float pauseTime = 0f;
     public void Pause(float time)
     {
-        deltaTime = time;
+        pauseTime = time;
     }
     void Awake()
     {
@@ -495,9 +495,9 @@ public class CustomGrid : MonoBehaviour {
     void Update()
     {
         // Pause suspends all validation and refresh for the given number of seconds.
-        if (deltaTime > 0)
+        if (pauseTime > 0)
         {
-            deltaTime -= Time.deltaTime;
+            pauseTime -= Time.deltaTime;
             return;
         }
         if (mAdapter.getCount() == 0
