@@ -274,7 +274,7 @@ public class MusicManager : MonoBehaviour
     {
         GameObject audioObject = new GameObject("One shot audio");
         audioObject.transform.position = position;
-        AudioSource source = (AudioSource)audioObject.AddComponent<AudioSource>();
+        AudioSource source = audioObject.AddComponent<AudioSource>();
         source.clip = clip;
         source.volume = volume;
         source.maxDistance = 20;
