@@ -591,21 +591,21 @@ public class MusicManager : MonoBehaviour
         int i = 0;
         // Steps 50 times from the current volume towards fade.volume, e.g. 1.0 to 0.3 gives 0.014
         // per step; total fade-out time is 50 * outTime * 0.02 = outTime seconds.
-        float avgTime = (audio.volume - fade.volume) * 0.02f;
+        float volumeStep = (audio.volume - fade.volume) * 0.02f;
         while (i < 50)
         {
             i++;
-            audio.volume -= avgTime;
+            audio.volume -= volumeStep;
             yield return new WaitForSeconds(fade.outTime * 0.02f);
         }
         // Fade-in step is taken from wherever fade-out ended, so volume climbs back to about 1
         // over inTime seconds.
-        avgTime = (1 - audio.volume) * 0.02f;
+        volumeStep = (1 - audio.volume) * 0.02f;
         i = 0;
         while (i < 50)
         {
             i++;
-            audio.volume += avgTime;
+            audio.volume += volumeStep;
             yield return new WaitForSeconds(fade.inTime * 0.02f);
         }
         // Snaps to exactly 1 to clear float drift; this runs even when music was switched off
