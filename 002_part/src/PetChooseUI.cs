@@ -132,7 +132,7 @@ public class PetChooseUI : MonoBehaviour
             else
             {
                 // First touch frame only records the start point.
-                mouse = (Vector2)touch.position;
+                mouse = touch.position;
             }
         }
     }
