@@ -23,20 +23,13 @@ public class ParserUtil
             XmlAttributeCollection attributes = xmlElement.Attributes;
             storeItemModel = new StoreItemModel();
             // The id must be an integer string, or int.Parse throws.
-            int iD = int.Parse(attributes.GetNamedItem("id").Value);
-            storeItemModel.ID = iD;
-            string value = attributes.GetNamedItem("bigspriteName").Value;
-            storeItemModel.bigIconName = value;
-            string value2 = attributes.GetNamedItem("smallspriteName").Value;
-            storeItemModel.smallIconName = value2;
-            string value3 = attributes.GetNamedItem("price").Value;
-            storeItemModel.price = value3;
-            string value4 = attributes.GetNamedItem("title").Value;
-            storeItemModel.title = value4;
-            string value5 = attributes.GetNamedItem("description").Value;
-            storeItemModel.description = value5;
-            string value6 = attributes.GetNamedItem("buttonspriteName").Value;
-            storeItemModel.buttonIconName = value6;
+            storeItemModel.ID = int.Parse(attributes.GetNamedItem("id").Value);
+            storeItemModel.bigIconName = attributes.GetNamedItem("bigspriteName").Value;
+            storeItemModel.smallIconName = attributes.GetNamedItem("smallspriteName").Value;
+            storeItemModel.price = attributes.GetNamedItem("price").Value;
+            storeItemModel.title = attributes.GetNamedItem("title").Value;
+            storeItemModel.description = attributes.GetNamedItem("description").Value;
+            storeItemModel.buttonIconName = attributes.GetNamedItem("buttonspriteName").Value;
             result.Add(storeItemModel);
         }
         return result;
