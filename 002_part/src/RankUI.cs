@@ -85,7 +85,7 @@ public class RankUI : MonoBehaviour
             {
                 p = infos[i];
 
-                GameObject ob = ((GameObject)GameObject.Instantiate(rankListItem));
+                GameObject ob = (GameObject)GameObject.Instantiate(rankListItem);
                 rankItemList[i] = ob;
                 ob.name = "item" + i;
                 ob.SetActive(true);
