@@ -102,14 +102,14 @@ public class PKBossFailUI : MonoBehaviour
 
             ///reset the scale of "remain Pk" table
             this.GetComponent<TweenScale>().from = new Vector3(0.8f,0.8f,0.8f);
-            ( this.GetComponent<TweenScale>()).ResetToBeginning();
-            ( this.GetComponent<TweenScale>()).Play();
+            this.GetComponent<TweenScale>().ResetToBeginning();
+            this.GetComponent<TweenScale>().Play();
         }
         else if(2 == nClickBtnBackCnt)//the second ckick the button
         {
             // Restores the mode from before the boss run and saves it before the menu scene loads.
             LTUIInterface.instance.gameModel = LTUIInterface.instance.gamePrevModel;
-            GameDataManager.setVal(G_DataType.BackMenuGameModel, (int) (LTUIInterface.instance.gameModel) );
+            GameDataManager.setVal(G_DataType.BackMenuGameModel, (int)LTUIInterface.instance.gameModel );
             
             UIManager.instance.HidePanel(Name);
             UIManager.instance.HidePanel("GameRunPanel");
