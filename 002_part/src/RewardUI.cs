@@ -63,7 +63,7 @@ public class RewardUI : MonoBehaviour {
 				string[] strVals = strState.Split(';');
 				for (int i = 0; i < strVals.Length; i++)
 				{
-					vecMeritTaskStatus.Add("1" == strVals[i] ? true : false);
+					vecMeritTaskStatus.Add("1" == strVals[i]);
 				}
 				// Merit tasks added to the config after the state was saved start unclaimed.
 				for (int i = vecMeritTaskStatus.Count; i < NormalTask.VecMeritTaskVO.Count; i++)
@@ -192,7 +192,7 @@ public class RewardUI : MonoBehaviour {
 						DailyTaskVO dailyVO = new DailyTaskVO();
 						dailyVO.m_VO = vecAllDailyVO[j];
 						dailyVO.m_nIndex = vecAllDailyVO[j].nIndex;
-						dailyVO.m_bGotten = ("1" == strTemp[i + 1] ? true : false);
+						dailyVO.m_bGotten = "1" == strTemp[i + 1];
 						vecDialyTaskVO.Add(dailyVO);
 						break;
 					}
