@@ -128,7 +128,7 @@ public class RewardUI : MonoBehaviour {
 				vecID.Add(vecAllDailyVO[i].nIndex);//从配置表中读取出任务ID
 			}
 
-			if (vecID.Count < 5) //如果少于5个就全部显示
+			if (vecID.Count < DIALY_TAST_SIZE) //如果少于5个就全部显示
 			{
 				// Each pass takes a random one of the IDs left, until none is left.
 				for (int m = 0; vecID.Count > 0; m++)
