@@ -184,10 +184,10 @@ public class RewardUI : MonoBehaviour {
 			string[] strTemp = strDailyTaskData.Split(';');
 			for (int i = 0; i < strTemp.Length; i += 2)
 			{
-				int nType = int.Parse(strTemp[i]);
+				int nTaskIndex = int.Parse(strTemp[i]);
 				for (int j = 0; j < vecAllDailyVO.Count; j++)
 				{
-					if (nType == vecAllDailyVO[j].nIndex)
+					if (nTaskIndex == vecAllDailyVO[j].nIndex)
 					{
 						DailyTaskVO dailyVO = new DailyTaskVO();
 						dailyVO.m_VO = vecAllDailyVO[j];
