@@ -40,11 +40,11 @@ public class RewardUIItem : MonoBehaviour {
 
 		// Reward ID 2 uses the gold icon and 1 uses the diamond icon; any other ID keeps whatever
 		// sprite was set before.
-		if ((ItemID)2 == mRewardID)
+		if (ItemID.Coin == mRewardID)
 		{
 			SpriteRwdIcon.spriteName = "xr_jinbi";
 		} 
-		else if((ItemID)1 == mRewardID) 
+		else if(ItemID.Diamond == mRewardID) 
 		{
 			SpriteRwdIcon.spriteName = "zs_1zuanshi";
 		}
@@ -78,9 +78,9 @@ public class RewardUIItem : MonoBehaviour {
 		GameSrvCtl.DoSuperViseBtn(SuperVisor.clickTaskReward);
 
 		string strMessage = "恭喜你获得了\n";
-		if((ItemID)2 == mRewardID)
+		if(ItemID.Coin == mRewardID)
 			strMessage = strMessage + mRewardNum + "个金币";
-		else if((ItemID)1 == mRewardID)
+		else if(ItemID.Diamond == mRewardID)
 			strMessage = strMessage + mRewardNum + "个钻石";
 
 		UIManager.instance.showAlertTip(strMessage);
