@@ -263,9 +263,7 @@ public class RiderManager
 			index = nFocusRiderIndex;
 		
 		// An unknown index throws KeyNotFoundException, so the later null checks do not catch it.
-		RiderVO riderVO = DicRiderVO[index];
-		
-		return riderVO;
+		return DicRiderVO[index];
 	}
 	
 	public string getRiderLevelDesc(int nIndex = -1){
