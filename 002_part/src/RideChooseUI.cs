@@ -346,8 +346,7 @@ public class RideChooseUI : MonoBehaviour
             ItemManager.instance.AddItem(ItemID.DIAMOND, 5);
             ItemManager.instance.AddItem(ItemID.IRONSTONE, 5);
 
-            string s = "恭喜你获得了：\n钻石x5\n吸铁石x5";
-            TipTextUI.Show(s, 1.5f, 1f, 0f, null, false);
+            TipTextUI.Show("恭喜你获得了：\n钻石x5\n吸铁石x5", 1.5f, 1f, 0f, null, false);
         }
     }
 
