@@ -113,7 +113,7 @@ public class MainUI : MonoBehaviour
         //  检测牧童是否已知
         if (!(ItemManager.instance.GetItem(ItemID.Role_MuTong).Count > 0))
         {
-            LTUIInterface.instance.UnlockRole(100, false);
+            LTUIInterface.instance.UnlockRole((int)ItemID.Role_MuTong, false);
         }
 	}
 
