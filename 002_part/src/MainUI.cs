@@ -41,14 +41,14 @@ public class MainUI : MonoBehaviour
         // and count 0, so a fresh install counts as a first login.
         string strFirstLogin = MD5Code.Decode(PlayerPrefs.GetString("loginDay", MD5Code.Encode("-1_0_0")));
         string[] info = strFirstLogin.Split('_');
-        int timer = int.Parse(info[1]);
+        int loginDay = int.Parse(info[1]);
         // A day change adds one to the count, e.g. stored count 0 on a new day gives 1, which
         // means first login.
         if (info[0] != DateTime.Now.ToString("yyyyMMdd"))
         {
-            timer++;
+            loginDay++;
         }
-        return 1 == timer;
+        return 1 == loginDay;
     }
 
 	void Awake ()
