@@ -245,7 +245,6 @@ public class MainUI : MonoBehaviour
 
 		// Counts menu openings; read by checkBtnBreath on the next visit.
 		MsgSaveManager.save(MsgSaveTag.nMainUIExistNum,MsgSaveManager.getInt(MsgSaveTag.nMainUIExistNum)+1);
-		int n=MsgSaveManager.getInt(MsgSaveTag.nMainUIExistNum);
 
 
     }
