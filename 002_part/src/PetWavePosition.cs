@@ -14,7 +14,6 @@ public class PetWavePosition : MonoBehaviour
 
     private void Update()
     {
-        float sinValue = Mathf.Sin(Time.time);
         self.localPosition = new Vector3(0f, posY + Mathf.Sin(Time.time / timeScale) * positionScale, 0f);
 
     }
