@@ -71,13 +71,13 @@ public class NormalTask : MonoBehaviour {
 			FileUtil.loadConfig("TaskAndReward", ref taskVOList);
 			for(int i = 0; i < taskVOList.Count; i++) {
 				// 主线任务
-				if(1 == taskVOList[i].nTaskType)
+				if((int)ETaskType.TaskCommon == taskVOList[i].nTaskType)
 					NormalTask.VecCommnTaskVO.Add(taskVOList[i]);
 				// 每日任务
-				else if(2 == taskVOList[i].nTaskType)
+				else if((int)ETaskType.TaskDaily == taskVOList[i].nTaskType)
 					NormalTask.VecDailyTaskVO.Add(taskVOList[i]);
 				// 功绩任务
-				else if(3 == taskVOList[i].nTaskType)
+				else if((int)ETaskType.TaskMerit == taskVOList[i].nTaskType)
 					NormalTask.VecMeritTaskVO.Add(taskVOList[i]);
 			}
 		}
