@@ -266,11 +266,11 @@ public class LotteryUI : MonoBehaviour
             rewardItems = new List<LotteryItem>();
             for (int i = 0; i < awards.Length; i++)
             {
-                string[] awardInfo = awards[i].Split('-');
+                string[] awardParts = awards[i].Split('-');
                 // The item is cloned with count 0 and then given the count parsed from the awards
                 // string.
-                Item awardItem = ItemManager.instance.CloneItem(int.Parse(awardInfo[0]), 0);
-                awardItem.Count = int.Parse(awardInfo[1]);
+                Item awardItem = ItemManager.instance.CloneItem(int.Parse(awardParts[0]), 0);
+                awardItem.Count = int.Parse(awardParts[1]);
                 awardItems[i] = awardItem;
        
                 UILabel nums = awardObjects[i].transform.Find("Label").GetComponent<UILabel>();
