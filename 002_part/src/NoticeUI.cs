@@ -14,7 +14,7 @@ public class NoticeUI : MonoBehaviour {
 	/** 跳转回调 */
 	private CallBack_Void_B callback;
 	
-	private bool flag = false;
+	private bool callbackCalled = false;
 	
 	/** 指定显示的内容为文本消息提示 */
 	public static void Show(string message, CallBack_Void_B callback, int depth = 0) {
@@ -27,14 +27,14 @@ public class NoticeUI : MonoBehaviour {
 	}
 	
 	void ShowPage(string message, CallBack_Void_B callback) {
-		flag = false;
+		callbackCalled = false;
 
 		labMessage.text = message;
 		this.callback = callback;
 	}
 	
 	public void OnConfirm() {
-		flag = true;
+		callbackCalled = true;
 		if (null != callback) {
 			callback(true);
 		}
@@ -42,7 +42,7 @@ public class NoticeUI : MonoBehaviour {
 	}
 	
 	public void Close() {
-		flag = true;
+		callbackCalled = true;
 		if (null != callback) {
 			callback(false);
 		}
@@ -50,7 +50,7 @@ public class NoticeUI : MonoBehaviour {
 	}
 	
 	public void OnClose() {
-		if (!flag)
+		if (!callbackCalled)
 		{
 			if (null != callback) {
 				callback(false);
