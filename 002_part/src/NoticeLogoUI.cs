@@ -35,7 +35,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	/** 道具id，根据id设置面板图标 */
 	private int itemId;
 
-	private bool flag = false;
+	private bool callbackCalled = false;
 
 	/** 指定显示的内容包含道具图标，或者仅仅是文本消息提示 */
 	public static void Show(string message, int itemId, CallBack_Void_B callback, int depth = 0, bool bTxtOK = true) {
@@ -52,7 +52,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	void ShowPage(string message, int itemId, CallBack_Void_B callback, bool bShowOK = true) {
 		this.callback = callback;
 		this.itemId = itemId;
-		flag = false;
+		callbackCalled = false;
 		SpriteTxtBuy.gameObject.SetActive(!bShowOK);
 		SpriteTxtOK.gameObject.SetActive(bShowOK);
 		// An itemId of -1 means text only; any other value must match an item known to
@@ -81,7 +81,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	}
 
 	public void OnConfirm() {
-		flag = true;
+		callbackCalled = true;
 		if (null != callback) {
 			callback(true);
 		}
@@ -89,7 +89,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	}
 	
 	public void Close() {
-		flag = true;
+		callbackCalled = true;
 		if (null != callback) {
 			callback(false);
 		}
@@ -97,11 +97,11 @@ public class NoticeLogoUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// flag makes sure the callback is called only once. Closing directly from elsewhere reports
+	/// callbackCalled makes sure the callback is called only once. Closing directly from elsewhere reports
 	/// false here, while the confirm and close buttons have already reported their own result.
 	/// </summary>
 	public void OnClose() {
-		if (!flag)
+		if (!callbackCalled)
 		{
 			if (null != callback) {
 				callback(false);
