@@ -25,7 +25,7 @@ public class NoticeSkillUI : MonoBehaviour {
 	/** 返回时是否需要恢复游戏 */
 	private bool needResume;
 
-	private bool flag = false;
+	private bool confirmed = false;
 
 	public static void Show(string message, int skillId, CallBack_Void_B callback, int depth = 0) {
 	}
@@ -44,7 +44,7 @@ public class NoticeSkillUI : MonoBehaviour {
 		labMessage.text = message;
 		this.callback = callback;
 		this.skillId = skillId;
-		flag = false;
+		confirmed = false;
 		RefreshPage();
 	}
 
@@ -54,23 +54,23 @@ public class NoticeSkillUI : MonoBehaviour {
 	}
 
 	public void OnConfirm() {
-		flag = true;
+		confirmed = true;
 		OnClose ();
 	}
 	
 	public void Close() {
-		flag = false;
+		confirmed = false;
 		OnClose ();
 	}
 	
 	/// <summary>
-	/// The callback gets flag, which is true only when closed through the confirm button.
+	/// The callback gets confirmed, which is true only when closed through the confirm button.
 	/// </summary>
 	public void OnClose() {
 		if (null != callback) {
-			callback(flag);
+			callback(confirmed);
 		}
-		if(needResume && !flag)
+		if(needResume && !confirmed)
 			LTUIInterface.instance.ReverseGameState();
 		UIManager.instance.HidePanel(Name);
 	}
