@@ -525,9 +525,9 @@ public class MusicManager : MonoBehaviour
         {
             // Pet ids from 31 upward map back onto the same array, e.g. 33 becomes index 2;
             // petSelect must have enough entries or the lookup throws.
-            if (petId >= 31)
+            if (petId >= (int)ItemID.Xiaoguai)
             {
-                petId -= 31;
+                petId -= (int)ItemID.Xiaoguai;
             }
             if (petSelect[petId] != null)
             {
@@ -653,9 +653,9 @@ public class MusicManager : MonoBehaviour
         {
             audio.Stop();
             // Role ids from 100 upward map back onto roles, e.g. 101 becomes index 1.
-            if (roleId >= 100)
+            if (roleId >= (int)ItemID.nimakeniba)
             {
-                roleId -= 100;
+                roleId -= (int)ItemID.nimakeniba;
             }
             audio.PlayOneShot(roles[roleId]);
         }
