@@ -588,7 +588,7 @@ public class PetChooseUI : MonoBehaviour
         }
 
         // Picker ids 0..4 map to egg ids 31..35; ids already 31 or more pass through.
-        int openEggPetId = this.petId < 31 ? this.petId + 31 : this.petId;
+        int openEggPetId = this.petId < (int)ItemID.Xiaoguai ? this.petId + (int)ItemID.Xiaoguai : this.petId;
         OpenEggUI.Show(openEggPetId, 0, true);
         Debug.Log("----------click lottery, set hand hide.");
         handBtnLottery.active = false;
@@ -598,8 +598,8 @@ public class PetChooseUI : MonoBehaviour
     public void OnClickPetLotteryWithoutLogo(int newPetID)
     {
         // The egg's item id (31-35) is taken as its 0-4 index, so later refreshes and purchases act on that pet.
-        petId = newPetID >= 31 ? newPetID - 31 : newPetID;
-        int openEggPetId = this.petId < 31 ? this.petId + 31 : this.petId;
+        petId = newPetID >= (int)ItemID.Xiaoguai ? newPetID - (int)ItemID.Xiaoguai : newPetID;
+        int openEggPetId = this.petId < (int)ItemID.Xiaoguai ? this.petId + (int)ItemID.Xiaoguai : this.petId;
         OpenEggUI.Show(openEggPetId, 0, false);
     }
 
