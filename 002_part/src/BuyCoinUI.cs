@@ -13,7 +13,7 @@ public class BuyCoinUI : MonoBehaviour {
         public GameObject okBtn;
         public UILabel info;
 
-        private bool flag;
+        private bool pausedGame;
         public static BuyCoinUI instance;
         private int reqCode = -1;
         private BuyCoinType type = BuyCoinType.Coin_10000;
@@ -29,9 +29,9 @@ public class BuyCoinUI : MonoBehaviour {
 
         private void ShowPage(BuyCoinType type,int reqCode)
         {
-            // The assignment is intended: flag records whether a run was active, so closing can
+            // The assignment is intended: pausedGame records whether a run was active, so closing can
             // resume only a game this popup paused.
-            if (flag = LTUIInterface.instance.IsGameRunState())
+            if (pausedGame = LTUIInterface.instance.IsGameRunState())
             {
                 LTUIInterface.instance.SaveGameStateAndPause();
             }
@@ -89,7 +89,7 @@ public class BuyCoinUI : MonoBehaviour {
             }
             else
             {
-                if (flag)
+                if (pausedGame)
                 {
                     LTUIInterface.instance.ReverseGameState();
                 }

@@ -10,7 +10,7 @@ public class BuyDiamondUI : MonoBehaviour {
 
     private int nums = 0;
 
-    private bool flag = false;
+    private bool pausedGame = false;
     private OnConfirmPaymentListener mListener;
     public int requestCode;
 
@@ -38,9 +38,9 @@ public class BuyDiamondUI : MonoBehaviour {
 
     void ShowPage(int requestCode, BuyDiamondType type)
     {
-        // The assignment is intended: flag remembers whether this popup paused a running game, so
+        // The assignment is intended: pausedGame remembers whether this popup paused a running game, so
         // OnClose resumes only that case.
-        if (flag = LTUIInterface.instance.IsGameRunState())
+        if (pausedGame = LTUIInterface.instance.IsGameRunState())
         {
             LTUIInterface.instance.SaveGameStateAndPause();
         }
@@ -106,7 +106,7 @@ public class BuyDiamondUI : MonoBehaviour {
             }
             else
             {
-                if (flag)
+                if (pausedGame)
                 {
                     LTUIInterface.instance.ReverseGameState();
                 }
