@@ -43,19 +43,19 @@ public class DriverManager : MonoBehaviour
 	//领航员升级
 	public void LevelUp(int driverId , int level = 1)
 	{
-		var ly = GetDriverAttribute (driverId);
-		ly.m_level = ly.m_level + level;
+		var driver = GetDriverAttribute (driverId);
+		driver.m_level = driver.m_level + level;
 	}
 	//购买领航员
 	public void BuyDriver(int driverId)
 	{
-		var ly = GetDriverAttribute (driverId);
-		if(ItemManager.instance.GetItem(ly.m_itemId).Count > 0 )
+		var driver = GetDriverAttribute (driverId);
+		if(ItemManager.instance.GetItem(driver.m_itemId).Count > 0 )
 		{
 			Debug.LogError("Driver  "+ driverId +"  .count > 0");
 		}
 
-		ItemManager.instance.AddItem (ly.m_itemId ,1);
+		ItemManager.instance.AddItem (driver.m_itemId ,1);
 	}
 	//获取指定id的领航员物品
 	public Item GetDriverItem(int driverId)
