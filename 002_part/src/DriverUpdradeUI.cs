@@ -58,8 +58,8 @@ public class DriverUpdradeUI : MonoBehaviour {
     public void OnDriverUpgradeEvent(object sender, GameEvent evt)
     {
         ItemUpgradeEvent e = (ItemUpgradeEvent)evt;
-        Item i = ItemManager.instance.GetItem(e.itemId);
-        if (i.tag == "rider")
+        Item item = ItemManager.instance.GetItem(e.itemId);
+        if (item.tag == "rider")
             Refresh();
 
     }

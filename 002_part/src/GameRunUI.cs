@@ -1039,18 +1039,18 @@ public class GameRunUI : MonoBehaviour
 	public void OnItemCountChangeEvent(object sender,GameEvent evt)
 	{
         ItemCountChangeEvent e = (ItemCountChangeEvent)evt;
-        Item i = ItemManager.instance.GetItem(e.itemId);
+        Item item = ItemManager.instance.GetItem(e.itemId);
         // A prop change only refreshes counts. A change to the double-coin item starts the
         // double-coin animation itself.
-        if (i.tag == "prop")
+        if (item.tag == "prop")
         {
 			UpdatePropNum();
         }
-		else if (i.itemId == (int)ItemID.ItemIDDoubleCoin)
+		else if (item.itemId == (int)ItemID.ItemIDDoubleCoin)
 		{
 			UseDoubleCoin();
 		}
-        else if (i.itemId == (int)ItemID.ItemIDDiamond)
+        else if (item.itemId == (int)ItemID.ItemIDDiamond)
         {
 			UpdateDiamond();
         }
