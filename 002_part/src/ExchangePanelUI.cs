@@ -61,13 +61,13 @@ public class ExchangePanelUI : MonoBehaviour {
 		for(int i = 0; i < exchangeConfig.Length; i++)
 		{
 			string splitStr = exchangeConfig[i]; 
-			string [] tmparr = splitStr.Split('|');
-			ExchangeModel tmpModel = new ExchangeModel();
-			tmpModel.exchangeItem = GetItemById(tmparr[0]);
-			tmpModel.debrisItem = GetItemById(tmparr[1]);
-			tmpModel.exchangeNum = int.Parse(tmparr[2]);
-			tmpModel.isExchangeAgain =  (int.Parse(tmparr[3])==1) ;
-			modelArr[i] = tmpModel;
+			string [] fields = splitStr.Split('|');
+			ExchangeModel model = new ExchangeModel();
+			model.exchangeItem = GetItemById(fields[0]);
+			model.debrisItem = GetItemById(fields[1]);
+			model.exchangeNum = int.Parse(fields[2]);
+			model.isExchangeAgain =  (int.Parse(fields[3])==1) ;
+			modelArr[i] = model;
 		}
     }
 	void SetData () {
@@ -79,10 +79,10 @@ public class ExchangePanelUI : MonoBehaviour {
             UILabel numLabel = items[i].transform.FindChild("Text/numLabel").GetComponent<UILabel>();
             numLabel.text = debrisNum + "/" + m.exchangeNum;
 
-            UISprite ispSld = items[i].transform.Find("ProgressBar/foreground").GetComponent<UISprite>();
+            UISprite progressFill = items[i].transform.Find("ProgressBar/foreground").GetComponent<UISprite>();
             // With 5 of 10 debris the bar fills to 0.5; counts above the need push the value past
             // 1.
-            ispSld.fillAmount = (1.0f * debrisNum / m.exchangeNum);
+            progressFill.fillAmount = (1.0f * debrisNum / m.exchangeNum);
 
             //set equipment name
             UILabel equipmentName = items[i].transform.Find("Label").GetComponent<UILabel>();
