@@ -60,8 +60,7 @@ public class ExchangePanelUI : MonoBehaviour {
         modelArr = new ExchangeModel[exchangeConfig.Length];
 		for(int i = 0; i < exchangeConfig.Length; i++)
 		{
-			string splitStr = exchangeConfig[i]; 
-			string [] fields = splitStr.Split('|');
+			string [] fields = exchangeConfig[i].Split('|');
 			ExchangeModel model = new ExchangeModel();
 			model.exchangeItem = GetItemById(fields[0]);
 			model.debrisItem = GetItemById(fields[1]);
