@@ -183,8 +183,8 @@ public class GameOverUI : MonoBehaviour, IOpenTresureBox
 
     public void updateTaskStatus()
     {
-        string tst = MsgSaveManager.getString(MsgSaveTag.sCompleteTaskNumers);
-        if (tst.Length == 0)
+        string completedTasks = MsgSaveManager.getString(MsgSaveTag.sCompleteTaskNumers);
+        if (completedTasks.Length == 0)
         {
             TaskRwdBtnText.text = "已领取";
         }
