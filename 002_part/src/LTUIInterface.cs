@@ -141,8 +141,7 @@ public class LTUIInterface : MonoBehaviour
 		int Minute = (Time % 3600) / 60;
 		int Second = Time % 60;
 		
-		string runTime = string.Format("{0:d2}:{1:d2}:{2:d2}", Hour, Minute, Second);
-		return runTime;
+		return string.Format("{0:d2}:{1:d2}:{2:d2}", Hour, Minute, Second);
 		
 		
 	}
@@ -219,8 +218,7 @@ public class LTUIInterface : MonoBehaviour
 			roleId += ((int)ItemID.nimakeniba);
 		}
 
-		Item tempItem = ItemManager.instance.GetItem(roleId);
-		int level = tempItem.Level;
+		int level = ItemManager.instance.GetItem(roleId).Level;
 		// A level of 0 or less, for example on a locked role, is reported as 1, so callers always
 		// get at least 1.
 		if(level <= 0)
@@ -1636,8 +1634,7 @@ public class LTUIInterface : MonoBehaviour
 	{
 		int itemId = instance.mInf.getSkillItemId(skillId);
 		if(itemId>0){
-			Item i = ItemManager.instance.GetItem(itemId);
-			return i.name;
+			return ItemManager.instance.GetItem(itemId).name;
 		}
 		return null;
 	}
