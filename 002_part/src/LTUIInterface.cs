@@ -601,12 +601,12 @@ public class LTUIInterface : MonoBehaviour
 		get
 		{
 			Debug.Log("get:"+(MsgSaveManager.getInt(MsgSaveTag.bIsMute) == 1));
-			return MsgSaveManager.getInt(MsgSaveTag.bIsMute) == 1 ? true : false;
+			return MsgSaveManager.getInt(MsgSaveTag.bIsMute) == 1;
 		}
 		set
 		{ 
 			Debug.Log("set:"+value);
-			MsgSaveManager.save(MsgSaveTag.bIsMute, value == true ? 1 : 0); 	
+			MsgSaveManager.save(MsgSaveTag.bIsMute, value ? 1 : 0); 	
 		}
 	}
 
