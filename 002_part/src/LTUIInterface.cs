@@ -137,7 +137,7 @@ public class LTUIInterface : MonoBehaviour
 		
 		
 		// For example, 3725 s gives 01:02:05. Hours are not wrapped at 24.
-		int Hour = Time / (3600);
+		int Hour = Time / 3600;
 		int Minute = (Time % 3600) / 60;
 		int Second = Time % 60;
 		
@@ -196,9 +196,9 @@ public class LTUIInterface : MonoBehaviour
 	public bool IsRoleUnlock(int roleId)
 	{
 		//老板有2个ID，所以特殊处理
-		if (roleId < ((int)ItemID.nimakeniba))
+		if (roleId < (int)ItemID.nimakeniba)
 		{
-			roleId += ((int)ItemID.nimakeniba);
+			roleId += (int)ItemID.nimakeniba;
 		}
 		return ItemManager.instance.GetItem(roleId).Count > 0;
 	}
@@ -213,9 +213,9 @@ public class LTUIInterface : MonoBehaviour
 	public int GetRoleLevel(int roleId)
 	{
 		//老板有2个ID，所以特殊处理
-		if (roleId <  ((int)ItemID.nimakeniba))
+		if (roleId <  (int)ItemID.nimakeniba)
 		{
-			roleId += ((int)ItemID.nimakeniba);
+			roleId += (int)ItemID.nimakeniba;
 		}
 
 		int level = ItemManager.instance.GetItem(roleId).Level;
