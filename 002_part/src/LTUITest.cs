@@ -21,15 +21,13 @@ public class LTUITest : MonoBehaviour {
 
     public GameObject GetMaxRoleModel()
     {
-        GameObject obj = Instantiate(MaxLevelRole) as GameObject;
-        return obj;
+        return Instantiate(MaxLevelRole) as GameObject;
     }
 
     public GameObject GetBoatModelByLevel(int level)
 	{
 		// Levels start at 1, so level 1 uses Boats[0]; level 0 or above Boats.Length throws.
-		GameObject obj = Instantiate(Boats[level-1]) as GameObject;
-		return obj;
+		return Instantiate(Boats[level-1]) as GameObject;
 	}
 
 
@@ -41,7 +39,6 @@ public class LTUITest : MonoBehaviour {
 			//pets 0-5，id31-36，需要减去31
 			id = id - 31;
 		}
-		GameObject obj = Instantiate(Pets[id]) as GameObject;
-		return obj;
+		return Instantiate(Pets[id]) as GameObject;
 	}
 }
