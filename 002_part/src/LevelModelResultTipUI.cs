@@ -55,7 +55,7 @@ public class LevelModelResultTipUI : MonoBehaviour
         // The caller's suggestion is downgraded before the panel opens. A pet suggestion becomes
         // role 101 with a fixed message once every pet is owned, and becomes none once every role
         // is also unlocked. Any code other than 1 or 3 always ends as none.
-        if (1 == tipModel)
+        if ((int)TipModel.buyPet == tipModel)
         {
             if (PetManager.SharedPetManager().IsAllPetGot())
             {
@@ -69,7 +69,7 @@ public class LevelModelResultTipUI : MonoBehaviour
                 }
             }
         }
-        else if (3 == tipModel)
+        else if ((int)TipModel.buyRole == tipModel)
         {
             if (LTUIInterface.instance.IsAllRoleUnlock())
             {
