@@ -301,20 +301,20 @@ public class LevelModelResultTipUI : MonoBehaviour
     {
         int[] tmpArray = { 1, 2, 3, 4 };
         List<int> subArray = new List<int>(tmpArray);
-        int index1 = -1;
-        TipModel tipModel1 = TipModel.buyPet;
+        int index = -1;
+        TipModel candidate = TipModel.buyPet;
         while (subArray.Count != 0)
         {
             // Random.Range with int arguments excludes the upper bound, so the index always lies
             // within the list.
-            index1 = Random.Range(0, subArray.Count);
-            tipModel1 = (TipModel)subArray[index1];
-            switch (tipModel1)
+            index = Random.Range(0, subArray.Count);
+            candidate = (TipModel)subArray[index];
+            switch (candidate)
             {
                 case TipModel.buyPet:
                     if (PetManager.SharedPetManager().IsAllPetGot())
                     {
-                        subArray.RemoveAt(index1);
+                        subArray.RemoveAt(index);
                         if (tipInfo != null)
                         {
                             tipInfo = null;
@@ -322,23 +322,23 @@ public class LevelModelResultTipUI : MonoBehaviour
                     }
                     else
                     {
-                        return tipModel1;
+                        return candidate;
                     }
                     break;
                 case TipModel.upgradePet:
                     if (PetManager.SharedPetManager().m_OnBoatPetId == -1 || PetManager.SharedPetManager().GetPetAttribute(PetManager.SharedPetManager().m_OnBoatPetId).m_EvoLevel >= 5)
                     {
-                        subArray.RemoveAt(index1);
+                        subArray.RemoveAt(index);
                     }
                     else
                     {
-                        return tipModel1;
+                        return candidate;
                     }
                     break;
                 case TipModel.buyRole:
                     if (LTUIInterface.instance.IsAllRoleUnlock())
                     {
-                        subArray.RemoveAt(index1);
+                        subArray.RemoveAt(index);
                         if (tipInfo != null)
                         {
                             tipInfo = null;
@@ -346,7 +346,7 @@ public class LevelModelResultTipUI : MonoBehaviour
                     }
                     else
                     {
-                        return tipModel1;
+                        return candidate;
                     }
                     break;
                 case TipModel.upgradeRole:
@@ -354,11 +354,11 @@ public class LevelModelResultTipUI : MonoBehaviour
                     Item roleItem = ItemManager.instance.GetItem(roleid);
                     if (roleItem.Level >= 5)
                     {
-                        subArray.RemoveAt(index1);
+                        subArray.RemoveAt(index);
                     }
                     else
                     {
-                        return tipModel1;
+                        return candidate;
                     }
                     break;
             }
@@ -914,14 +914,14 @@ public class LevelModelResultTipUI : MonoBehaviour
     /// </summary>
     void reCreateRole(object sender, GameEvent evt)
     {
-        ItemUpgradeEvent evt1 = (ItemUpgradeEvent)evt;
-        ItemID iD = evt1.itemId;
-        Item it = ItemManager.instance.GetItem(iD);
-        if (it.tag == "pet")
+        ItemUpgradeEvent upgradeEvent = (ItemUpgradeEvent)evt;
+        ItemID itemId = upgradeEvent.itemId;
+        Item item = ItemManager.instance.GetItem(itemId);
+        if (item.tag == "pet")
         {
             CreatePet();
         }
-        else if ((int)iD == roleId)
+        else if ((int)itemId == roleId)
         {
             CreateRoleAndBoard();
         }
@@ -933,14 +933,14 @@ public class LevelModelResultTipUI : MonoBehaviour
     /// </summary>
     void BuyFiveRefresh(object sender, GameEvent evt)
     {
-        ItemCountChangeEvent evt1 = (ItemCountChangeEvent)evt;
-        int iD = (int)evt1.itemId;
-        Item it = ItemManager.instance.GetItem(iD);
-        if (it.tag == "pet")
+        ItemCountChangeEvent countEvent = (ItemCountChangeEvent)evt;
+        int itemId = (int)countEvent.itemId;
+        Item item = ItemManager.instance.GetItem(itemId);
+        if (item.tag == "pet")
         {
             RefreshAfterBuyPet();
         }
-        if (it.itemId == roleId)
+        if (item.itemId == roleId)
         {
             RefreshAfterBuyRole();
         }
