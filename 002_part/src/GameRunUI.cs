@@ -367,7 +367,7 @@ public class GameRunUI : MonoBehaviour
         mUISkillManager.Reset(-1);
 		UpdatePropNum();
 
-        bxNumLabel.text = ((int)GameDataManager.getVali(PickUpType.pickXiangZi)).ToString();
+        bxNumLabel.text = GameDataManager.getVali(PickUpType.pickXiangZi).ToString();
         for (int iTmp = 0; iTmp < 4; iTmp++)
         {
             cardNumLabel[iTmp].text = (getCardNumByID((int)ItemID.ItemIDCardMonkey + iTmp) + ItemManager.instance.GetItem(ItemID.ItemIDCardMonkey + iTmp).Count).ToString();
@@ -555,7 +555,7 @@ public class GameRunUI : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         TweenScale.Begin(bxIcon.gameObject, 0.2f, Vector3.one).style = UITweener.Style.Once;
-        bxNumLabel.text = ((int)GameDataManager.getVali(PickUpType.pickXiangZi)).ToString();
+        bxNumLabel.text = GameDataManager.getVali(PickUpType.pickXiangZi).ToString();
         yield return new WaitForSeconds(0.2f);
 
     }
