@@ -884,7 +884,7 @@ public class GameRunUI : MonoBehaviour
 			}
         }
 
-		currentScore.text = (ltuiInterface.GetPlayerRunScore()).ToString();
+		currentScore.text = ltuiInterface.GetPlayerRunScore().ToString();
 
         if(LTUIInterface.instance.mInf.IsGameRunState())
         {
