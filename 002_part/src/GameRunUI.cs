@@ -416,7 +416,7 @@ public class GameRunUI : MonoBehaviour
     {
         for (int iTmp = 0; iTmp < VecTempCardNum.Length; iTmp++)
         {
-            ItemManager.instance.AddItem((ItemID)((int)ItemID.ItemIDCardMonkey+iTmp), VecTempCardNum[iTmp]);
+            ItemManager.instance.AddItem(ItemID.ItemIDCardMonkey + iTmp, VecTempCardNum[iTmp]);
             VecTempCardNum[iTmp] = 0;
         }
     }
