@@ -35,9 +35,9 @@ public class LTUITest : MonoBehaviour {
 	{
 		// Pet ids 31 and up map to array slots, e.g. id 33 uses Pets[2]; smaller ids are used as
 		// indexes directly.
-		if (id >= 31) {
+		if (id >= (int)ItemID.Xiaoguai) {
 			//pets 0-5，id31-36，需要减去31
-			id = id - 31;
+			id = id - (int)ItemID.Xiaoguai;
 		}
 		return Instantiate(Pets[id]) as GameObject;
 	}
