@@ -98,24 +98,24 @@ public class LevelModelResultTipUI : MonoBehaviour
         this.tipModel = (TipModel)tipModel;
         // Role ids are normalised to the 100-based range, so an incoming 2 is stored as 102 and an
         // incoming 103 stays 103. SelectBuyRole only recognises ids from 101 to 104.
-        if (roleId >= 100)
+        if (roleId >= (int)ItemID.nimakeniba)
         {
             this.roleId = roleId;
         }
         else
         {
-            this.roleId = roleId + 100;
+            this.roleId = roleId + (int)ItemID.nimakeniba;
         }
 
         // Pet ids are normalised to the 31-based range, so an incoming 2 becomes 33. SelectBuyPet
         // and the model helpers rely on this offset.
-        if (PetId >= 31)
+        if (PetId >= (int)ItemID.Xiaoguai)
         {
             this.petId = PetId;
         }
         else
         {
-            this.petId = PetId + 31;
+            this.petId = PetId + (int)ItemID.Xiaoguai;
             Debug.Log("petid is " + this.petId);
         }
         this.tipInfo = tipInfo;
@@ -490,7 +490,7 @@ public class LevelModelResultTipUI : MonoBehaviour
         // Pet ids are kept offset by 31, while model and attribute lookups take the unshifted
         // index. For example, a stored petId of 33 asks for model 2, and an id already below 31 is
         // passed through as it is.
-        pet = PetModelManager.SharedPetModelManager().GetPetModelInLevel(petId >= 31 ? petId - 31 : petId, ModelType.UI);
+        pet = PetModelManager.SharedPetModelManager().GetPetModelInLevel(petId >= (int)ItemID.Xiaoguai ? petId - (int)ItemID.Xiaoguai : petId, ModelType.UI);
 
         GameUtil.SetGameObjectLayer(pet, 20);
         pet.transform.parent = petPositionUp;
@@ -517,7 +517,7 @@ public class LevelModelResultTipUI : MonoBehaviour
         role.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
 
-        LTUIInterface.instance.PlayPetAnim(petId - 31);
+        LTUIInterface.instance.PlayPetAnim(petId - (int)ItemID.Xiaoguai);
         // The short delay inside the coroutine lets the freshly created pet receive setPetId and
         // updatePetDress after it is set up.
         StartCoroutine("PlayNeedPetAnim");
@@ -529,14 +529,14 @@ public class LevelModelResultTipUI : MonoBehaviour
         {
             Destroy(pet);
         }
-        pet = PetModelManager.SharedPetModelManager().GetUIPetModel(petId >= 31 ? petId - 31 : petId);
+        pet = PetModelManager.SharedPetModelManager().GetUIPetModel(petId >= (int)ItemID.Xiaoguai ? petId - (int)ItemID.Xiaoguai : petId);
 
         GameUtil.SetGameObjectLayer(pet, 20);
         pet.transform.parent = petPosition;
         pet.transform.localPosition = Vector3.zero;
         pet.transform.localScale = Vector3.one;
         pet.transform.localRotation = Quaternion.Euler(Vector3.zero);
-        LTUIInterface.instance.PlayPetAnim(petId - 31);
+        LTUIInterface.instance.PlayPetAnim(petId - (int)ItemID.Xiaoguai);
     }
 
     void CreateRole()
@@ -611,14 +611,14 @@ public class LevelModelResultTipUI : MonoBehaviour
     IEnumerator PlayPetAnim()
     {
         yield return new WaitForSeconds(0.1f);
-        LTUIInterface.instance.mInf.PlayChoiceAnima(petId - 31);
+        LTUIInterface.instance.mInf.PlayChoiceAnima(petId - (int)ItemID.Xiaoguai);
     }
 
     IEnumerator PlayNeedPetAnim()
     {
         yield return new WaitForSeconds(0.1f);
         LTUIInterface.instance.mInf.PlayNeedPetAni();
-        pet.SendMessage("setPetId", petId - 31, SendMessageOptions.DontRequireReceiver);
+        pet.SendMessage("setPetId", petId - (int)ItemID.Xiaoguai, SendMessageOptions.DontRequireReceiver);
         pet.SendMessage("updatePetDress", SendMessageOptions.DontRequireReceiver);
     }
 
