@@ -134,7 +134,7 @@ public class LevelModelInterface : ModelLevelInterface{
 		int roleId = GameDataManager.getCurrentRoleId();
 		Item item = ItemManager.instance.GetItem(roleId);
 		// Help shows only for role 100 while it is still at level 1.
-		if(roleId == 100 && item.Level == 1)
+		if(roleId == (int)ItemID.nimakeniba && item.Level == 1)
 		{
 			return true;
 		}	
