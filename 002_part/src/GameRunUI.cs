@@ -504,7 +504,6 @@ public class GameRunUI : MonoBehaviour
 		doubleCoinObj.transform.localPosition=Vector3.zero;
 		doubleCoinObj.gameObject.SetActive(true);
 
-		Vector3 moveInterval=doubleCoinObj.transform.InverseTransformPoint(goldIcon.transform.position);
 		// Lerping by deltaTime*3 only gets closer each frame and never lands exactly. The 0.02
 		// world-unit threshold is what ends the flight.
 		while (Vector3.Distance(doubleCoinObj.transform.position,goldIcon.transform.position) > 0.02f)
@@ -527,7 +526,6 @@ public class GameRunUI : MonoBehaviour
 
 	IEnumerator MoveToXiaobaiSprite()
 	{
-		Vector3 playerPosition=playerPositionInScreen;
 		xiaobaiSprite.gameObject.SetActive(true);
 		Vector3 target=new Vector3(0,-185,0);
 		while (Vector3.Distance(xiaobaiSprite.transform.localPosition,target) > 10f)
@@ -544,7 +542,6 @@ public class GameRunUI : MonoBehaviour
 		baoxiangSprite.transform.localPosition=new Vector3(playerPosition.x-Screen.width*0.5f,playerPosition.y-Screen.height*0.5f,0);
 		baoxiangSprite.gameObject.SetActive(true);
 		
-		Vector3 moveInterval=baoxiangSprite.transform.InverseTransformPoint(bxIcon.transform.position);
 		while (Vector3.Distance(baoxiangSprite.transform.position,bxIcon.transform.position) > 0.02f)
         {
             baoxiangSprite.transform.position=Vector3.Lerp(baoxiangSprite.transform.position,bxIcon.transform.position,Time.deltaTime*3f);
@@ -581,7 +578,6 @@ public class GameRunUI : MonoBehaviour
         bingganSprite.transform.localPosition = new Vector3(playerPosition.x - Screen.width * 0.5f, playerPosition.y - Screen.height * 0.5f, 0);
         bingganSprite.gameObject.SetActive(true);
 
-        Vector3 moveInterval= bingganSprite.transform.InverseTransformPoint(goldIcon.transform.position);
         while (Vector3.Distance(bingganSprite.transform.position, goldIcon.transform.position) > 0.02f)
         {
             bingganSprite.transform.position = Vector3.Lerp(bingganSprite.transform.position, goldIcon.transform.position, Time.deltaTime * 3f);
@@ -611,7 +607,6 @@ public class GameRunUI : MonoBehaviour
 	{
 		coinBagSprite.transform.localPosition=Vector3.zero;
 		coinBagSprite.gameObject.SetActive(true);
-		Vector3 moveInterval=coinBagSprite.transform.InverseTransformPoint(goldIcon.transform.position);
 		while (Vector3.Distance(coinBagSprite.transform.position,goldIcon.transform.position) > 0.02f)
         {
             coinBagSprite.transform.position=Vector3.Lerp(coinBagSprite.transform.position,goldIcon.transform.position,Time.deltaTime*3f);
@@ -651,7 +646,6 @@ public class GameRunUI : MonoBehaviour
         propItemSprite.MakePixelPerfect();
         propItemSprite.transform.localPosition = Vector3.zero;
 		propItemSprite.gameObject.SetActive(true);
-		Vector3 moveInterval=propItemSprite.transform.InverseTransformPoint(propIcon.transform.position);
         while (Vector3.Distance(propItemSprite.transform.position, propIcon.transform.position) > 0.02f)
         {
             propItemSprite.transform.position = Vector3.Lerp(propItemSprite.transform.position, propIcon.transform.position, Time.deltaTime * 3f);
@@ -705,7 +699,6 @@ public class GameRunUI : MonoBehaviour
         Vector3 playerPosition=playerPositionInScreen;
         cardSprite.transform.localPosition = new Vector3(playerPosition.x - Screen.width * 0.5f, playerPosition.y - Screen.height * 0.5f, 0);
         cardSprite.gameObject.SetActive(true);
-		Vector3 moveInterval=cardSprite.transform.InverseTransformPoint(cardIcon[nIndex].transform.position);
 		while (Vector3.Distance(cardSprite.transform.position,cardIcon[nIndex].transform.position) > 0.02f)
         {
             cardSprite.transform.position = Vector3.Lerp(cardSprite.transform.position, cardIcon[nIndex].transform.position, Time.deltaTime * 3f);
