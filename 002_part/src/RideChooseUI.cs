@@ -340,7 +340,12 @@ public class RideChooseUI : MonoBehaviour
         PlayLevelupParticle();
         updateAttribute();
         updateExpAndRation();
-        //判断滑板最大等级奖励
+        GiveMaxLevelReward();
+    }
+
+    //判断滑板最大等级奖励
+    private void GiveMaxLevelReward()
+    {
         if (RiderManager.getInstance().getRiderVO(-1).isMaxCommonLevel())
         {
             ItemManager.instance.AddItem(ItemID.DIAMOND, 5);
@@ -365,12 +370,7 @@ public class RideChooseUI : MonoBehaviour
             PlayLevelupParticle();
             updateAttribute();
             updateExpAndRation();
-            if (RiderManager.getInstance().getRiderVO(-1).isMaxCommonLevel())
-            {
-                ItemManager.instance.AddItem(ItemID.DIAMOND, 5);
-                ItemManager.instance.AddItem(ItemID.IRONSTONE, 5);
-                TipTextUI.Show("恭喜你获得了：\n钻石x5\n吸铁石x5", 1.5f, 1f, 0f, null, false);
-            }
+            GiveMaxLevelReward();
         }
     }
 
